@@ -1,0 +1,20 @@
+using MediatR;
+
+namespace Processcostv3.Application.Features.PSKomp.Commands
+{
+    /// <summary>
+    /// Command to delete the PSKomp entity.
+    /// </summary>
+    public class DeletePSKompCommand : IRequest<bool>
+    {
+        public int ProjectId { get; }
+        public int SystemkomponentenId { get; }
+    }
+
+    /// <summary>
+    /// Handler for the DeletePSKompCommand.
+    /// </summary>
+    public partial class DeletePSKompHandler : IRequestHandler<DeletePSKompCommand, bool>
+    {
+    }
+}

@@ -1,0 +1,49 @@
+using MediatR;
+using Microsoft.Extensions.Localization;
+using Processcostv3.Application.Exceptions;
+using Processcostv3.Application.Interfaces.Common;
+using Processcostv3.Application.Interfaces.Repositories;
+using Processcostv3.Domain.Entities.Catalog;
+using Processcostv3.Shared.Wrapper;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Processcostv3.Application.Features.ProjectSyskomp.Commands.Delete
+{
+    /// <summary>
+    /// Deletes one project-to-system-component link by its key.
+    /// </summary>
+    public class DeleteProjectSyskompCommand : IRequest<Result<int>>
+    {
+        public int Id { get; set; }
+    }
+    internal class DeleteProjectSyskompCommandHandler : IRequestHandler<DeleteProjectSyskompCommand, Result<int>>
+    {
+        private readonly IUnitOfWork<int> _unitOfWork;
+        private readonly IStringLocalizer<DeleteProjectSyskompCommandHandler> _Localizer;
+        public DeleteProjectSyskompCommandHandler(IUnitOfWork<int> unitOfWork, IStringLocalizer<DeleteProjectSyskompCommandHandler> localizer)
+        {
+            _unitOfWork = unitOfWork;
+            _Localizer = localizer;
+        }
+        /// <summary>
+        /// An unknown key returns a failed Result and writes nothing. On success, the Result
+        /// carries the deleted key. This handler does not touch the "all-projectsyskomp" cache
+        /// entry, so the full list can still include the deleted link until that entry goes.
+        /// </summary>
+        public async Task<Result<int>> Handle(DeleteProjectSyskompCommand command, CancellationToken cancellationToken)
+        {
+            var objitm = await _unitOfWork.Repository<Domain.Entities.Catalog.ProjectSyskomps>().GetByIdAsync(command.Id);
+            if (objitm != null)
+            {
+                await _unitOfWork.Repository<Domain.Entities.Catalog.ProjectSyskomps>().DeleteAsync(objitm);
+                await _unitOfWork.Commit(cancellationToken);
+                return await Result<int>.SuccessAsync(objitm.Id, _Localizer["ProjectSyskomps Deleted"]);
+            }
+            else
+            {
+                return await Result<int>.FailAsync(_Localizer["ProjectSyskomps Not Found!"]);
+            }
+        }
+    }
+}

@@ -1,0 +1,54 @@
+using MediatR;
+using Microsoft.Extensions.Localization;
+using Processcostv3.Application.Interfaces.Repositories;
+using Processcostv3.Shared.Wrapper;
+
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Processcostv3.Application.Features.VkOrg.Commands.Delete
+{
+    /// <summary>
+    /// Request to remove one organisation by its id.
+    /// </summary>
+    public class DeleteVkOrgCDommands : IRequest<Result<int>>
+    {
+        public int Id { get; set; }
+    }
+
+    /// <summary>
+    /// Removes an organisation and reports the outcome through a localised Result instead of an
+    /// exception.
+    /// </summary>
+    internal class DeleteVkOrgCDommandsHandler : IRequestHandler<DeleteVkOrgCDommands, Result<int>>
+    {
+        private readonly IUnitOfWork<int> _unitOfWork;
+        private readonly IStringLocalizer<DeleteVkOrgCDommandsHandler> _Localizer;
+        public DeleteVkOrgCDommandsHandler(IUnitOfWork<int> unitOfWork, IStringLocalizer<DeleteVkOrgCDommandsHandler> localizer)
+        {
+            _unitOfWork = unitOfWork;
+            _Localizer = localizer;
+
+        }
+
+        public async Task<Result<int>> Handle(DeleteVkOrgCDommands command, CancellationToken cancellationToken)
+        {
+            // A missing id yields null here. That is treated as a normal failure result, not an
+            // error.
+            var vkOrg = await _unitOfWork.Repository<Domain.Entities.Catalog.vkORG>().GetByIdAsync(command.Id);
+            if (vkOrg != null)
+            {
+                await _unitOfWork.Repository<Domain.Entities.Catalog.vkORG>().DeleteAsync(vkOrg);
+                // Uses a plain Commit, so no cache key is passed with this write.
+                await _unitOfWork.Commit(cancellationToken);
+                // The id is read from the entity that was just deleted, so it always equals
+                // command.Id.
+                return await Result<int>.SuccessAsync(vkOrg.Id, _Localizer["Organisation Deleted"]);
+            }
+            else
+            {
+                return await Result<int>.FailAsync(_Localizer["Organisation Not Found!"]);
+            }
+        }
+    }
+}
