@@ -21,8 +21,7 @@ namespace Processcostv3.Application.Features.PSKomp.Commands
         /// </summary>
         public async Task<Result<int>> Handle(CreatePSKompCommands request, CancellationToken cancellationToken)
         {
-            await _repository.CreateAssociationAsync(request.ProjectId, request.SystemkomponentenId, request.Value);
-            return Result<int>.Success(_repository.CreateAssociationAsync(request.ProjectId, request.SystemkomponentenId, request.Value));
+            return Result<int>.Success(await _repository.CreateAssociationAsync(request.ProjectId, request.SystemkomponentenId, request.Value));
         }
     }
 

@@ -38,8 +38,7 @@ namespace Processcostv3.Application.Features.PSKomp.Commands
         /// </summary>
         public async Task<Result<int>> Handle(RemovePSKompCommands request, CancellationToken cancellationToken)
         {
-            await _repository.RemoveAssociationAsync(request.ProjectId, request.SystemkomponentenId);
-            return Result<int>.Success(_repository.RemoveAssociationAsync(request.ProjectId, request.SystemkomponentenId));
+            return Result<int>.Success(await _repository.RemoveAssociationAsync(request.ProjectId, request.SystemkomponentenId));
         }
     }
 }

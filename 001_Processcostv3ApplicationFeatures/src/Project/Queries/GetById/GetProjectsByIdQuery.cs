@@ -1,7 +1,6 @@
 using AutoMapper;
 using MediatR;
 using Processcostv3.Domain.Entities.Catalog;
-using Processcostv3.Application.Exceptions;
 using Processcostv3.Application.Interfaces.Repositories;
 using Processcostv3.Shared.Wrapper;
 using System.Threading;

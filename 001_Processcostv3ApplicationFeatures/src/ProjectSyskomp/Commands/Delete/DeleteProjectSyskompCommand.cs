@@ -1,7 +1,5 @@
 using MediatR;
 using Microsoft.Extensions.Localization;
-using Processcostv3.Application.Exceptions;
-using Processcostv3.Application.Interfaces.Common;
 using Processcostv3.Application.Interfaces.Repositories;
 using Processcostv3.Domain.Entities.Catalog;
 using Processcostv3.Shared.Wrapper;

@@ -2,7 +2,6 @@ using AutoMapper;
 using LazyCache;
 using MediatR;
 using Processcostv3.Application.Interfaces.Repositories;
-using Processcostv3.Application.Parameters;
 using Processcostv3.Domain.Entities.Catalog;
 using Processcostv3.Shared.Wrapper;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using AutoMapper;
 using MediatR;
 using Microsoft.Extensions.Localization;
 using System.Runtime.Versioning;
-using Processcostv3.Application.Exceptions;
 using Processcostv3.Application.Interfaces.Repositories;
 using System.Threading;
 using System.Threading.Tasks;

@@ -1,7 +1,6 @@
 using MediatR;
 using Microsoft.Extensions.Localization;
 using Processcostv3.Domain.Entities.Catalog;
-using Processcostv3.Application.Exceptions;
 using Processcostv3.Application.Interfaces.Repositories;
 using System.Threading;
 using System.Threading.Tasks;

@@ -1,10 +1,8 @@
 using AutoMapper;
 using MediatR;
 using Microsoft.Extensions.Localization;
-using Processcostv3.Application.Features.Branche.Commands.AddEdit;
 using Processcostv3.Application.Interfaces.Repositories;
 using Processcostv3.Application.Interfaces.Services;
-using Processcostv3.Application.Responses.Catalog;
 using Processcostv3.Domain.Entities;
 using Processcostv3.Domain.Entities.Catalog;
 using Processcostv3.Shared.Wrapper;

@@ -1,6 +1,5 @@
 using AutoMapper;
 using MediatR;
-using Processcostv3.Application.Exceptions;
 using Processcostv3.Application.Extensions;
 using Processcostv3.Application.Interfaces.Repositories;
 using Processcostv3.Application.Specifications.Catalog;

@@ -1,0 +1,6 @@
+namespace Processcostv3.Application.Interfaces.Repositories
+{
+    public interface ISysProjRepository
+    {
+    }
+}

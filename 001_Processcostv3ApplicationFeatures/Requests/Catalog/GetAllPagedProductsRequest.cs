@@ -1,0 +1,10 @@
+namespace Processcostv3.Application.Requests.Catalog
+{
+    public class GetAllPagedProductsRequest
+    {
+        public int PageNumber { get; set; }
+        public int PageSize { get; set; }
+        public string SearchString { get; set; }
+        public string[] Orderby { get; set; }
+    }
+}

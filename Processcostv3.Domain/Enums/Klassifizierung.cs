@@ -1,0 +1,9 @@
+namespace Processcostv3.Domain.Enums
+{
+    public enum Klassifizierung
+    {
+        nicht_einheitlich,
+        einheitlich_manuell,
+        digital
+    }
+}
