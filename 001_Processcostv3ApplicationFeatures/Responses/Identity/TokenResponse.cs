@@ -1,0 +1,7 @@
+namespace Processcostv3.Application.Responses.Identity
+{
+    public class TokenResponse
+    {
+        public string Token { get; set; }
+    }
+}
