@@ -13,7 +13,6 @@ using Processcostv3.Client.Infrastructure.Managers.Identity.Authentication;
 using Processcostv3.Client.Infrastructure.Managers.Identity.Users;
 using Processcostv3.Client.Infrastructure.Managers.Interceptors;
 using Processcostv3.Client.Infrastructure.Managers.Preferences;
-using Processcostv3.Shared.Constants.Localization;
 using System.Net.Http;
 using System.Threading.Tasks;
 using MudBlazor;
@@ -21,7 +20,7 @@ using MudBlazor;
 namespace Processcostv3.Client.Shared
 {
     [Authorize]
-    public partial class NavMenu
+    public partial class NavMenu : ComponentBase
     {
         [Inject] private IStringLocalizer<NavMenu> _localizer { get; set; }
 

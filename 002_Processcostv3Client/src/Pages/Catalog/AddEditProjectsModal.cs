@@ -1,13 +1,14 @@
 using Blazored.FluentValidation;
-using FluentValidation;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.SignalR.Client;
+using Microsoft.Extensions.Localization;
 using MudBlazor;
 using Processcostv3.Application.Features.Branche.Queries.GetALLN1;
 using Processcostv3.Application.Features.DetailsNEEMDI.Queries.GetAll;
 using Processcostv3.Application.Features.HourlyRate.Queries.GetAll;
 using Processcostv3.Application.Features.Produktkategorie.Queries.GetAll;
+using Processcostv3.Application.Features.Project.Commands.AddEdit;
 using Processcostv3.Application.Features.SubBranche.Queries.GetAll;
 using Processcostv3.Application.Interfaces.Services;
 using Processcostv3.Client.Extensions;
@@ -52,6 +53,26 @@ namespace Processcostv3.Client.Pages.Catalog
 
         [CascadingParameter] private HubConnection HubConnection { get; set; }
         [CascadingParameter] private MudDialogInstance MudDialog { get; set; }
+
+        [Parameter] public AddEditProjectsCommand AddEditProjectModel { get; set; } = new();
+
+        [Inject] private IStringLocalizer<AddEditProjectsModal> _localizer { get; set; }
+        [Inject] private ISnackbar _snackBar { get; set; }
+        [Inject] private NavigationManager _navigationManager { get; set; }
+        [Inject] private IAuthenticationManager _authenticationManager { get; set; }
+
+        private bool hideNE;
+        private bool hideEM = true;
+        private bool hideDI = true;
+        private bool shouldRender = true;
+
+        private List<GetAllBrancheN1Response> _branches = new();
+        private List<GetAllSubBranchesResponse> _subBranches = new();
+        private List<GetAllProduktkategorieResponse> _produktKategorie = new();
+        private List<GetAllHourlyRateResponse> _hourlyRateDefault = new();
+        private List<GetAllDetailsNEEMDIResponse> _detailsNEEMDI = new();
+
+        private static string GetDisplayText(Enum value) => value.ToString();
 
         /// <summary>
         /// Runs every FluentValidation rule set, not only the default one, so rules placed in named

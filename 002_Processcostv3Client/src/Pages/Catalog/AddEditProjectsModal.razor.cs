@@ -9,33 +9,18 @@ using Microsoft.Extensions.Localization;
 using MudBlazor.Utilities;
 using MudBlazor;
 using Processcostv3.Application.Features.Branche.Queries.GetALLN1;
-using Processcostv3.Application.Features.Branche.Queries.GetAll;
-using Processcostv3.Application.Features.Kunde.Queries.GetAll;
 using Processcostv3.Application.Features.Produktkategorie.Queries.GetAll;
-using Processcostv3.Application.Features.Projektprodukte.Commands.CreateTEST;
-using Processcostv3.Application.Features.Projektprodukte.Commands.UpdateTEST;
 using Processcostv3.Application.Features.SubBranche.Queries.GetAll;
 using Processcostv3.Domain.Enums;
 using Microsoft.AspNetCore.Authorization;
-using Processcostv3.Client.Pages.Catalog.ReadLabelFiles.ReadSapLabel;
-using Processcostv3.Application.Features.Projekt.Queries.GetById;
 using Processcostv3.Shared;
 using Processcostv3.Client.Infrastructure.Extensions;
-using Processcostv3.Client.Pages.Catalog.MudVariantEnumerationHelper;
-using Processcostv3.Application.Features.Projektprodukte.Queries.GetById;
-using Processcostv3.Application.Features.Projektprodukte.Queries.GetAll;
-using Processcostv3.Application.Features.ProjektTemplates.Queries.GetAll;
-using Processcostv3.Application.Features.ProjektTemplates.Queries.GetById;
 using System.ComponentModel.DataAnnotations;
-using Processcostv3.Application.Features.Projekt.Commands.UpdateTEST;
 using Microsoft.JSInterop;
+using System;
 using System.Collections.Generic;
-using Processcostv3.Application.Features.ProjektNamen.Queries.GetAll;
-using Processcostv3.Client.Pages.Catalog.SelectProjectOffers;
-using Processcostv3.Application.Features.Projektprodukte.Queries.GetByProduktId;
 using System.Linq;
 using System.Linq.Expressions;
-using Processcostv3.Application.Features.Projektprodukte.Queries.GetByProjektId;
 
 namespace Processcostv3.Client.Pages.Catalog;
 
@@ -125,7 +110,7 @@ public partial class AddEditProjectsModal : ComponentBase
     private void BuildDialogActions(RenderTreeBuilder builder)
     {
         builder.OpenComponent<MudButton>(0);
-        builder.AddAttribute(1, "DisableElevation", true);
+        builder.AddAttribute(1, "DropShadow", false);
         builder.AddAttribute(2, "Variant", Variant.Filled);
         builder.AddAttribute(3, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, Cancel));
         builder.AddAttribute(4, "ChildContent", (RenderFragment)(text => text.AddContent(5, Localized("Cancel"))));
@@ -135,7 +120,7 @@ public partial class AddEditProjectsModal : ComponentBase
         // updates.
         var isUpdate = AddEditProjectModel.Id != 0;
         builder.OpenComponent<MudButton>(6);
-        builder.AddAttribute(7, "DisableElevation", true);
+        builder.AddAttribute(7, "DropShadow", false);
         builder.AddAttribute(8, "Variant", Variant.Filled);
         builder.AddAttribute(9, "ButtonType", ButtonType.Submit);
         // The submit button stays disabled while Validated is false, even though OnValidSubmit

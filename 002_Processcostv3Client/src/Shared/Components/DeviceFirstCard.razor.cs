@@ -163,7 +163,7 @@ namespace Processcostv3.Client.Shared.Components
                     {
                         var itemsWithSameAutomatenArtId = group.ToList();
 
-                        content.OpenComponent<MudList>(20);
+                        content.OpenComponent<MudList<int>>(20);
                         content.AddAttribute(21, "Class", "mx-auto mt-4");
                         content.AddAttribute(22, "ChildContent", (RenderFragment)(list =>
                         {
@@ -206,10 +206,10 @@ namespace Processcostv3.Client.Shared.Components
                 paper.AddAttribute(37, "LabelClass", "mud-typography-subtitle2 custom-checkbox-label");
                 paper.AddAttribute(38, "LabelPosition", LabelPosition.End);
                 paper.AddAttribute(39, "Label", (string)_localizer[syskomp.Name]);
-                paper.AddAttribute(40, "Checked", itemPSKomp3[prodId][syskomp.Id]);
+                paper.AddAttribute(40, "Value", itemPSKomp3[prodId][syskomp.Id]);
                 // Passing this as the receiver makes the component re-render after the caller's
                 // dictionary is changed.
-                paper.AddAttribute(41, "CheckedChanged", EventCallback.Factory.Create<bool>(this, value => itemPSKomp3[prodId][syskomp.Id] = value));
+                paper.AddAttribute(41, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => itemPSKomp3[prodId][syskomp.Id] = value));
                 paper.CloseComponent();
 
                 paper.OpenComponent<MudPaper>(43);
@@ -284,7 +284,7 @@ namespace Processcostv3.Client.Shared.Components
                         var automatenArtenName = AutomatenArten.FirstOrDefault(a => a.Id == automatenArtId)?.Name;
                         var itemsWithSameAutomatenArtId = group.ToList();
 
-                        content.OpenComponent<MudList>(79);
+                        content.OpenComponent<MudList<int>>(79);
                         content.AddAttribute(80, "Class", "mx-auto mt-4");
                         content.AddAttribute(81, "ChildContent", (RenderFragment)(list =>
                         {
@@ -357,9 +357,9 @@ namespace Processcostv3.Client.Shared.Components
                     // cards can look up different localization keys for the same name.
                     paper.AddAttribute(108, "Label", (string)_localizer[syskomp.Name.Trim()]);
                     paper.AddAttribute(109, "Color", Color.Success);
-                    paper.AddAttribute(110, "UnCheckedColor", (Color?)Color.Default);
-                    paper.AddAttribute(111, "Checked", itemPSKomp3[prodId][syskomp.Id]);
-                    paper.AddAttribute(112, "CheckedChanged", EventCallback.Factory.Create<bool>(this, value => itemPSKomp3[prodId][syskomp.Id] = value));
+                    paper.AddAttribute(110, "UncheckedColor", (Color?)Color.Default);
+                    paper.AddAttribute(111, "Value", itemPSKomp3[prodId][syskomp.Id]);
+                    paper.AddAttribute(112, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => itemPSKomp3[prodId][syskomp.Id] = value));
                     paper.CloseComponent();
                     return;
                 }
@@ -372,9 +372,9 @@ namespace Processcostv3.Client.Shared.Components
                 paper.AddAttribute(118, "LabelPosition", LabelPosition.End);
                 paper.AddAttribute(119, "Label", (string)_localizer[syskomp.Name.Trim()]);
                 paper.AddAttribute(120, "Color", Color.Success);
-                paper.AddAttribute(121, "UnCheckedColor", (Color?)Color.Default);
-                paper.AddAttribute(122, "Checked", itemPSKomp3[prodId][syskomp.Id]);
-                paper.AddAttribute(123, "CheckedChanged", EventCallback.Factory.Create<bool>(this, value => itemPSKomp3[prodId][syskomp.Id] = value));
+                paper.AddAttribute(121, "UncheckedColor", (Color?)Color.Default);
+                paper.AddAttribute(122, "Value", itemPSKomp3[prodId][syskomp.Id]);
+                paper.AddAttribute(123, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => itemPSKomp3[prodId][syskomp.Id] = value));
                 paper.CloseComponent();
             }));
             builder.CloseComponent();

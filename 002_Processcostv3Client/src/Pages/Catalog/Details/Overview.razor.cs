@@ -654,7 +654,7 @@ namespace Processcostv3.Client.Pages.Catalog.Details
 					});
                 }
             }
-            var options = new DialogOptions { CloseButton = true, FullWidth = true, DisableBackdropClick = true, ClassBackground = "blurdialog" };
+            var options = new DialogOptions { CloseButton = true, FullWidth = true, BackdropClick = false, BackgroundClass = "blurdialog" };
             // Waits for the dialog to close. The project is reloaded only when the user confirms.
             var dialog = await _dialogService.Show<AddEditProjectsModal>(id == 0 ? _localizer["Create"] : _localizer["Edit"], parameters, options).Result;
             if (!dialog.Canceled)
@@ -704,7 +704,7 @@ namespace Processcostv3.Client.Pages.Catalog.Details
                         buttons.OpenComponent<MudButton>(18);
                         buttons.AddAttribute(19, "Variant", Variant.Outlined);
                         buttons.AddAttribute(20, "Color", Color.Error);
-                        buttons.AddAttribute(21, "DisableElevation", true);
+                        buttons.AddAttribute(21, "DropShadow", false);
                         // Opens the edit dialog for the project in the route, never the create
                         // form, because prodID comes from the route constraint as an int.
                         buttons.AddAttribute(22, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => InvokeModal(prodID)));
@@ -716,7 +716,7 @@ namespace Processcostv3.Client.Pages.Catalog.Details
                         buttons.OpenComponent<MudButton>(27);
                         buttons.AddAttribute(28, "Variant", Variant.Outlined);
                         buttons.AddAttribute(29, "Color", Color.Success);
-                        buttons.AddAttribute(30, "DisableElevation", true);
+                        buttons.AddAttribute(30, "DropShadow", false);
                         // The two links use URLs built in OnInitializedAsync from the same prodID.
                         buttons.AddAttribute(31, "Href", SyskompUrl);
                         buttons.AddAttribute(32, "ChildContent", (RenderFragment)(button => button.AddContent(33, (string)_localizer["Systemcomponents"])));
@@ -725,7 +725,7 @@ namespace Processcostv3.Client.Pages.Catalog.Details
                         buttons.OpenComponent<MudButton>(34);
                         buttons.AddAttribute(35, "Variant", Variant.Outlined);
                         buttons.AddAttribute(36, "Color", Color.Info);
-                        buttons.AddAttribute(37, "DisableElevation", true);
+                        buttons.AddAttribute(37, "DropShadow", false);
                         buttons.AddAttribute(38, "Href", ChartUrl);
                         buttons.AddAttribute(39, "ChildContent", (RenderFragment)(button => button.AddContent(40, (string)_localizer["Charts"])));
                         buttons.CloseComponent();

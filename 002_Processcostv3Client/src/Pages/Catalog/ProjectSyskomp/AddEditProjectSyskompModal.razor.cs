@@ -16,8 +16,6 @@ using Processcostv3.Client.Infrastructure.Managers.Identity.Users;
 using Processcostv3.Client.Infrastructure.Managers.Interceptors;
 using Processcostv3.Client.Infrastructure.Managers.Preferences;
 using Processcostv3.Domain.Entities.Catalog;
-using Processcostv3.Shared.Authorization;
-using Processcostv3.Shared.Constants.Role;
 using Processcostv3.Shared.Wrapper;
 using System.Net.Http;
 using System.Threading.Tasks;

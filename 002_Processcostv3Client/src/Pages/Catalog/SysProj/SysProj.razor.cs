@@ -7,7 +7,6 @@ using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
 using MudBlazor;
 using Processcostv3.Application.Features.AutomatenArt.Queries.GetAll;
-using Processcostv3.Application.Features.Branche.Queries.GetAll;
 using Processcostv3.Application.Features.Produktkategorie.Queries.GetAll;
 using Processcostv3.Application.Features.Project.Commands.AddEdit;
 using Processcostv3.Application.Features.Project.Queries.GetALLN1;
@@ -18,7 +17,6 @@ using Processcostv3.Application.Features.PSKomp.Queries.GetAll;
 using Processcostv3.Application.Features.Systemkomponente.Commands.AddEdit;
 using Processcostv3.Application.Features.Systemkomponente.Queries.GetAllN1;
 using Processcostv3.Application.Features.SystemkomponentenArt.Queries.GetAll;
-using Processcostv3.Application.Features.TurnoverPrediction.Queries.GetAll;
 using Processcostv3.Application.Interfaces.Repositories;
 using Processcostv3.Application.Interfaces.Services;
 using Processcostv3.Client.Extensions;
@@ -639,7 +637,7 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
                     });
                 }
             }
-            var options = new DialogOptions { CloseButton = true, FullWidth = true, DisableBackdropClick = true, ClassBackground = "blurdialog" };
+            var options = new DialogOptions { CloseButton = true, FullWidth = true, BackdropClick = false, BackgroundClass = "blurdialog" };
             var dialog = _dialogService.Show<AddEditProjectsModal>(id == 0 ? _localizer["Create"] : _localizer["Edit"], parameters, options);
             var result = await dialog.Result;
             if (!result.Canceled)

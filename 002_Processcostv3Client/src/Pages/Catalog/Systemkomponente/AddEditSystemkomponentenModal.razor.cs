@@ -355,18 +355,18 @@ namespace Processcostv3.Client.Pages.Catalog.Systemkomponente
             builder.OpenComponent<MudCheckBox<bool>>(120);
             builder.AddAttribute(121, "Label", _localizer["itemReadOnly"].Value);
             builder.AddAttribute(122, "Color", Color.Success);
-            builder.AddAttribute(123, "UnCheckedColor", (Color?)Color.Default);
+            builder.AddAttribute(123, "UncheckedColor", (Color?)Color.Default);
             // Only sets the flag on the model; every field in this dialog stays editable whatever
             // its value.
-            builder.AddAttribute(124, "Checked", model.ItemReadOnly);
-            builder.AddAttribute(125, "CheckedChanged", EventCallback.Factory.Create<bool>(this, value => { AddEditSystemkomponentenModel.ItemReadOnly = value; }));
+            builder.AddAttribute(124, "Value", model.ItemReadOnly);
+            builder.AddAttribute(125, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => { AddEditSystemkomponentenModel.ItemReadOnly = value; }));
             builder.CloseComponent();
         }
 
         private void BuildDialogActions(RenderTreeBuilder builder)
         {
             builder.OpenComponent<MudButton>(0);
-            builder.AddAttribute(1, "DisableElevation", true);
+            builder.AddAttribute(1, "DropShadow", false);
             builder.AddAttribute(2, "Variant", Variant.Filled);
             // Cancel is a plain button, not a submit, so it closes the dialog without running
             // validation.
@@ -379,7 +379,7 @@ namespace Processcostv3.Client.Pages.Catalog.Systemkomponente
             if (AddEditSystemkomponentenModel.Id != 0)
             {
                 builder.OpenComponent<MudButton>(10);
-                builder.AddAttribute(11, "DisableElevation", true);
+                builder.AddAttribute(11, "DropShadow", false);
                 builder.AddAttribute(12, "Variant", Variant.Filled);
                 builder.AddAttribute(13, "ButtonType", ButtonType.Submit);
                 // The button stays disabled while any rule fails, so the form cannot be submitted
@@ -392,7 +392,7 @@ namespace Processcostv3.Client.Pages.Catalog.Systemkomponente
             else
             {
                 builder.OpenComponent<MudButton>(20);
-                builder.AddAttribute(21, "DisableElevation", true);
+                builder.AddAttribute(21, "DropShadow", false);
                 builder.AddAttribute(22, "Variant", Variant.Filled);
                 builder.AddAttribute(23, "ButtonType", ButtonType.Submit);
                 builder.AddAttribute(24, "Disabled", !Validated);

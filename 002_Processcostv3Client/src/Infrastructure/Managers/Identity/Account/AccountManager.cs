@@ -1,0 +1,6 @@
+namespace Processcostv3.Client.Infrastructure.Managers.Identity.Account
+{
+    public class AccountManager : IAccountManager
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Processcostv3.Client.Infrastructure.Managers.Interceptors
+{
+    public class HttpInterceptorManager : IHttpInterceptorManager
+    {
+    }
+}
