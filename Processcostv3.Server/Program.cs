@@ -1,5 +1,6 @@
 using Microsoft.AspNetCore.Authentication.JwtBearer;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Identity;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;
@@ -20,6 +21,8 @@ using System.Security.Claims;
 using System.Text;
 
 var builder = WebApplication.CreateBuilder(args);
+// The client's files come from its build output in every environment, not in Development only.
+builder.WebHost.UseStaticWebAssets();
 var services = builder.Services;
 
 services.AddMediatR(cfg => cfg.RegisterServicesFromAssembly(typeof(CatalogProfile).Assembly));
