@@ -3,8 +3,6 @@ using MediatR;
 using Processcostv3.Application.Interfaces.Repositories;
 using Processcostv3.Shared.Wrapper;
 using System.Collections.Generic;
-using System.Threading;
-using System.Threading.Tasks;
 
 namespace Processcostv3.Application.Features.AutomatenArt.Queries.GetAll
 {
@@ -15,22 +13,11 @@ namespace Processcostv3.Application.Features.AutomatenArt.Queries.GetAll
     {
     }
 
-    internal class GetAllAutomatenArtenQueryHandler : IRequestHandler<GetAllAutomatenArtenQuery, Result<List<GetAllAutomatenArtenResponse>>>
+    internal class GetAllAutomatenArtenQueryHandler : GetAllQueryHandler<GetAllAutomatenArtenQuery, Domain.Entities.Catalog.AutomatenArten, GetAllAutomatenArtenResponse>
     {
-        private readonly IUnitOfWork<int> _unitOfWork;
-        private readonly IMapper _mapper;
-
         public GetAllAutomatenArtenQueryHandler(IUnitOfWork<int> unitOfWork, IMapper mapper)
+            : base(unitOfWork, mapper)
         {
-            _unitOfWork = unitOfWork;
-            _mapper = mapper;
-        }
-
-        public async Task<Result<List<GetAllAutomatenArtenResponse>>> Handle(GetAllAutomatenArtenQuery request, CancellationToken cancellationToken)
-        {
-            var list = await _unitOfWork.Repository<Domain.Entities.Catalog.AutomatenArten>().GetAllAsync();
-            var mappedList = _mapper.Map<List<GetAllAutomatenArtenResponse>>(list);
-            return await Result<List<GetAllAutomatenArtenResponse>>.SuccessAsync(mappedList);
         }
     }
 

@@ -3,8 +3,6 @@ using MediatR;
 using Processcostv3.Application.Interfaces.Repositories;
 using Processcostv3.Shared.Wrapper;
 using System.Collections.Generic;
-using System.Threading;
-using System.Threading.Tasks;
 
 namespace Processcostv3.Application.Features.Branche.Queries.GetALLN1
 {
@@ -15,22 +13,11 @@ namespace Processcostv3.Application.Features.Branche.Queries.GetALLN1
     {
     }
 
-    internal class GetAllBrancheN1QueryHandler : IRequestHandler<GetAllBrancheN1Query, Result<List<GetAllBrancheN1Response>>>
+    internal class GetAllBrancheN1QueryHandler : GetAllQueryHandler<GetAllBrancheN1Query, Domain.Entities.Catalog.Branche, GetAllBrancheN1Response>
     {
-        private readonly IUnitOfWork<int> _unitOfWork;
-        private readonly IMapper _mapper;
-
         public GetAllBrancheN1QueryHandler(IUnitOfWork<int> unitOfWork, IMapper mapper)
+            : base(unitOfWork, mapper)
         {
-            _unitOfWork = unitOfWork;
-            _mapper = mapper;
-        }
-
-        public async Task<Result<List<GetAllBrancheN1Response>>> Handle(GetAllBrancheN1Query request, CancellationToken cancellationToken)
-        {
-            var list = await _unitOfWork.Repository<Domain.Entities.Catalog.Branche>().GetAllAsync();
-            var mappedList = _mapper.Map<List<GetAllBrancheN1Response>>(list);
-            return await Result<List<GetAllBrancheN1Response>>.SuccessAsync(mappedList);
         }
     }
 

@@ -3,8 +3,6 @@ using MediatR;
 using Processcostv3.Application.Interfaces.Repositories;
 using Processcostv3.Shared.Wrapper;
 using System.Collections.Generic;
-using System.Threading;
-using System.Threading.Tasks;
 
 namespace Processcostv3.Application.Features.DetailsNEEMDI.Queries.GetAll
 {
@@ -15,22 +13,11 @@ namespace Processcostv3.Application.Features.DetailsNEEMDI.Queries.GetAll
     {
     }
 
-    internal class GetAllDetailsNEEMDIQueryHandler : IRequestHandler<GetAllDetailsNEEMDIQuery, Result<List<GetAllDetailsNEEMDIResponse>>>
+    internal class GetAllDetailsNEEMDIQueryHandler : GetAllQueryHandler<GetAllDetailsNEEMDIQuery, Domain.Entities.Catalog.DetailsNEEMDI, GetAllDetailsNEEMDIResponse>
     {
-        private readonly IUnitOfWork<int> _unitOfWork;
-        private readonly IMapper _mapper;
-
         public GetAllDetailsNEEMDIQueryHandler(IUnitOfWork<int> unitOfWork, IMapper mapper)
+            : base(unitOfWork, mapper)
         {
-            _unitOfWork = unitOfWork;
-            _mapper = mapper;
-        }
-
-        public async Task<Result<List<GetAllDetailsNEEMDIResponse>>> Handle(GetAllDetailsNEEMDIQuery request, CancellationToken cancellationToken)
-        {
-            var list = await _unitOfWork.Repository<Domain.Entities.Catalog.DetailsNEEMDI>().GetAllAsync();
-            var mappedList = _mapper.Map<List<GetAllDetailsNEEMDIResponse>>(list);
-            return await Result<List<GetAllDetailsNEEMDIResponse>>.SuccessAsync(mappedList);
         }
     }
 

@@ -3,8 +3,6 @@ using MediatR;
 using Processcostv3.Application.Interfaces.Repositories;
 using Processcostv3.Shared.Wrapper;
 using System.Collections.Generic;
-using System.Threading;
-using System.Threading.Tasks;
 
 namespace Processcostv3.Application.Features.HourlyRate.Queries.GetAll
 {
@@ -15,22 +13,11 @@ namespace Processcostv3.Application.Features.HourlyRate.Queries.GetAll
     {
     }
 
-    internal class GetAllHourlyRateQueryHandler : IRequestHandler<GetAllHourlyRateQuery, Result<List<GetAllHourlyRateResponse>>>
+    internal class GetAllHourlyRateQueryHandler : GetAllQueryHandler<GetAllHourlyRateQuery, Domain.Entities.Catalog.HourlyRate, GetAllHourlyRateResponse>
     {
-        private readonly IUnitOfWork<int> _unitOfWork;
-        private readonly IMapper _mapper;
-
         public GetAllHourlyRateQueryHandler(IUnitOfWork<int> unitOfWork, IMapper mapper)
+            : base(unitOfWork, mapper)
         {
-            _unitOfWork = unitOfWork;
-            _mapper = mapper;
-        }
-
-        public async Task<Result<List<GetAllHourlyRateResponse>>> Handle(GetAllHourlyRateQuery request, CancellationToken cancellationToken)
-        {
-            var list = await _unitOfWork.Repository<Domain.Entities.Catalog.HourlyRate>().GetAllAsync();
-            var mappedList = _mapper.Map<List<GetAllHourlyRateResponse>>(list);
-            return await Result<List<GetAllHourlyRateResponse>>.SuccessAsync(mappedList);
         }
     }
 

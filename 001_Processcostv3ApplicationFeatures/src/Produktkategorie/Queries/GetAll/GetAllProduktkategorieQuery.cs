@@ -3,8 +3,6 @@ using MediatR;
 using Processcostv3.Application.Interfaces.Repositories;
 using Processcostv3.Shared.Wrapper;
 using System.Collections.Generic;
-using System.Threading;
-using System.Threading.Tasks;
 
 namespace Processcostv3.Application.Features.Produktkategorie.Queries.GetAll
 {
@@ -15,22 +13,11 @@ namespace Processcostv3.Application.Features.Produktkategorie.Queries.GetAll
     {
     }
 
-    internal class GetAllProduktkategorieQueryHandler : IRequestHandler<GetAllProduktkategorieQuery, Result<List<GetAllProduktkategorieResponse>>>
+    internal class GetAllProduktkategorieQueryHandler : GetAllQueryHandler<GetAllProduktkategorieQuery, Domain.Entities.Catalog.Produktkategorie, GetAllProduktkategorieResponse>
     {
-        private readonly IUnitOfWork<int> _unitOfWork;
-        private readonly IMapper _mapper;
-
         public GetAllProduktkategorieQueryHandler(IUnitOfWork<int> unitOfWork, IMapper mapper)
+            : base(unitOfWork, mapper)
         {
-            _unitOfWork = unitOfWork;
-            _mapper = mapper;
-        }
-
-        public async Task<Result<List<GetAllProduktkategorieResponse>>> Handle(GetAllProduktkategorieQuery request, CancellationToken cancellationToken)
-        {
-            var list = await _unitOfWork.Repository<Domain.Entities.Catalog.Produktkategorie>().GetAllAsync();
-            var mappedList = _mapper.Map<List<GetAllProduktkategorieResponse>>(list);
-            return await Result<List<GetAllProduktkategorieResponse>>.SuccessAsync(mappedList);
         }
     }
 
