@@ -2,6 +2,7 @@ using Microsoft.AspNetCore.Identity;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;
 using Processcostv3.Domain.Entities.Catalog;
+using Processcostv3.Domain.Enums;
 using Processcostv3.Infrastructure.Contexts;
 using Processcostv3.Infrastructure.Models.Identity;
 using Processcostv3.Shared.Constants.Permission;
@@ -28,7 +29,8 @@ SELECT setval(pg_get_serial_sequence('""Branches""', 'Id'), (SELECT MAX(""Id"") 
 SELECT setval(pg_get_serial_sequence('""Produktkategorien""', 'Id'), (SELECT MAX(""Id"") FROM ""Produktkategorien""));
 SELECT setval(pg_get_serial_sequence('""AutomatenArten""', 'Id'), (SELECT MAX(""Id"") FROM ""AutomatenArten""));
 SELECT setval(pg_get_serial_sequence('""SystemkomponentenArten""', 'Id'), (SELECT MAX(""Id"") FROM ""SystemkomponentenArten""));
-SELECT setval(pg_get_serial_sequence('""Systemkomponenten""', 'Id'), (SELECT MAX(""Id"") FROM ""Systemkomponenten""));";
+SELECT setval(pg_get_serial_sequence('""Systemkomponenten""', 'Id'), (SELECT MAX(""Id"") FROM ""Systemkomponenten""));
+SELECT setval(pg_get_serial_sequence('""Projects""', 'Id'), (SELECT MAX(""Id"") FROM ""Projects""));";
 
         /// <summary>
         /// The (SubProcess, ProcessStep) pairs the project dialog looks up.
@@ -161,23 +163,62 @@ SELECT setval(pg_get_serial_sequence('""Systemkomponenten""', 'Id'), (SELECT MAX
             {
                 _db.Systemkomponenten.AddRange(
                     Komponente(23, "Logistikaufschlag", 1, 1, 5m),
-                    Komponente(47, "Handlesegerät bis 2", 6, 1, 400m),
-                    Komponente(48, "Handlesegerät 3 bis 5", 6, 1, 700m),
-                    Komponente(49, "Handlesegerät 6 bis 9", 6, 1, 1000m),
-                    Komponente(50, "Handlesegerät ab 10", 6, 1, 1300m),
-                    Komponente(51, "Scanner bis 2", 6, 2, 300m),
-                    Komponente(52, "Scanner 3 bis 5", 6, 2, 550m),
-                    Komponente(53, "Scanner 6 bis 9", 6, 2, 800m),
-                    Komponente(54, "Scanner ab 10", 6, 2, 1050m),
-                    Komponente(55, "Einrichtung", 6, 3, 250m),
-                    Komponente(56, "Wartung", 6, 3, 20m),
-                    Komponente(57, "Anzahl Geräte", 6, 3, 1m),
-                    Komponente(58, "Eigene Wartung", 6, 3, 1m),
+                    Komponente(47, "Handlesegerät bis 2", 6, 1, 400m, true),
+                    Komponente(48, "Handlesegerät 3 bis 5", 6, 1, 700m, true),
+                    Komponente(49, "Handlesegerät 6 bis 9", 6, 1, 1000m, true),
+                    Komponente(50, "Handlesegerät ab 10", 6, 1, 1300m, true),
+                    Komponente(51, "Scanner bis 2", 6, 2, 300m, true),
+                    Komponente(52, "Scanner 3 bis 5", 6, 2, 550m, true),
+                    Komponente(53, "Scanner 6 bis 9", 6, 2, 800m, true),
+                    Komponente(54, "Scanner ab 10", 6, 2, 1050m, true),
+                    Komponente(55, "Einrichtung", 6, 3, 250m, true),
+                    Komponente(56, "Wartung", 6, 3, 20m, true),
+                    Komponente(57, "Anzahl Geräte", 5, 3, 1m),
+                    Komponente(58, "Eigene Wartung", 5, 3, 1m),
                     Komponente(59, "Menge", 6, 3, 1m),
                     Komponente(60, "RFID Behälter", 2, 3, 15m),
                     Komponente(61, "RFID Behälter Stopper", 2, 3, 5m),
                     Komponente(62, "Etikettierung", 3, 2, 500m),
-                    Komponente(99, "Zubehör", 6, 3, 75m));
+                    Komponente(99, "Zubehör", 6, 3, 75m, true));
+            }
+
+            // The project that the menu's test links open by id 24.
+            if (!await _db.Projects.AnyAsync())
+            {
+                var project = new Project
+                {
+                    Id = 24,
+                    SAP_Kundennummer = 24,
+                    Company = "Testprojekt",
+                    Man_PLZ = 10115,
+                    ProduktkategorieId = 1,
+                    BrancheId = 28,
+                    SubBrancheId = 3,
+                    Manuell_Bestellung = 100,
+                    Manuell_PeriodeBestellung = PerBes.Stk,
+                    Manuell_Klassifizierung = Klassifizierung.nicht_einheitlich,
+                    Manuell_Einkaufsvolumen = 10000m,
+                    Manuell_Sonderbeschaffung = 0m,
+                    TeilManValue1 = 45m, TeilManValue2 = 55m, TeilManValue3 = 60m, TeilManValue4 = 40m, TeilManValue5 = 50m,
+                    DpBBedarfsermittlung = 10m, DpBBestandspruefung = 10m, DpBBedarfsanfrage = 10m, DpBBedarfspruefung = 10m, DpBBedarfsfreigabe = 10m,
+                    SmBedarfsermittlung = 45m, SmBestandspruefung = 45m, SmBedarfsanfrage = 45m, SmBedarfspruefung = 45m, SmBedarfsfreigabe = 45m,
+                    DpBLieferantenauswahl = 10m, DpBAnfrage = 10m, DpBAngebotspruefung = 10m, DpBAngebot = 10m, DpBLieferantenauswahlZwei = 10m, DpBStammdatenpflege = 10m,
+                    SmLieferantenauswahl = 55m, SmAnfrage = 55m, SmAngebotspruefung = 55m, SmAngebot = 55m, SmLieferantenauswahlZwei = 55m, SmStammdatenpflege = 55m,
+                    DpBBest = 10m, DpBBestversenden = 10m, DpBAuftragsbestaetigung = 10m, DpBBestellueberwachung = 10m,
+                    SmBest = 60m, SmBestversenden = 60m, SmAuftragsbestaetigung = 60m, SmBestellueberwachung = 60m,
+                    DpBWarenannahme = 10m, DpBWarepruefen = 10m, DpBWareverbuchen = 10m, DpBWareeinver = 10m,
+                    SmWarenannahme = 40m, SmWarepruefen = 40m, SmWareverbuchen = 40m, SmWareeinver = 40m,
+                    DpBRechnungseingang = 10m, DpBRechnungserf = 10m, DpBRechnungsprf = 10m, DpBRechnungbuchen = 10m, DpBZahlungsfreigabe = 10m, DpBZahlung = 10m,
+                    SmRechnungseingang = 50m, SmRechnungserf = 50m, SmRechnungsprf = 50m, SmRechnungbuchen = 50m, SmZahlungsfreigabe = 50m, SmZahlung = 50m,
+                    Lag_Lagerraeume = 100m, Lag_Lagervorraete = 100m, Lag_Lagerverwaltung = 100m,
+                    Ber_DpB_Man_Auslagern = 5m, Ber_DpB_Man_Kommissionierung = 5m, Ber_DpB_Man_Innerbetrieb = 5m, Ber_DpB_Man_Wareeinlagern = 5m,
+                    Ber_DpB_Proz_Auslagern = 1m, Ber_DpB_Proz_Kommissionierung = 1m, Ber_DpB_Proz_Innerbetrieb = 1m, Ber_DpB_Proz_Wareeinlagern = 1m,
+                    Ber_Std_Man_Auslagern = 40m, Ber_Std_Man_Kommissionierung = 40m, Ber_Std_Man_Innerbetrieb = 40m, Ber_Std_Man_Wareeinlagern = 40m
+                };
+                _db.Projects.Add(project);
+                await _db.SaveChangesAsync();
+                // Saving stamps CreatedBy with the signed-in user, and there is none here.
+                project.CreatedBy = (await _userManager.FindByEmailAsync(_configuration["AdminUser:Email"])).Id;
             }
 
             await _db.SaveChangesAsync();
@@ -206,7 +247,7 @@ SELECT setval(pg_get_serial_sequence('""Systemkomponenten""', 'Id'), (SELECT MAX
             }
         }
 
-        private static Systemkomponenten Komponente(int id, string name, int artId, int automatenArtId, decimal price)
+        private static Systemkomponenten Komponente(int id, string name, int artId, int automatenArtId, decimal price, bool readOnly = false)
         {
             return new Systemkomponenten
             {
@@ -218,7 +259,8 @@ SELECT setval(pg_get_serial_sequence('""Systemkomponenten""', 'Id'), (SELECT MAX
                 SystemkomponentenArtenId = artId,
                 AutomatenArtenId = automatenArtId,
                 DefaultPrice = price,
-                RNDefaultPrice = price * 1.1m
+                RNDefaultPrice = price * 1.1m,
+                ItemReadOnly = readOnly
             };
         }
     }
