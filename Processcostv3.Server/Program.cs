@@ -36,7 +36,6 @@ services.AddDbContext<BlazorHeroContext>((provider, options) =>
 
 services.AddHttpContextAccessor();
 services.AddScoped<ICurrentUserService, CurrentUserService>();
-services.AddScoped(typeof(IRepositoryAsync<,>), typeof(RepositoryAsync<,>));
 services.AddScoped(typeof(IUnitOfWork<>), typeof(UnitOfWork<>));
 services.AddScoped<IPSKompRepository, PSKompRepository>();
 services.AddScoped<IBrancheRepository, BrancheRepository>();
