@@ -1,6 +1,8 @@
 using Microsoft.AspNetCore.Authentication.JwtBearer;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Diagnostics;
 using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Identity;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;
@@ -17,6 +19,7 @@ using Processcostv3.Infrastructure.Services;
 using Processcostv3.Server.Hubs;
 using Processcostv3.Server.Services;
 using Processcostv3.Shared.Constants.Routes;
+using Processcostv3.Shared.Wrapper;
 using System.Security.Claims;
 using System.Text;
 
@@ -71,6 +74,13 @@ using (var scope = app.Services.CreateScope())
     scope.ServiceProvider.GetRequiredService<BlazorHeroContext>().Database.Migrate();
     await scope.ServiceProvider.GetRequiredService<DatabaseSeeder>().SeedAsync();
 }
+
+// An unhandled exception is answered with a failed Result carrying its message, as the client reads every answer.
+app.UseExceptionHandler(error => error.Run(async context =>
+{
+    context.Response.StatusCode = StatusCodes.Status500InternalServerError;
+    await context.Response.WriteAsJsonAsync(new Result { Messages = { context.Features.Get<IExceptionHandlerFeature>().Error.Message } });
+}));
 
 // The client: its framework files, its static files and index.html for every other path.
 app.UseBlazorFrameworkFiles();

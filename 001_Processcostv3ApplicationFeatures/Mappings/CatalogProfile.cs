@@ -49,7 +49,8 @@ namespace Processcostv3.Application.Mappings
 
             CreateMap<AddEditSystemkomponenteCommand, Systemkomponenten>();
             CreateMap<Systemkomponenten, GetAllSystemkomponenteN1Response>();
-            CreateMap<Systemkomponenten, GetSystemkomponenteByIdResponse>();
+            CreateMap<Systemkomponenten, GetSystemkomponenteByIdResponse>()
+                .ForMember(d => d.AutomatenArtId, o => o.MapFrom(s => s.AutomatenArtenId));
 
             CreateMap<AddEditSystemkomponentenArtCommands, SystemkomponentenArten>();
             CreateMap<SystemkomponentenArten, GetAllSystemkomponentenArtenResponse>();

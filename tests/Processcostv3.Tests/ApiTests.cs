@@ -112,6 +112,19 @@ namespace Processcostv3.Tests
         }
 
         [Fact]
+        public async Task Save_the_database_refuses_comes_back_as_a_failed_Result_with_its_message()
+        {
+            var client = await _server.CreateSignedInClientAsync();
+
+            var response = await client.PostAsJsonAsync(ApiRoutes.Systemkomponente, new { name = "Ohne Art" });
+
+            Assert.Equal(HttpStatusCode.InternalServerError, response.StatusCode);
+            var result = await response.Content.ReadFromJsonAsync<Result<int>>();
+            Assert.False(result.Succeeded);
+            Assert.NotEmpty(result.Messages);
+        }
+
+        [Fact]
         public async Task Lists_of_the_dialogs_return_the_seeded_rows()
         {
             var client = await _server.CreateSignedInClientAsync();

@@ -91,11 +91,11 @@ namespace Processcostv3.Tests
         /// <summary>
         /// Enters a value into the MudBlazor field with the given label.
         /// </summary>
-        public static void Enter<T>(IRenderedComponent<T> cut, string label, string value)
+        public static async Task EnterAsync<T>(IRenderedComponent<T> cut, string label, string value)
             where T : IComponent
         {
             cut.WaitForAssertion(() => Assert.Contains(cut.FindAll(".mud-input-control"), c => c.QuerySelector("label")?.TextContent.Trim() == label), Wait);
-            cut.FindAll(".mud-input-control").First(c => c.QuerySelector("label")?.TextContent.Trim() == label).QuerySelector("input").Change(value);
+            await cut.InvokeAsync(() => cut.FindAll(".mud-input-control").First(c => c.QuerySelector("label")?.TextContent.Trim() == label).QuerySelector("input").ChangeAsync(value));
         }
 
         /// <summary>
@@ -115,7 +115,7 @@ namespace Processcostv3.Tests
         {
             IElement Button() => cut.FindAll("button").First(b => b.TextContent.Trim() == button);
             cut.WaitForAssertion(() => Assert.False(Button().HasAttribute("disabled")), Wait);
-            await Button().Closest("form").SubmitAsync();
+            await cut.InvokeAsync(() => Button().Closest("form").SubmitAsync());
         }
 
         /// <summary>

@@ -50,13 +50,13 @@ namespace Processcostv3.Tests
         {
             await using var ctx = new ClientContext(_server);
             var login = ctx.Render<Login>();
-            ClientContext.Enter(login, "E-mail", ServerFixture.AdminEmail);
-            ClientContext.Enter(login, "Password", "wrong");
-            await login.Find("form").SubmitAsync();
+            await ClientContext.EnterAsync(login, "E-mail", ServerFixture.AdminEmail);
+            await ClientContext.EnterAsync(login, "Password", "wrong");
+            await login.InvokeAsync(() => login.Find("form").SubmitAsync());
             ctx.JSInterop.VerifyNotInvoke("localStorage.setItem");
 
-            ClientContext.Enter(login, "Password", ServerFixture.AdminPassword);
-            await login.Find("form").SubmitAsync();
+            await ClientContext.EnterAsync(login, "Password", ServerFixture.AdminPassword);
+            await login.InvokeAsync(() => login.Find("form").SubmitAsync());
             var stored = ctx.JSInterop.VerifyInvoke("localStorage.setItem");
             Assert.Equal(BlazorHeroStateProvider.TokenKey, stored.Arguments[0]);
             Assert.Equal(3, JsonSerializer.Deserialize<string>((string)stored.Arguments[1]).Split('.').Length);

@@ -139,6 +139,7 @@ namespace Processcostv3.Tests
             Assert.True((await _server.Send(update)).Succeeded);
             var item = (await _server.Send(new GetSystemkomponenteByIdQuery { Id = id })).Data;
             Assert.Equal("Testregal", item.Name);
+            Assert.Equal(1, item.AutomatenArtId);
             Assert.Equal(20m, item.DefaultPrice);
             Assert.Equal(0m, item.RNDefaultPrice);
 

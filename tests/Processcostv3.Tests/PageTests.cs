@@ -77,7 +77,7 @@ namespace Processcostv3.Tests
             Assert.Contains(120m.ToString("C"), Row(charts, "Procurement process costs"));
             foreach (var (tab, saving) in expected)
             {
-                await charts.FindAll(".mud-tab").First(t => t.TextContent.Trim() == tab).ClickAsync(new());
+                await charts.InvokeAsync(() => charts.FindAll(".mud-tab").First(t => t.TextContent.Trim() == tab).ClickAsync(new()));
                 charts.WaitForAssertion(() => Assert.Contains(saving, charts.FindAll("text.donut-inner-text").Select(t => t.TextContent.Trim())));
             }
         }
@@ -165,9 +165,9 @@ namespace Processcostv3.Tests
             var page = ctx.RenderLoaded<SysProjPage>(p => p.Add(s => s.prodID, id));
             IElement Box(string name) => page.FindAll("label.mud-checkbox").First(l => l.TextContent.Trim() == name);
 
-            Box("Handlesegerät bis 2").QuerySelector("input").Change(false);
-            Box("Menge").QuerySelector("input").Change(true);
-            Box("Menge").Closest(".mud-paper").QuerySelector("input.mud-input-slot").Change("3");
+            await page.InvokeAsync(() => Box("Handlesegerät bis 2").QuerySelector("input").ChangeAsync(false));
+            await page.InvokeAsync(() => Box("Menge").QuerySelector("input").ChangeAsync(true));
+            await page.InvokeAsync(() => Box("Menge").Closest(".mud-paper").QuerySelector("input.mud-input-slot").ChangeAsync("3"));
             await ClientContext.SubmitAsync(page, "Save");
 
             var link = (await _server.Send(new GetAllPSKompQuery())).Data.Single(l => l.ProjectId == id);
@@ -181,9 +181,9 @@ namespace Processcostv3.Tests
             await using var ctx = await SignedInAsync();
             var client = await _server.CreateSignedInClientAsync();
             var (provider, dialog) = await ctx.ShowAsync<AddEditProjectsModal>(new DialogParameters { { nameof(AddEditProjectsModal.AddEditProjectModel), new AddEditProjectsCommand() } });
-            ClientContext.Enter(provider, "SAP_Kundennummer", "4711");
-            ClientContext.Enter(provider, "Firma", "Dialog GmbH");
-            ClientContext.Enter(provider, "PLZ", "12345");
+            await ClientContext.EnterAsync(provider, "SAP_Kundennummer", "4711");
+            await ClientContext.EnterAsync(provider, "Firma", "Dialog GmbH");
+            await ClientContext.EnterAsync(provider, "PLZ", "12345");
             await ClientContext.ChooseAsync(provider, "Produktkategorie", 1);
             await ClientContext.ChooseAsync(provider, "SubBranche", 1);
             await ClientContext.ChooseAsync(provider, "Manuell_Klassifizierung", Klassifizierung.einheitlich_manuell);
@@ -202,7 +202,7 @@ namespace Processcostv3.Tests
 
             var model = (await client.GetFromJsonAsync<Result<AddEditProjectsCommand>>($"{ApiRoutes.Projects}/{id}")).Data;
             (provider, dialog) = await ctx.ShowAsync<AddEditProjectsModal>(new DialogParameters { { nameof(AddEditProjectsModal.AddEditProjectModel), model } });
-            ClientContext.Enter(provider, "Firma", "Dialog AG");
+            await ClientContext.EnterAsync(provider, "Firma", "Dialog AG");
             await ClientContext.SubmitAsync(provider, "Update");
             Assert.False((await dialog.Result.WaitAsync(ClientContext.Wait)).Canceled);
 
@@ -221,8 +221,8 @@ namespace Processcostv3.Tests
             var model = new AddEditSystemkomponenteCommand { Version = 1, AutomatenArtenId = 1, SystemkomponentenArtenId = 1 };
             var (provider, dialog) = await ctx.ShowAsync<AddEditSystemkomponentenModal>(new DialogParameters { { nameof(AddEditSystemkomponentenModal.AddEditSystemkomponentenModel), model } });
 
-            ClientContext.Enter(provider, "Name", "Dialogregal");
-            ClientContext.Enter(provider, "DefaultPrice", "12");
+            await ClientContext.EnterAsync(provider, "Name", "Dialogregal");
+            await ClientContext.EnterAsync(provider, "DefaultPrice", "12");
             await ClientContext.SubmitAsync(provider, "Save");
 
             Assert.False((await dialog.Result.WaitAsync(ClientContext.Wait)).Canceled);
