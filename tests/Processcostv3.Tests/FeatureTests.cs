@@ -5,6 +5,7 @@ using Processcostv3.Application.Features.Project.Queries.GetAll;
 using Processcostv3.Application.Features.Project.Queries.GetById;
 using Processcostv3.Application.Features.ProjectSyskomp.Commands.AddEdit;
 using Processcostv3.Application.Features.ProjectSyskomp.Commands.Delete;
+using Processcostv3.Application.Features.PSKomp.Commands;
 using Processcostv3.Application.Features.ProjectSyskomp.Queries.GetAll;
 using Processcostv3.Application.Features.ProjectSyskomp.Queries.GetById;
 using Processcostv3.Application.Features.SubBranche.Commands.AddEdit;
@@ -16,8 +17,10 @@ using Processcostv3.Application.Features.Systemkomponente.Queries.GetAll;
 using Processcostv3.Application.Features.Systemkomponente.Queries.GetAllN1;
 using Processcostv3.Application.Features.Systemkomponente.Queries.GetById;
 using Processcostv3.Application.Features.SystemkomponentenArt.Commands.AddEdit;
+using Processcostv3.Application.Features.SystemkomponentenArt.Commands.Delete;
 using Processcostv3.Application.Features.SystemkomponentenArt.Queries.GetAll;
 using Processcostv3.Application.Features.VkOrg.Commands.AddEdit;
+using Processcostv3.Application.Features.VkOrg.Commands.Delete;
 using Processcostv3.Application.Features.VkOrg.Queries.GetAll;
 using Processcostv3.Application.Features.HourlyRate.Queries.GetAll;
 using Processcostv3.Application.Interfaces.Services;
@@ -111,6 +114,7 @@ namespace Processcostv3.Tests
             Assert.Contains((await _server.Send(new GetAllProjectSyskompQuery())).Data, p => p.Id == saved.Data);
 
             Assert.True((await _server.Send(new DeleteProjectSyskompCommand { Id = saved.Data })).Succeeded);
+            Assert.DoesNotContain((await _server.Send(new GetAllProjectSyskompQuery())).Data, p => p.Id == saved.Data);
             var unknown = await _server.Send(new DeleteProjectSyskompCommand { Id = saved.Data });
             Assert.Equal("ProjectSyskomps Not Found!", unknown.Messages.Single());
         }
@@ -153,7 +157,7 @@ namespace Processcostv3.Tests
         }
 
         [Fact]
-        public async Task SystemkomponentenArt_and_VkOrg_saved_show_in_their_cached_lists()
+        public async Task SystemkomponentenArt_and_VkOrg_saved_and_deleted_show_in_their_cached_lists()
         {
             Assert.NotEmpty((await _server.Send(new GetAllSystemkomponentenArtenQuery())).Data);
             Assert.NotEmpty((await _server.Send(new GetAllVkOrgQuery())).Data);
@@ -163,6 +167,11 @@ namespace Processcostv3.Tests
 
             Assert.Contains((await _server.Send(new GetAllSystemkomponentenArtenQuery())).Data, a => a.Id == art.Data && a.Name == "Neue Art");
             Assert.Contains((await _server.Send(new GetAllVkOrgQuery())).Data, o => o.Id == org.Data && o.vkOrgName == "Neue Org");
+
+            Assert.True((await _server.Send(new DeleteSystemkomponentenArtCommand { Id = art.Data })).Succeeded);
+            Assert.True((await _server.Send(new DeleteVkOrgCDommands { Id = org.Data })).Succeeded);
+            Assert.DoesNotContain((await _server.Send(new GetAllSystemkomponentenArtenQuery())).Data, a => a.Id == art.Data);
+            Assert.DoesNotContain((await _server.Send(new GetAllVkOrgQuery())).Data, o => o.Id == org.Data);
         }
 
         [Fact]
@@ -178,6 +187,10 @@ namespace Processcostv3.Tests
             Assert.Equal(2.5m, links.Single().Value);
 
             await service.RemoveAssociationAsync(projectId, 47);
+            Assert.DoesNotContain((await service.GetAllAsync()).Data, l => l.ProjectId == projectId);
+
+            await service.CreateAssociationAsync(projectId, 48, 1m);
+            Assert.True(await _server.Send(new DeletePSKompCommand(projectId, 48)));
             Assert.DoesNotContain((await service.GetAllAsync()).Data, l => l.ProjectId == projectId);
         }
     }

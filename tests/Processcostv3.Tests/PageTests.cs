@@ -18,7 +18,9 @@ using Processcostv3.Domain.Enums;
 using Processcostv3.Infrastructure.Models.Identity;
 using Processcostv3.Shared.Constants.Routes;
 using Processcostv3.Shared.Wrapper;
+using System;
 using System.Linq;
+using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using System.Threading.Tasks;
@@ -48,6 +50,16 @@ namespace Processcostv3.Tests
         private async Task<ClientContext> SignedInAsync()
         {
             return new ClientContext(_server, await _server.GetTokenAsync());
+        }
+
+        /// <summary>
+        /// Changes a saved project as its edit dialog does: reads its model, changes it and posts it.
+        /// </summary>
+        private static async Task UpdateProjectAsync(HttpClient client, int id, Action<AddEditProjectsCommand> change)
+        {
+            var model = (await client.GetFromJsonAsync<Result<AddEditProjectsCommand>>($"{ApiRoutes.Projects}/{id}")).Data;
+            change(model);
+            await client.PostAsJsonAsync(ApiRoutes.Projects, model);
         }
 
         private static string Row<T>(IRenderedComponent<T> cut, string label)
@@ -80,6 +92,22 @@ namespace Processcostv3.Tests
                 await charts.InvokeAsync(() => charts.FindAll(".mud-tab").First(t => t.TextContent.Trim() == tab).ClickAsync(new()));
                 charts.WaitForAssertion(() => Assert.Contains(saving, charts.FindAll("text.donut-inner-text").Select(t => t.TextContent.Trim())));
             }
+        }
+
+        [Fact]
+        public async Task Charts_of_an_unknown_project_shows_empty_details_and_few_orders_give_no_time_saving()
+        {
+            await using var ctx = await SignedInAsync();
+            var client = await _server.CreateSignedInClientAsync();
+            var id = await ClientContext.CreateProjectAsync(client, PerBes.Monat);
+            // Two step minutes for 20 orders are 40 minutes, below one hour.
+            await UpdateProjectAsync(client, id, p => p.Manuell_Bestellung = 20);
+
+            Assert.Equal(0m, ctx.RenderLoaded<ChartsPage>(p => p.Add(c => c.prodID, id)).Instance.GetDetails2().timeDifPercent);
+            await using var unknown = await SignedInAsync();
+            var empty = unknown.RenderLoaded<ChartsPage>(p => p.Add(c => c.prodID, int.MaxValue));
+            Assert.Equal(0m, empty.Instance.GetDetails2().ProCost);
+            empty.WaitForAssertion(() => Assert.NotEmpty(empty.FindAll("text.donut-inner-text")));
         }
 
         [Theory]
@@ -148,31 +176,64 @@ namespace Processcostv3.Tests
             await using var ctx = await SignedInAsync();
             var client = await _server.CreateSignedInClientAsync();
             var id = await ClientContext.CreateProjectAsync(client, PerBes.Monat);
+            // Master data and three goods-receipt steps at their own rates; the rates of the
+            // second supplier selection and of goods acceptance stay 0.
+            await UpdateProjectAsync(client, id, p =>
+            {
+                p.DpBStammdatenpflege = p.DpBWarepruefen = p.DpBWareverbuchen = p.DpBWareeinver = 1m;
+                p.SmStammdatenpflege = p.SmWarepruefen = p.SmWareverbuchen = p.SmWareeinver = 60m;
+            });
 
             var overview = ctx.RenderLoaded<OverviewPage>(p => p.Add(o => o.prodID, id));
 
+            Assert.Contains(60m.ToString("C"), Row(overview, "Summe Lieferantenauswahl"));
             Assert.Contains(60m.ToString("C"), Row(overview, "Summe Bestellung"));
+            Assert.Contains(180m.ToString("C"), Row(overview, "Summe Wareneingang"));
             Assert.Contains(60m.ToString("C"), Row(overview, "Summe Rechnung"));
-            Assert.Contains(120m.ToString("C"), Row(overview, "Prozesskosten der Beschaffung"));
+            Assert.Contains(360m.ToString("C"), Row(overview, "Prozesskosten der Beschaffung"));
         }
 
         [Fact]
-        public async Task SysProj_save_adds_the_ticked_link_with_its_quantity_and_removes_the_unticked()
+        public async Task SysProj_save_adds_the_ticked_link_at_its_price_updates_a_changed_quantity_and_removes_the_unticked()
         {
             await using var ctx = await SignedInAsync();
             var client = await _server.CreateSignedInClientAsync();
-            var id = await ClientContext.CreateProjectAsync(client, PerBes.Monat, (47, 1m));
+            var id = await ClientContext.CreateProjectAsync(client, PerBes.Monat, (47, 1m), (59, 2m));
+            // A second editable row on the devices card.
+            var extra = new AddEditSystemkomponenteCommand { Name = "Zusatzmenge", Version = 1, AutomatenArtenId = 3, SystemkomponentenArtenId = 6 };
+            var extraId = (await (await client.PostAsJsonAsync(ApiRoutes.Systemkomponente, extra)).Content.ReadFromJsonAsync<Result<int>>()).Data;
             var page = ctx.RenderLoaded<SysProjPage>(p => p.Add(s => s.prodID, id));
             IElement Box(string name) => page.FindAll("label.mud-checkbox").First(l => l.TextContent.Trim() == name);
 
             await page.InvokeAsync(() => Box("Handlesegerät bis 2").QuerySelector("input").ChangeAsync(false));
-            await page.InvokeAsync(() => Box("Menge").QuerySelector("input").ChangeAsync(true));
+            await page.InvokeAsync(() => Box("Zubehör").QuerySelector("input").ChangeAsync(true));
             await page.InvokeAsync(() => Box("Menge").Closest(".mud-paper").QuerySelector("input.mud-input-slot").ChangeAsync("3"));
+            await page.InvokeAsync(() => Box("Zusatzmenge").Closest(".mud-paper").QuerySelector("input.mud-input-slot").ChangeAsync("4"));
             await ClientContext.SubmitAsync(page, "Save");
 
-            var link = (await _server.Send(new GetAllPSKompQuery())).Data.Single(l => l.ProjectId == id);
-            Assert.Equal(59, link.SystemkomponentenId);
-            Assert.Equal(3m, link.Value);
+            // Zubehör (99) has no stored row and is added at its catalog price 75; a quantity typed
+            // into a row ticks that row.
+            var links = (await _server.Send(new GetAllPSKompQuery())).Data.Where(l => l.ProjectId == id).OrderBy(l => l.SystemkomponentenId);
+            Assert.Equal(new[] { (59, 3m), (99, 75m), (extraId, 4m) }, links.Select(l => (l.SystemkomponentenId, l.Value)));
+        }
+
+        [Fact]
+        public async Task SysProj_of_an_unknown_project_shows_no_cards_and_the_project_dialog_opens_without_a_postal_code()
+        {
+            await using var ctx = await SignedInAsync();
+            var client = await _server.CreateSignedInClientAsync();
+            var id = await ClientContext.CreateProjectAsync(client, PerBes.Monat);
+            await UpdateProjectAsync(client, id, p => p.Man_PLZ = null);
+
+            await using var unknown = await SignedInAsync();
+            Assert.Empty(unknown.RenderLoaded<SysProjPage>(p => p.Add(s => s.prodID, int.MaxValue)).FindAll("label.mud-checkbox"));
+
+            ctx.Render<MudPopoverProvider>();
+            var provider = ctx.Render<MudDialogProvider>();
+            var page = ctx.RenderLoaded<SysProjPage>(p => p.Add(s => s.prodID, id));
+            // The click waits for the dialog to close, so it is not awaited.
+            _ = page.InvokeAsync(() => page.FindAll("button").First(b => b.TextContent.Trim() == "Project").ClickAsync(new()));
+            provider.WaitForAssertion(() => Assert.Contains(provider.FindAll("label"), l => l.TextContent.Trim() == "PLZ"), ClientContext.Wait);
         }
 
         [Fact]
@@ -185,6 +246,8 @@ namespace Processcostv3.Tests
             await ClientContext.EnterAsync(provider, "Firma", "Dialog GmbH");
             await ClientContext.EnterAsync(provider, "PLZ", "12345");
             await ClientContext.ChooseAsync(provider, "Produktkategorie", 1);
+            await ClientContext.ChooseAsync(provider, "SubBranche", 2);
+            await ClientContext.ChooseAsync(provider, "Branche", 3);
             await ClientContext.ChooseAsync(provider, "SubBranche", 1);
             await ClientContext.ChooseAsync(provider, "Manuell_Klassifizierung", Klassifizierung.einheitlich_manuell);
             await ClientContext.SubmitAsync(provider, "Save");
@@ -194,6 +257,7 @@ namespace Processcostv3.Tests
             var id = int.Parse(ctx.Services.GetRequiredService<NavigationManager>().Uri.Split('/').Last());
             var project = (await _server.Send(new GetProjectsByIdQuery { Id = id })).Data;
             Assert.Equal("Dialog GmbH", project.Company);
+            // The change of the SubBranche cleared the Branche chosen before, so the default is saved.
             Assert.Equal(28, project.BrancheId);
             // Step time of the classification (EMValue 6) and the hourly default of part 1 (45).
             Assert.Equal(6m, project.DpBBedarfsermittlung);

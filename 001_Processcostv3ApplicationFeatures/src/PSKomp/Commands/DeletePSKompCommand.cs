@@ -9,6 +9,11 @@ namespace Processcostv3.Application.Features.PSKomp.Commands
     {
         public int ProjectId { get; }
         public int SystemkomponentenId { get; }
+        public DeletePSKompCommand(int projectId, int systemkomponentenId)
+        {
+            ProjectId = projectId;
+            SystemkomponentenId = systemkomponentenId;
+        }
     }
 
     /// <summary>

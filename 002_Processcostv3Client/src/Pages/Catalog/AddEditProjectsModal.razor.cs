@@ -228,16 +228,16 @@ public partial class AddEditProjectsModal : ComponentBase
 
         AddRowStack(builder, row =>
         {
-            AddIdSelect(row, "SubBranche", AddEditProjectModel.SubBrancheId, value => AddEditProjectModel.SubBrancheId = value,
-                "Select Branche", _subBranches, item => item.Id, item => item.SubBrancheName);
+            AddIdSelect(row, "SubBranche", AddEditProjectModel.SubBrancheId, value => { AddEditProjectModel.SubBrancheId = value; AddEditProjectModel.BrancheId = 0; },
+                "Select SubBranche", _subBranches, item => item.Id, item => item.SubBrancheName);
             // The Branche select appears only after a SubBranche is chosen and at least one
-            // Branche belongs to it. When the SubBranche changes, BrancheId is not reset here, so
-            // it can keep a Branche from the earlier SubBranche.
+            // Branche belongs to it. A change of the SubBranche clears BrancheId, so no Branche of
+            // the earlier SubBranche is kept.
             if (AddEditProjectModel.SubBrancheId != 0 && _branches.Any(p => p.SubBrancheId == AddEditProjectModel.SubBrancheId))
             {
                 // Offers only the Branches whose SubBrancheId matches the current selection.
                 AddGridItem(row, 6, cell => AddIdSelect(cell, "Branche", AddEditProjectModel.BrancheId, value => AddEditProjectModel.BrancheId = value,
-                    "Select SubBranche", _branches.Where(branch => branch.SubBrancheId == AddEditProjectModel.SubBrancheId), branch => branch.Id, branch => branch.BrancheName));
+                    "Select Branche", _branches.Where(branch => branch.SubBrancheId == AddEditProjectModel.SubBrancheId), branch => branch.Id, branch => branch.BrancheName));
             }
         });
 

@@ -68,20 +68,20 @@ namespace Processcostv3.Client.Shared.Components
         bool IsSpecificDevice(GetAllSystemkomponentenArtenResponse device) => device.Id == SpecificDeviceId;
 
         /// <summary>
-        /// Handles quantity input from every editable field on the highlighted card. Whichever
-        /// component row raised it, the value is stored under key 59, not under that row's own id.
-        /// A value above zero leaves entry 59 ticked. Zero leaves the tick as it was, so clearing
-        /// the quantity does not untick it. Both dictionaries must already hold prodId and key 59,
-        /// or the indexers throw KeyNotFoundException.
+        /// Handles quantity input from every editable field on the highlighted card. The value is
+        /// stored under the id of the component row that raised it. A value above zero leaves that
+        /// entry ticked. Zero leaves the tick as it was, so clearing the quantity does not untick
+        /// it. Both dictionaries must already hold prodId and the row's id, or the indexers throw
+        /// KeyNotFoundException.
         /// </summary>
-        void HandleInputCB59(decimal value)
+        void HandleInputCB59(int syskompId, decimal value)
         {
             if (value > 0)
             {
-                itemPSKomp3[prodId][59] = false;
-                itemPSKomp3[prodId][59] = true;
+                itemPSKomp3[prodId][syskompId] = false;
+                itemPSKomp3[prodId][syskompId] = true;
             }
-            itemPSKompValue[prodId][59] = value;
+            itemPSKompValue[prodId][syskompId] = value;
             StateHasChanged();
         }
 
@@ -233,11 +233,11 @@ namespace Processcostv3.Client.Shared.Components
                         return;
                     }
 
-                    // The editable field sends its input to HandleInputCB59, so the value is
-                    // written under key 59 rather than syskomp.Id.
+                    // The editable field sends its input to HandleInputCB59 with the row's id, so
+                    // the value is written under syskomp.Id.
                     valuePaper.OpenComponent<MudNumericField<decimal>>(55);
                     valuePaper.AddAttribute(56, "Value", itemPSKompValue[prodId][syskomp.Id]);
-                    valuePaper.AddAttribute(57, "ValueChanged", EventCallback.Factory.Create<decimal>(this, HandleInputCB59));
+                    valuePaper.AddAttribute(57, "ValueChanged", EventCallback.Factory.Create<decimal>(this, value => HandleInputCB59(syskomp.Id, value)));
                     valuePaper.AddAttribute(58, "Class", "mudtextfieldnolabel right");
                     valuePaper.AddAttribute(59, "HideSpinButtons", true);
                     valuePaper.AddAttribute(60, "Min", 0m);

@@ -26,8 +26,8 @@ namespace Processcostv3.Application.Features.ProjectSyskomp.Commands.Delete
         }
         /// <summary>
         /// An unknown key returns a failed Result and writes nothing. On success, the Result
-        /// carries the deleted key. This handler does not touch the "all-projectsyskomp" cache
-        /// entry, so the full list can still include the deleted link until that entry goes.
+        /// carries the deleted key and the "all-projectsyskomp" cache entry is removed, so the full
+        /// list no longer includes the deleted link.
         /// </summary>
         public async Task<Result<int>> Handle(DeleteProjectSyskompCommand command, CancellationToken cancellationToken)
         {
@@ -35,7 +35,7 @@ namespace Processcostv3.Application.Features.ProjectSyskomp.Commands.Delete
             if (objitm != null)
             {
                 await _unitOfWork.Repository<Domain.Entities.Catalog.ProjectSyskomps>().DeleteAsync(objitm);
-                await _unitOfWork.Commit(cancellationToken);
+                await _unitOfWork.CommitAndRemoveCache(cancellationToken, "all-projectsyskomp");
                 return await Result<int>.SuccessAsync(objitm.Id, _Localizer["ProjectSyskomps Deleted"]);
             }
             else

@@ -31,9 +31,8 @@ namespace  Processcostv3.Application.Features.SystemkomponentenArt.Commands.Dele
                 // Deletion is staged on the unit of work and only reaches the database with the
                 // Commit below.
                 await _unitOfWork.Repository<SystemkomponentenArten>().DeleteAsync(systemkomponentenArt);
-                // Plain Commit, not CommitAndRemoveCache, so no cache key is cleared by this
-                // delete.
-                await _unitOfWork.Commit(cancellationToken);
+                // Clears the cached list in the same step, so the deleted kind leaves it.
+                await _unitOfWork.CommitAndRemoveCache(cancellationToken, SystemkomponentenArtCacheKey.GetAllCacheKey);
                 return await Result<int>.SuccessAsync(systemkomponentenArt.Id, _Localizer["SystemkomponentenArt Deleted"]);
             } else {
                 return await Result<int>.FailAsync(_Localizer["SystemkomponentenArt Not Found!"]);

@@ -39,8 +39,8 @@ namespace Processcostv3.Application.Features.VkOrg.Commands.Delete
             if (vkOrg != null)
             {
                 await _unitOfWork.Repository<Domain.Entities.Catalog.vkORG>().DeleteAsync(vkOrg);
-                // Uses a plain Commit, so no cache key is passed with this write.
-                await _unitOfWork.Commit(cancellationToken);
+                // Clears the cached list, so the deleted organisation leaves it.
+                await _unitOfWork.CommitAndRemoveCache(cancellationToken, VkOrgCacheKey.GetAllCacheKey);
                 // The id is read from the entity that was just deleted, so it always equals
                 // command.Id.
                 return await Result<int>.SuccessAsync(vkOrg.Id, _Localizer["Organisation Deleted"]);

@@ -145,10 +145,9 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
         {
             try
             {
-                // If no project matches prodID, or _projects was never set because the load
-                // failed, this throws. The catch below then rethrows it as
-                // InvalidOperationException.
-                string createdBy = _projects.FirstOrDefault(item => item.Id == prodID).CreatedBy;
+                // If no project matches prodID, or the load failed and _projects is empty, there is
+                // no creator and vkOrg stays unchanged.
+                string createdBy = _projects.FirstOrDefault(item => item.Id == prodID)?.CreatedBy;
                 if (createdBy != null && createdBy.Any())
                 {
                     IResult<UserResponse> response = await _userManager.GetAsync(createdBy);
@@ -219,8 +218,9 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
 
         public Details GetDetails2()
         {
-            // get the item from the list you want
-            Details details = new Details();
+            // get the item from the list you want. An unknown project gets zero pies, so the
+            // charts draw empty.
+            Details details = new Details { iStoragePie = new double[2], RFIDPie = new double[2], iStorageRFIDPie = new double[2], SECOPie = new double[2] };
 
             // Finds the project by id among all loaded projects, not in the single-project search
             // result.
@@ -413,7 +413,7 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
                             Id = project.Id,
                             SAP_Kundennummer = project.SAP_Kundennummer,
                             Company = project.Company,
-                            Man_PLZ = project.Man_PLZ.Value,
+                            Man_PLZ = project.Man_PLZ,
                             Man_Unternehmensgroesse = project.Man_Unternehmensgroesse,
                             ProduktkategorieId = project.ProduktkategorieId,
                             BrancheId = project.BrancheId,
@@ -795,7 +795,7 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
 
             // StammdatenpflegeSumme
             decimal[] zwpu13 = { item.DpBStammdatenpflege.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmLieferantenauswahlZwei) };
+                GetDataTeil2(item.SmStammdatenpflege) };
             
             var stammdatenpflegeSumme = CalculateMultiplicationSum(zwpu13);
 
@@ -855,19 +855,19 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
 
             // WarepruefenSumme
             decimal[] zwpu23 = { item.DpBWarepruefen.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmWarenannahme) };
+                GetDataTeil2(item.SmWarepruefen) };
             
             var warepruefenSumme = CalculateMultiplicationSum(zwpu23);
 
             // WareverbuchenSumme
             decimal[] zwpu24 = { item.DpBWareverbuchen.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmWarenannahme) };
+                GetDataTeil2(item.SmWareverbuchen) };
             
             var wareverbuchenSumme = CalculateMultiplicationSum(zwpu24);
 
             // WareeinverSumme
             decimal[] zwpu25 = { item.DpBWareeinver.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmWarenannahme) };
+                GetDataTeil2(item.SmWareeinver) };
             
             var wareeinverSumme = CalculateMultiplicationSum(zwpu25);
 
@@ -1036,8 +1036,8 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
 
             var timeDif = foreignTime - fenlaviaTime;
             // Integer arithmetic truncates at every step. For example, 10.9 and 3.2 become 10 and
-            // 3, so 700 / 10 = 70. A foreignTime below 1 makes the divisor 0 and throws.
-            var timeDifPercent = ((int)foreignTime - (int)fenlaviaTime) * 100 / (int)foreignTime;
+            // 3, so 700 / 10 = 70. A foreignTime below 1 truncates to 0 and gives 0 percent.
+            var timeDifPercent = (int)foreignTime == 0 ? 0 : ((int)foreignTime - (int)fenlaviaTime) * 100 / (int)foreignTime;
 
             // Each pie holds the variant's cost first and the current proCost second. The chart
             // page relies on that order.

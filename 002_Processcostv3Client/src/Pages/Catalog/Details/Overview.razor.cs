@@ -95,16 +95,15 @@ namespace Processcostv3.Client.Pages.Catalog.Details
 
 
         /// <summary>
-        /// If the call does not succeed, _projects keeps its previous contents. On the first load
-        /// that is the empty list, and GetDetails2 then returns an empty Details, so every cell
-        /// shows zeros.
+        /// If the call does not succeed, its messages show as errors and _projects keeps its
+        /// previous contents. On the first load that is the empty list, and GetDetails2 then
+        /// returns an empty Details, so every cell shows zeros.
         /// </summary>
         private async Task LoadProjectsAsync()
         {
            
-            // This value is overwritten below before any await-free render can observe it. The
-            // caller sets the final state.
-            _loaded = true;
+            // The progress bar shows while the fetch runs. The caller sets the final state.
+            _loaded = false;
 
             #region test Fluss von Daten
 
@@ -113,6 +112,13 @@ namespace Processcostv3.Client.Pages.Catalog.Details
             if (result.Succeeded)
             {
                 _projects = result.Data;
+            }
+            else
+            {
+                foreach (var message in result.Messages)
+                {
+                    _snackBar.Add(message, Severity.Error);
+                }
             }
 
             #endregion test Fluss von Daten
@@ -225,7 +231,7 @@ namespace Processcostv3.Client.Pages.Catalog.Details
 			decimal angebotSum = CalculateMultiplicationSum(SafeGetValue(item.DpBAngebot), (decimal)item.Manuell_Bestellung, GetDataTeil2((decimal)item.SmAngebot));
 			decimal angebotspruefungSum = CalculateMultiplicationSum(SafeGetValue(item.DpBAngebotspruefung), (decimal)item.Manuell_Bestellung, GetDataTeil2((decimal)item.SmAngebotspruefung));
 			decimal lieferantenauswahlZweiSum = CalculateMultiplicationSum(SafeGetValue(item.DpBLieferantenauswahlZwei), (decimal)item.Manuell_Bestellung, GetDataTeil2((decimal)item.SmLieferantenauswahlZwei));
-			decimal stammdatenpflegeSum = CalculateMultiplicationSum(SafeGetValue(item.DpBStammdatenpflege), (decimal)item.Manuell_Bestellung, GetDataTeil2((decimal)item.SmLieferantenauswahlZwei));
+			decimal stammdatenpflegeSum = CalculateMultiplicationSum(SafeGetValue(item.DpBStammdatenpflege), (decimal)item.Manuell_Bestellung, GetDataTeil2((decimal)item.SmStammdatenpflege));
 
 			// Minutes-per-order subtotal for the six supplier-selection steps. Every value must be
 			// non-null because of the direct casts.
@@ -244,9 +250,9 @@ namespace Processcostv3.Client.Pages.Catalog.Details
 			decimal bestellungTotalSum = CalculateSum(bestSum, bestversendenSum, auftragsbestaetigungSum, bestellueberwachungSum);
 
 			decimal warenannahmeSum = CalculateMultiplicationSum(SafeGetValue(item.DpBWarenannahme), (decimal)item.Manuell_Bestellung, GetDataTeil2((decimal)item.SmWarenannahme));
-			decimal warepruefenSum = CalculateMultiplicationSum(SafeGetValue(item.DpBWarepruefen), (decimal)item.Manuell_Bestellung, GetDataTeil2((decimal)item.SmWarenannahme));
-			decimal wareverbuchenSum = CalculateMultiplicationSum(SafeGetValue(item.DpBWareverbuchen), (decimal)item.Manuell_Bestellung, GetDataTeil2((decimal)item.SmWarenannahme));
-			decimal wareeinverSum = CalculateMultiplicationSum(SafeGetValue(item.DpBWareeinver), (decimal)item.Manuell_Bestellung, GetDataTeil2((decimal)item.SmWarenannahme));
+			decimal warepruefenSum = CalculateMultiplicationSum(SafeGetValue(item.DpBWarepruefen), (decimal)item.Manuell_Bestellung, GetDataTeil2((decimal)item.SmWarepruefen));
+			decimal wareverbuchenSum = CalculateMultiplicationSum(SafeGetValue(item.DpBWareverbuchen), (decimal)item.Manuell_Bestellung, GetDataTeil2((decimal)item.SmWareverbuchen));
+			decimal wareeinverSum = CalculateMultiplicationSum(SafeGetValue(item.DpBWareeinver), (decimal)item.Manuell_Bestellung, GetDataTeil2((decimal)item.SmWareeinver));
 
 			// Minutes-per-order subtotal for the four goods-receipt steps.
 			decimal wareneingangDpBSum = CalculateSum((decimal)item.DpBWarenannahme, (decimal)item.DpBWarepruefen, (decimal)item.DpBWareverbuchen, (decimal)item.DpBWareeinver);
@@ -349,7 +355,7 @@ namespace Processcostv3.Client.Pages.Catalog.Details
                 LiefASUM = lieferantenauswahlZweiSum,
 
                 StammDatDpB = (decimal)item.DpBStammdatenpflege,
-                StammDatCostPerMinute = GetDataTeil2((decimal)item.SmLieferantenauswahlZwei),
+                StammDatCostPerMinute = GetDataTeil2((decimal)item.SmStammdatenpflege),
                 StammDatSUM = stammdatenpflegeSum,
 
                 LiefDpBSum = lieferantDpBSum,
@@ -379,15 +385,15 @@ namespace Processcostv3.Client.Pages.Catalog.Details
                 WAnSUM = warenannahmeSum,
 
                 WPrDpB = (decimal)item.DpBWarepruefen,
-                WPrCostPerMinute = GetDataTeil2((decimal)item.SmWarenannahme),
+                WPrCostPerMinute = GetDataTeil2((decimal)item.SmWarepruefen),
                 WPrSUM = warepruefenSum,
 
                 WVbDpB = (decimal)item.DpBWareverbuchen,
-                WVbCostPerMinute = GetDataTeil2((decimal)item.SmWarenannahme),
+                WVbCostPerMinute = GetDataTeil2((decimal)item.SmWareverbuchen),
                 WVbSUM = wareverbuchenSum,
 
                 WevDpB = (decimal)item.DpBWareeinver,
-                WevCostPerMinute = GetDataTeil2((decimal)item.SmWarenannahme),
+                WevCostPerMinute = GetDataTeil2((decimal)item.SmWareeinver),
                 WevSUM = wareeinverSum,
 
                 WarenDpBSum = wareneingangDpBSum,
@@ -548,7 +554,7 @@ namespace Processcostv3.Client.Pages.Catalog.Details
                         Id = project.Id,
                         SAP_Kundennummer = project.SAP_Kundennummer,
                         Company = project.Company,
-                        Man_PLZ = (int)project.Man_PLZ,
+                        Man_PLZ = project.Man_PLZ,
                         Man_Unternehmensgroesse = project.Man_Unternehmensgroesse,
                         ProduktkategorieId = project.ProduktkategorieId,
                         BrancheId = project.BrancheId,

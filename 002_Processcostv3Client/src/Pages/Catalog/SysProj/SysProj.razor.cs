@@ -161,8 +161,8 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
             await LoadPSKompValues();
             await LoadAutomatenArtenAsync();
             // Both maps are keyed project id, then component id. They get an entry only if prodID
-            // appears in _projects. If it does not, DeviceValueAsync's indexer on
-            // itemPSKompValue[projectId] throws KeyNotFoundException.
+            // appears in _projects. If it does not, DeviceValueAsync sets nothing and the page shows
+            // no component cards.
             LoadDictonary();
             LoadDictonary2();
             LoadValueList();
@@ -372,10 +372,12 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
                         // Inside this branch the checkbox value is always true, so this line never
                         // adds anything. Removals are done by the uncheckedItems loop below.
                         if (checkboxValue == false && psKompResponseExist == true) { SysToRemove.Add(new PSkomp { ProjectId = prodID, SystemkomponentenId = itemSys, Value = kompvalue }); }
-                        // Only components that are newly checked get added. A component that was
-                        // checked already keeps its stored Value, even if the price shown has
-                        // changed since.
-                        if (checkboxValue == true && psKompResponseExist == false) { SysToAdd.Add(new PSkomp { ProjectId = prodID, SystemkomponentenId = itemSys, Value = kompvalue }); }
+                        // A stored component whose price has changed is removed and then added
+                        // again with the new Value.
+                        bool valueChanged = psKompResponseExist && _psKompResponse.First(p => p.ProjectId == prodID && p.SystemkomponentenId == itemSys).Value != kompvalue;
+                        if (valueChanged) { SysToRemove.Add(new PSkomp { ProjectId = prodID, SystemkomponentenId = itemSys, Value = kompvalue }); }
+                        // Components that are newly checked, or whose price has changed, get added.
+                        if (checkboxValue == true && (psKompResponseExist == false || valueChanged)) { SysToAdd.Add(new PSkomp { ProjectId = prodID, SystemkomponentenId = itemSys, Value = kompvalue }); }
 
                     }
 
@@ -396,42 +398,68 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
             }
 
             var count = 0;
+            var deleteCount = 0;
             var deleteTotal = uncheckedItems.Count;
             var removeTotal = SysToRemove.Count;
             // Every unchecked component is visited, but a delete is sent only for components that
-            // already had a stored row. The info message counts all unchecked items, not the
-            // deletes actually sent. For example, 30 unchecked components with 2 stored rows send
-            // 2 deletes and report "30 Items updated!".
+            // already had a stored row. The info message counts the deletes that succeeded. For
+            // example, 30 unchecked components with 2 stored rows send 2 deletes and report
+            // "2 Items updated!".
             foreach (var data in uncheckedItems)
             {
                 var exists = _psKompResponse.Any(p => p.ProjectId == data.ProjectId && p.SystemkomponentenId == data.SystemkomponentenId);
                 if (exists)
                 {
                     var deleteCommand = new RemovePSKompCommands(data.ProjectId, data.SystemkomponentenId);
-                    // The delete result is not checked, so a failed delete gives no error message.
-                    await PSKompManager.DeleteAsync(deleteCommand);
+                    var deleteResponse = await PSKompManager.DeleteAsync(deleteCommand);
+                    if (deleteResponse.Succeeded)
+                    {
+                        deleteCount++;
+                    }
+                    else
+                    {
+                        foreach (var message in deleteResponse.Messages)
+                        {
+                            _snackBar.Add(message, Severity.Error);
+                        }
+                    }
                 }
                 count++;
                 // The message appears once, after the last item. With no unchecked items the loop
                 // body never runs, so no message is shown.
                 if (count == uncheckedItems.Count)
                 {
-                    _snackBar.Add($"{uncheckedItems.Count.ToString()} Items updated!", Severity.Info);
+                    _snackBar.Add($"{deleteCount.ToString()} Items updated!", Severity.Info);
                 }
+            }
+
+            foreach (var data in SysToRemove)
+            {
+                await PSKompManager.DeleteAsync(new RemovePSKompCommands(data.ProjectId, data.SystemkomponentenId));
             }
 
             int AddCount = 0;
             int AddTotal = SysToAdd.Count;
-            // Adds are sent one at a time after all deletes. The add results are not checked
-            // either.
+            // Adds are sent one at a time after all deletes. A failed add shows its messages as
+            // errors and is not counted.
             foreach (var data in SysToAdd)
             {
 
                 var addCommand = new CreatePSKompCommands(data.ProjectId, data.SystemkomponentenId, data.Value);
-                await PSKompManager.SaveAsync(addCommand);
-                AddCount++;
-                // The success message appears once, on the final add. If nothing was added, it
-                // does not appear.
+                var addResponse = await PSKompManager.SaveAsync(addCommand);
+                if (addResponse.Succeeded)
+                {
+                    AddCount++;
+                }
+                else
+                {
+                    foreach (var message in addResponse.Messages)
+                    {
+                        _snackBar.Add(message, Severity.Error);
+                    }
+                }
+                // The success message appears once, after every add has succeeded. If nothing was
+                // added, or an add failed, it does not appear.
                 if (AddCount == AddTotal)
                 {
                     _snackBar.Add($"System component updated!", Severity.Success);
@@ -478,11 +506,15 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
 
         /// <summary>
         /// This sets the price for every catalog component. A stored row's Value comes first. Next,
-        /// for the device ids, a non-zero DefaultPrice is used. Otherwise the price is 0.1.
-        /// Non-device components without a stored row therefore show 0.1, not their DefaultPrice.
+        /// a non-zero DefaultPrice is used. Otherwise the price is 0.1. Without a map for
+        /// projectId, because the project was not loaded, nothing is set.
         /// </summary>
         public async Task DeviceValueAsync(int projectId)
         {
+            if (!itemPSKompValue.ContainsKey(projectId))
+            {
+                return;
+            }
 
             List<int> DevicesId = new List<int> { 47, 48, 49, 50, 51, 52, 53, 54, 55, 56 };
 
@@ -510,6 +542,11 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
                         kompvalue = syskomp.DefaultPrice;
                     }
                 }
+                else if (syskomp.DefaultPrice != 0)
+                {
+                    // Any other component keeps its non-zero DefaultPrice as well.
+                    kompvalue = syskomp.DefaultPrice;
+                }
                 // This requires itemPSKompValue to already hold a map for projectId, which is
                 // created by LoadDictonary2 or LoadValueList.
                 itemPSKompValue[projectId][syskomp.Id] = kompvalue;
@@ -535,7 +572,7 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
                         Id = project.Id,
                         SAP_Kundennummer = project.SAP_Kundennummer,
                         Company = project.Company,
-                        Man_PLZ = project.Man_PLZ.Value,
+                        Man_PLZ = project.Man_PLZ,
                         Man_Unternehmensgroesse = project.Man_Unternehmensgroesse,
                         ProduktkategorieId = project.ProduktkategorieId,
                         BrancheId = project.BrancheId,
