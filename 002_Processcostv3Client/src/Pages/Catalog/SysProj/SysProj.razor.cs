@@ -516,8 +516,6 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
                 return;
             }
 
-            List<int> DevicesId = new List<int> { 47, 48, 49, 50, 51, 52, 53, 54, 55, 56 };
-
             foreach (var syskomp in _systemkomponenten)
             {
                 decimal kompvalue = 0.1M;
@@ -533,18 +531,9 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
                         kompvalue = psKomp.Value;
                     }
                 }
-                else if (DevicesId.Contains(syskomp.Id))
-
-                {
-                    if (syskomp.DefaultPrice != 0)
-                    {
-                        // Use the device's DefaultPrice if it is not 0
-                        kompvalue = syskomp.DefaultPrice;
-                    }
-                }
                 else if (syskomp.DefaultPrice != 0)
                 {
-                    // Any other component keeps its non-zero DefaultPrice as well.
+                    // Use the component's DefaultPrice if it is not 0
                     kompvalue = syskomp.DefaultPrice;
                 }
                 // This requires itemPSKompValue to already hold a map for projectId, which is
