@@ -285,7 +285,7 @@ namespace Processcostv3.Client.Pages.Catalog
         /// with defVal 0, id 1 and org 2, the result is row 1's TeilDefValueRN. With defVal 85, the
         /// result is 85.
         /// </summary>
-        public decimal GetHouryValue(int id, decimal defVal)
+        public decimal GetHourlyValue(int id, decimal defVal)
         {
             decimal resultValue = 0;
             if (defVal == 0)
@@ -451,11 +451,11 @@ namespace Processcostv3.Client.Pages.Catalog
             AddEditProjectModel.DpBBedarfspruefung = GetDetailsNEEMDIValue("Teilprozess 1", "Bedarfsprüfung", value);
             AddEditProjectModel.DpBBedarfsfreigabe = GetDetailsNEEMDIValue("Teilprozess 1", "Bedarfsfreigabe", value);
 
-            AddEditProjectModel.SmBedarfsermittlung = GetHouryValue(1, AddEditProjectModel.TeilManValue1);
-            AddEditProjectModel.SmBestandspruefung = GetHouryValue(1, AddEditProjectModel.TeilManValue1);
-            AddEditProjectModel.SmBedarfsanfrage = GetHouryValue(1, AddEditProjectModel.TeilManValue1);
-            AddEditProjectModel.SmBedarfspruefung = GetHouryValue(1, AddEditProjectModel.TeilManValue1);
-            AddEditProjectModel.SmBedarfsfreigabe = GetHouryValue(1, AddEditProjectModel.TeilManValue1);
+            AddEditProjectModel.SmBedarfsermittlung = GetHourlyValue(1, AddEditProjectModel.TeilManValue1);
+            AddEditProjectModel.SmBestandspruefung = GetHourlyValue(1, AddEditProjectModel.TeilManValue1);
+            AddEditProjectModel.SmBedarfsanfrage = GetHourlyValue(1, AddEditProjectModel.TeilManValue1);
+            AddEditProjectModel.SmBedarfspruefung = GetHourlyValue(1, AddEditProjectModel.TeilManValue1);
+            AddEditProjectModel.SmBedarfsfreigabe = GetHourlyValue(1, AddEditProjectModel.TeilManValue1);
 
             AddEditProjectModel.DpBLieferantenauswahl = GetDetailsNEEMDIValue("Teilprozess 2", "Suche Lieferant", value);
             AddEditProjectModel.DpBAnfrage = GetDetailsNEEMDIValue("Teilprozess 2", "Anfrage erstellen", value);
@@ -464,32 +464,32 @@ namespace Processcostv3.Client.Pages.Catalog
             AddEditProjectModel.DpBLieferantenauswahlZwei = GetDetailsNEEMDIValue("Teilprozess 2", "Lieferantenauswahl", value);
             AddEditProjectModel.DpBStammdatenpflege = GetDetailsNEEMDIValue("Teilprozess 2", "Stammdatenpflege", value);
 
-            AddEditProjectModel.SmLieferantenauswahl = GetHouryValue(2, AddEditProjectModel.TeilManValue2);
-            AddEditProjectModel.SmAnfrage = GetHouryValue(2, AddEditProjectModel.TeilManValue2);
-            AddEditProjectModel.SmAngebotspruefung = GetHouryValue(2, AddEditProjectModel.TeilManValue2);
-            AddEditProjectModel.SmAngebot = GetHouryValue(2, AddEditProjectModel.TeilManValue2);
-            AddEditProjectModel.SmLieferantenauswahlZwei = GetHouryValue(2, AddEditProjectModel.TeilManValue2);
-            AddEditProjectModel.SmStammdatenpflege = GetHouryValue(2, AddEditProjectModel.TeilManValue2);
+            AddEditProjectModel.SmLieferantenauswahl = GetHourlyValue(2, AddEditProjectModel.TeilManValue2);
+            AddEditProjectModel.SmAnfrage = GetHourlyValue(2, AddEditProjectModel.TeilManValue2);
+            AddEditProjectModel.SmAngebotspruefung = GetHourlyValue(2, AddEditProjectModel.TeilManValue2);
+            AddEditProjectModel.SmAngebot = GetHourlyValue(2, AddEditProjectModel.TeilManValue2);
+            AddEditProjectModel.SmLieferantenauswahlZwei = GetHourlyValue(2, AddEditProjectModel.TeilManValue2);
+            AddEditProjectModel.SmStammdatenpflege = GetHourlyValue(2, AddEditProjectModel.TeilManValue2);
 
             AddEditProjectModel.DpBBest = GetDetailsNEEMDIValue("Teilprozess 3", "Best. anlegen", value);
             AddEditProjectModel.DpBBestversenden = GetDetailsNEEMDIValue("Teilprozess 3", "Best. versenden", value);
             AddEditProjectModel.DpBAuftragsbestaetigung = GetDetailsNEEMDIValue("Teilprozess 3", "Auftragsbestätigung", value);
             AddEditProjectModel.DpBBestellueberwachung = GetDetailsNEEMDIValue("Teilprozess 3", "Bestellüberwachung", value);
 
-            AddEditProjectModel.SmBest = GetHouryValue(3, AddEditProjectModel.TeilManValue3);
-            AddEditProjectModel.SmBestversenden = GetHouryValue(3, AddEditProjectModel.TeilManValue3);
-            AddEditProjectModel.SmAuftragsbestaetigung = GetHouryValue(3, AddEditProjectModel.TeilManValue3);
-            AddEditProjectModel.SmBestellueberwachung = GetHouryValue(3, AddEditProjectModel.TeilManValue3);
+            AddEditProjectModel.SmBest = GetHourlyValue(3, AddEditProjectModel.TeilManValue3);
+            AddEditProjectModel.SmBestversenden = GetHourlyValue(3, AddEditProjectModel.TeilManValue3);
+            AddEditProjectModel.SmAuftragsbestaetigung = GetHourlyValue(3, AddEditProjectModel.TeilManValue3);
+            AddEditProjectModel.SmBestellueberwachung = GetHourlyValue(3, AddEditProjectModel.TeilManValue3);
 
             AddEditProjectModel.DpBWarenannahme = GetDetailsNEEMDIValue("Teilprozess 4", "Warenannahme", value);
             AddEditProjectModel.DpBWarepruefen = GetDetailsNEEMDIValue("Teilprozess 4", "Ware prüfen", value);
             AddEditProjectModel.DpBWareverbuchen = GetDetailsNEEMDIValue("Teilprozess 4", "Ware verbuchen", value);
             AddEditProjectModel.DpBWareeinver = GetDetailsNEEMDIValue("Teilprozess 4", "Ware einlagern/verteilen", value);
 
-            AddEditProjectModel.SmWarenannahme = GetHouryValue(4, AddEditProjectModel.TeilManValue4);
-            AddEditProjectModel.SmWarepruefen = GetHouryValue(4, AddEditProjectModel.TeilManValue4);
-            AddEditProjectModel.SmWareverbuchen = GetHouryValue(4, AddEditProjectModel.TeilManValue4);
-            AddEditProjectModel.SmWareeinver = GetHouryValue(4, AddEditProjectModel.TeilManValue4);
+            AddEditProjectModel.SmWarenannahme = GetHourlyValue(4, AddEditProjectModel.TeilManValue4);
+            AddEditProjectModel.SmWarepruefen = GetHourlyValue(4, AddEditProjectModel.TeilManValue4);
+            AddEditProjectModel.SmWareverbuchen = GetHourlyValue(4, AddEditProjectModel.TeilManValue4);
+            AddEditProjectModel.SmWareeinver = GetHourlyValue(4, AddEditProjectModel.TeilManValue4);
 
             AddEditProjectModel.DpBRechnungseingang = GetDetailsNEEMDIValue("Teilprozess 5", "Rechnungseingang", value);
             AddEditProjectModel.DpBRechnungserf = GetDetailsNEEMDIValue("Teilprozess 5", "Rechnung erfassen", value);
@@ -498,19 +498,19 @@ namespace Processcostv3.Client.Pages.Catalog
             AddEditProjectModel.DpBZahlungsfreigabe = GetDetailsNEEMDIValue("Teilprozess 5", "Zahlungsfreigabe", value);
             AddEditProjectModel.DpBZahlung = GetDetailsNEEMDIValue("Teilprozess 5", "Zahlung", value);
 
-            AddEditProjectModel.SmRechnungseingang = GetHouryValue(5, AddEditProjectModel.TeilManValue5);
-            AddEditProjectModel.SmRechnungserf = GetHouryValue(5, AddEditProjectModel.TeilManValue5);
-            AddEditProjectModel.SmRechnungsprf = GetHouryValue(5, AddEditProjectModel.TeilManValue5);
-            AddEditProjectModel.SmRechnungbuchen = GetHouryValue(5, AddEditProjectModel.TeilManValue5);
-            AddEditProjectModel.SmZahlungsfreigabe = GetHouryValue(5, AddEditProjectModel.TeilManValue5);
-            AddEditProjectModel.SmZahlung = GetHouryValue(5, AddEditProjectModel.TeilManValue5);
+            AddEditProjectModel.SmRechnungseingang = GetHourlyValue(5, AddEditProjectModel.TeilManValue5);
+            AddEditProjectModel.SmRechnungserf = GetHourlyValue(5, AddEditProjectModel.TeilManValue5);
+            AddEditProjectModel.SmRechnungsprf = GetHourlyValue(5, AddEditProjectModel.TeilManValue5);
+            AddEditProjectModel.SmRechnungbuchen = GetHourlyValue(5, AddEditProjectModel.TeilManValue5);
+            AddEditProjectModel.SmZahlungsfreigabe = GetHourlyValue(5, AddEditProjectModel.TeilManValue5);
+            AddEditProjectModel.SmZahlung = GetHourlyValue(5, AddEditProjectModel.TeilManValue5);
 
             // These four rates are taken from subprocess 4, the same source as the goods-receipt
             // steps.
-            AddEditProjectModel.Ber_Std_Man_Auslagern = GetHouryValue(4, AddEditProjectModel.TeilManValue4);
-            AddEditProjectModel.Ber_Std_Man_Kommissionierung = GetHouryValue(4, AddEditProjectModel.TeilManValue4);
-            AddEditProjectModel.Ber_Std_Man_Innerbetrieb = GetHouryValue(4, AddEditProjectModel.TeilManValue4);
-            AddEditProjectModel.Ber_Std_Man_Wareeinlagern = GetHouryValue(4, AddEditProjectModel.TeilManValue4);
+            AddEditProjectModel.Ber_Std_Man_Auslagern = GetHourlyValue(4, AddEditProjectModel.TeilManValue4);
+            AddEditProjectModel.Ber_Std_Man_Kommissionierung = GetHourlyValue(4, AddEditProjectModel.TeilManValue4);
+            AddEditProjectModel.Ber_Std_Man_Innerbetrieb = GetHourlyValue(4, AddEditProjectModel.TeilManValue4);
+            AddEditProjectModel.Ber_Std_Man_Wareeinlagern = GetHourlyValue(4, AddEditProjectModel.TeilManValue4);
             // Skipped while OnInitializedAsync has shouldRender cleared.
             if (shouldRender) { StateHasChanged(); }
         }

@@ -557,14 +557,14 @@ public partial class AddEditProjectsModal : ComponentBase
     };
 
     /// <summary>
-    /// Read-only cell that shows the hourly value GetHouryValue works out from the part and its
+    /// Read-only cell that shows the hourly value GetHourlyValue works out from the part and its
     /// TeilManValue.
     /// </summary>
     private void AddHourlyRateCell(RenderTreeBuilder builder, int part)
     {
         builder.OpenElement(0, "td");
         builder.AddAttribute(1, "class", "idisabled");
-        builder.AddContent(2, GetHouryValue(part, GetTeilManValue(part)));
+        builder.AddContent(2, GetHourlyValue(part, GetTeilManValue(part)));
         builder.CloseElement();
     }
 
