@@ -250,7 +250,7 @@ namespace Processcostv3.Client.Pages.Catalog
         /// TeilDefValueRN and every other org reads TeilDefValue. If no row matches, it returns 0.
         /// For example, id 3 with _vkOrgId 2 gives row 3's TeilDefValueRN.
         /// </summary>
-        public decimal GetTeilDefValue2(int id)
+        public decimal GetTeilDefValue(int id)
         {
             var result = _hourlyRateDefault;
             decimal resultValue = 0;
@@ -281,7 +281,7 @@ namespace Processcostv3.Client.Pages.Catalog
 
         /// <summary>
         /// A non-zero manual value always wins, including a negative one. Only an exact 0 falls
-        /// back to the default table, using the same org rule as GetTeilDefValue2. For example,
+        /// back to the default table, using the same org rule as GetTeilDefValue. For example,
         /// with defVal 0, id 1 and org 2, the result is row 1's TeilDefValueRN. With defVal 85, the
         /// result is 85.
         /// </summary>
@@ -387,13 +387,13 @@ namespace Processcostv3.Client.Pages.Catalog
         /// Writing 0 stores the default rate of row 1 for the current org instead of zero. Any
         /// other value, including a negative one, is stored as given.
         /// </summary>
-        public decimal PartValueOne2
+        public decimal PartValueOne
         {
             get => AddEditProjectModel.TeilManValue1;
             set
             {
                 if (value == 0)
-                    AddEditProjectModel.TeilManValue1 = GetTeilDefValue2(1);
+                    AddEditProjectModel.TeilManValue1 = GetTeilDefValue(1);
                 else
                     AddEditProjectModel.TeilManValue1 = value;
             }

@@ -403,7 +403,7 @@ public partial class AddEditProjectsModal : ComponentBase
 
     /// <summary>
     /// A row holds the stage label, the employee group, an editable rate, and a last column with
-    /// the default for that part from GetTeilDefValue2.
+    /// the default for that part from GetTeilDefValue.
     /// </summary>
     private void AddHourlyRateRow(RenderTreeBuilder builder, int part, string employeeKey, decimal value, Expression<Func<decimal>> field, Action<decimal> onChanged, string? inputId)
     {
@@ -436,7 +436,7 @@ public partial class AddEditProjectsModal : ComponentBase
         builder.CloseComponent();
         builder.CloseElement();
         builder.OpenElement(19, "th");
-        builder.AddContent(20, GetTeilDefValue2(part));
+        builder.AddContent(20, GetTeilDefValue(part));
         builder.CloseElement();
         builder.CloseElement();
     }
