@@ -326,23 +326,23 @@ namespace Processcostv3.Client.Pages.Catalog
         /// including case and umlauts. It then picks the NE, EM or DI column for the
         /// classification, with the RN variant for org 2. If no row matches, it returns 0.
         /// </summary>
-        public decimal GetDetailsNEEMDIValue(string SubProcess, string ProcessStep, string ClassificationVale)
+        public decimal GetDetailsNEEMDIValue(string subProcess, string processStep, string classificationValue)
         {
             var result = _detailsNEEMDI;
             decimal resultValue = 0;
             foreach (var produkt in result)
             {
-                if (produkt.SubProcess == SubProcess && produkt.ProcessStep == ProcessStep)
+                if (produkt.SubProcess == subProcess && produkt.ProcessStep == processStep)
                 {
-                    if (ClassificationVale == "nicht_einheitlich")
+                    if (classificationValue == "nicht_einheitlich")
                     {
                         resultValue = (_vkOrgId == 1) ? produkt.NEValue : (_vkOrgId == 2) ? produkt.NEValueRN : produkt.NEValue;
                     }
-                    else if (ClassificationVale == "einheitlich_manuell")
+                    else if (classificationValue == "einheitlich_manuell")
                     {
                         resultValue = _vkOrgId == 1 ? produkt.EMValue : _vkOrgId == 2 ? produkt.EMValueRN : produkt.EMValue;
                     }
-                    else if (ClassificationVale == "digital")
+                    else if (classificationValue == "digital")
                     {
                         resultValue = _vkOrgId == 1 ? produkt.DIValue : _vkOrgId == 2 ? produkt.DIValueRN : produkt.DIValue;
                     }
@@ -350,7 +350,7 @@ namespace Processcostv3.Client.Pages.Catalog
                     {
                         // Any classification string not handled above gets the non-RN NE value for
                         // every org.
-                        resultValue = ClassificationVale == "digital" ? produkt.DIValue : ClassificationVale == "einheitlich_manuell" ? produkt.EMValue : produkt.NEValue;
+                        resultValue = classificationValue == "digital" ? produkt.DIValue : classificationValue == "einheitlich_manuell" ? produkt.EMValue : produkt.NEValue;
                     }
 
 
@@ -363,24 +363,24 @@ namespace Processcostv3.Client.Pages.Catalog
         /// <summary>
         /// Only an exact 0 is replaced here.
         /// </summary>
-        private async Task<decimal> GetSetDefaultHourlyRates(decimal Sourceinput, decimal targetouput)
+        private async Task<decimal> GetSetDefaultHourlyRates(decimal sourceInput, decimal targetOutput)
         {
             await Task.Delay(5);
-            return Sourceinput == 0 ? targetouput : Sourceinput;
+            return sourceInput == 0 ? targetOutput : sourceInput;
         }
 
         /// <summary>
-        /// Unlike the async variant, anything below 1 is replaced, so 0.5 becomes targetouput but 1
+        /// Unlike the async variant, anything below 1 is replaced, so 0.5 becomes targetOutput but 1
         /// stays 1.
         /// </summary>
-        private decimal GetSetDefaultHourlyRates2(decimal Sourceinput, decimal targetouput)
+        private decimal GetSetDefaultHourlyRates2(decimal sourceInput, decimal targetOutput)
         {
-            return Sourceinput < 1 ? targetouput : Sourceinput;
+            return sourceInput < 1 ? targetOutput : sourceInput;
         }
 
-        private decimal SetTeilmanVal(decimal Sourceinput, decimal targetouput)
+        private decimal SetTeilmanVal(decimal sourceInput, decimal targetOutput)
         {
-            return Sourceinput < 1 ? targetouput : Sourceinput;
+            return sourceInput < 1 ? targetOutput : sourceInput;
         }
 
         /// <summary>
@@ -403,21 +403,21 @@ namespace Processcostv3.Client.Pages.Catalog
         /// Exactly one of the NE, EM and DI sections is visible after this call. An unknown value
         /// shows the NE section, the same as nicht_einheitlich.
         /// </summary>
-        private void OnChangeIT(string values)
+        private void OnChangeIT(string classification)
         {
-            if (values == "nicht_einheitlich")
+            if (classification == "nicht_einheitlich")
             {
                 hideNE = false;
                 hideEM = true;
                 hideDI = true;
             }
-            else if (values == "einheitlich_manuell")
+            else if (classification == "einheitlich_manuell")
             {
                 hideNE = true;
                 hideEM = false;
                 hideDI = true;
             }
-            else if (values == "digital")
+            else if (classification == "digital")
             {
                 hideNE = true;
                 hideEM = true;
