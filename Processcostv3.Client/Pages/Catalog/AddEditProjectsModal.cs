@@ -117,12 +117,12 @@ namespace Processcostv3.Client.Pages.Catalog
         {
             _currentUser = await _authenticationManager.CurrentUser();
 
-            var curId = AddEditProjectModel.Id;
+            var projectId = AddEditProjectModel.Id;
 
             await LoadDataAsync();
             // Re-renders only when the model still has the Id it had before loading, so it is the
             // same project whose data was just fetched.
-            if (AddEditProjectModel.Id == curId)
+            if (AddEditProjectModel.Id == projectId)
             {
                 StateHasChanged();  
             }
@@ -167,55 +167,55 @@ namespace Processcostv3.Client.Pages.Catalog
             var userProfileResult = await UserService.GetAsync(_currentUser.GetUserId());
             if (userProfileResult.Succeeded)
             {
-                var userProfile1 = userProfileResult.Data;
+                var userProfile = userProfileResult.Data;
                 // A failed request or a null profile leaves _vkOrgId null, so the org-1 columns
                 // are used.
-                if (userProfile1 != null) _vkOrgId = userProfile1.vkOrgId;
+                if (userProfile != null) _vkOrgId = userProfile.vkOrgId;
             }
         }
 
         private async Task LoadSubBranchesAsync()
         {
-            var responseOne = await SubBrancheManager.GetAllAsync();
-            if (responseOne.Succeeded)
+            var response = await SubBrancheManager.GetAllAsync();
+            if (response.Succeeded)
             {
-                _subBranches = responseOne.Data;
+                _subBranches = response.Data;
             }
         }
 
         private async Task LoadBranchesAsync()
         {
-            var responseOne = await BrancheManager.GetAllAsync();
-            if (responseOne.Succeeded)
+            var response = await BrancheManager.GetAllAsync();
+            if (response.Succeeded)
             {
-                _branches = responseOne.Data;
+                _branches = response.Data;
             }
         }
 
         public async Task LoadProduktKatAsync()
         {
-            var responseOne = await ProduktkategorieManager.GetAllAsync();
-            if (responseOne.Succeeded)
+            var response = await ProduktkategorieManager.GetAllAsync();
+            if (response.Succeeded)
             {
-                _produktKategorie = responseOne.Data;
+                _produktKategorie = response.Data;
             }
         }
 
         public async Task LoadHourlyDefaultAsync()
         {
-            var responseOne = await HourlyRateManager.GetAllAsync();
-            if (responseOne.Succeeded)
+            var response = await HourlyRateManager.GetAllAsync();
+            if (response.Succeeded)
             {
-                _hourlyRateDefault = responseOne.Data;
+                _hourlyRateDefault = response.Data;
             }
         }
 
         public async Task LoadDetailsNEEMDIAsync()
         {
-            var responseOne = await DetailsNEEMDIManager.GetAllAsync();
-            if (responseOne.Succeeded)
+            var response = await DetailsNEEMDIManager.GetAllAsync();
+            if (response.Succeeded)
             {
-                _detailsNEEMDI = responseOne.Data;
+                _detailsNEEMDI = response.Data;
             }
         }
 
@@ -252,9 +252,8 @@ namespace Processcostv3.Client.Pages.Catalog
         /// </summary>
         public decimal GetTeilDefValue(int id)
         {
-            var result = _hourlyRateDefault;
             decimal resultValue = 0;
-            foreach (var produkt in result)
+            foreach (var produkt in _hourlyRateDefault)
             {
                 if (produkt.Id == id)
                 {
@@ -328,9 +327,8 @@ namespace Processcostv3.Client.Pages.Catalog
         /// </summary>
         public decimal GetDetailsNEEMDIValue(string subProcess, string processStep, string classificationValue)
         {
-            var result = _detailsNEEMDI;
             decimal resultValue = 0;
-            foreach (var produkt in result)
+            foreach (var produkt in _detailsNEEMDI)
             {
                 if (produkt.SubProcess == subProcess && produkt.ProcessStep == processStep)
                 {
