@@ -253,22 +253,22 @@ namespace Processcostv3.Client.Pages.Catalog
         public decimal GetTeilDefValue(int id)
         {
             decimal resultValue = 0;
-            foreach (var produkt in _hourlyRateDefault)
+            foreach (var hourlyRate in _hourlyRateDefault)
             {
-                if (produkt.Id == id)
+                if (hourlyRate.Id == id)
                 {
                     switch (_vkOrgId)
                     {
                         case 1:
-                            resultValue = produkt.TeilDefValue;
+                            resultValue = hourlyRate.TeilDefValue;
                             break;
 
                         case 2:
-                            resultValue = produkt.TeilDefValueRN;
+                            resultValue = hourlyRate.TeilDefValueRN;
                             break;
 
                         default:
-                            resultValue = produkt.TeilDefValue;
+                            resultValue = hourlyRate.TeilDefValue;
                             break;
                     }
 
@@ -289,22 +289,22 @@ namespace Processcostv3.Client.Pages.Catalog
             decimal resultValue = 0;
             if (defVal == 0)
             {
-                foreach (var produkt in _hourlyRateDefault)
+                foreach (var hourlyRate in _hourlyRateDefault)
                 {
-                    if (produkt.Id == id)
+                    if (hourlyRate.Id == id)
                     {
                         switch (_vkOrgId)
                         {
                             case 1:
-                                resultValue = produkt.TeilDefValue;
+                                resultValue = hourlyRate.TeilDefValue;
                                 break;
 
                             case 2:
-                                resultValue = produkt.TeilDefValueRN;
+                                resultValue = hourlyRate.TeilDefValueRN;
                                 break;
 
                             default:
-                                resultValue = produkt.TeilDefValue;
+                                resultValue = hourlyRate.TeilDefValue;
                                 break;
                         }
 
@@ -328,27 +328,27 @@ namespace Processcostv3.Client.Pages.Catalog
         public decimal GetDetailsNEEMDIValue(string subProcess, string processStep, string classificationValue)
         {
             decimal resultValue = 0;
-            foreach (var produkt in _detailsNEEMDI)
+            foreach (var detail in _detailsNEEMDI)
             {
-                if (produkt.SubProcess == subProcess && produkt.ProcessStep == processStep)
+                if (detail.SubProcess == subProcess && detail.ProcessStep == processStep)
                 {
                     if (classificationValue == "nicht_einheitlich")
                     {
-                        resultValue = (_vkOrgId == 1) ? produkt.NEValue : (_vkOrgId == 2) ? produkt.NEValueRN : produkt.NEValue;
+                        resultValue = (_vkOrgId == 1) ? detail.NEValue : (_vkOrgId == 2) ? detail.NEValueRN : detail.NEValue;
                     }
                     else if (classificationValue == "einheitlich_manuell")
                     {
-                        resultValue = _vkOrgId == 1 ? produkt.EMValue : _vkOrgId == 2 ? produkt.EMValueRN : produkt.EMValue;
+                        resultValue = _vkOrgId == 1 ? detail.EMValue : _vkOrgId == 2 ? detail.EMValueRN : detail.EMValue;
                     }
                     else if (classificationValue == "digital")
                     {
-                        resultValue = _vkOrgId == 1 ? produkt.DIValue : _vkOrgId == 2 ? produkt.DIValueRN : produkt.DIValue;
+                        resultValue = _vkOrgId == 1 ? detail.DIValue : _vkOrgId == 2 ? detail.DIValueRN : detail.DIValue;
                     }
                     else
                     {
                         // Any classification string not handled above gets the non-RN NE value for
                         // every org.
-                        resultValue = classificationValue == "digital" ? produkt.DIValue : classificationValue == "einheitlich_manuell" ? produkt.EMValue : produkt.NEValue;
+                        resultValue = classificationValue == "digital" ? detail.DIValue : classificationValue == "einheitlich_manuell" ? detail.EMValue : detail.NEValue;
                     }
 
 
