@@ -96,7 +96,7 @@ namespace Processcostv3.Client.Pages.Catalog.Details
 
         /// <summary>
         /// If the call does not succeed, its messages show as errors and _projects keeps its
-        /// previous contents. On the first load that is the empty list, and GetDetails2 then
+        /// previous contents. On the first load that is the empty list, and GetDetails then
         /// returns an empty Details, so every cell shows zeros.
         /// </summary>
         private async Task LoadProjectsAsync()
@@ -171,7 +171,7 @@ namespace Processcostv3.Client.Pages.Catalog.Details
         /// it again, so one render of the table runs CreateDetailsForItem once per cell. If no
         /// project matches prodID, a default Details is returned.
         /// </summary>
-        public Details GetDetails2()
+        public Details GetDetails()
         {
             Details details = new Details();
             // Matches the project on the route parameter, so the page always shows the project in
@@ -877,7 +877,7 @@ namespace Processcostv3.Client.Pages.Catalog.Details
                 row.AddAttribute(77, "Style", "font-weight: bolder;");
                 // The "C" format uses the current culture's currency symbol and its default two
                 // decimals.
-                row.AddAttribute(78, "ChildContent", (RenderFragment)(cell => cell.AddContent(79, GetDetails2().ProcesscostTotalSum.ToString("C"))));
+                row.AddAttribute(78, "ChildContent", (RenderFragment)(cell => cell.AddContent(79, GetDetails().ProcesscostTotalSum.ToString("C"))));
                 row.CloseComponent();
             }));
             table.CloseComponent();
@@ -931,12 +931,12 @@ namespace Processcostv3.Client.Pages.Catalog.Details
             table.AddAttribute(1, "ChildContent", (RenderFragment)(row =>
             {
                 AddCell(row, 2, () => (string)_localizer[label]);
-                AddCell(row, 3, () => durationPerOrder(GetDetails2()));
+                AddCell(row, 3, () => durationPerOrder(GetDetails()));
                 // Every step uses the project's single order count, so this column is the same in
                 // every detail row.
-                AddCell(row, 4, () => GetDetails2().Manuell_Bestellung);
-                AddCell(row, 5, () => costPerMinute(GetDetails2()).ToString("C4"));
-                AddCell(row, 6, () => costPerYear(GetDetails2()).ToString("C"));
+                AddCell(row, 4, () => GetDetails().Manuell_Bestellung);
+                AddCell(row, 5, () => costPerMinute(GetDetails()).ToString("C4"));
+                AddCell(row, 6, () => costPerYear(GetDetails()).ToString("C"));
             }));
             table.CloseComponent();
             table.CloseRegion();
@@ -958,10 +958,10 @@ namespace Processcostv3.Client.Pages.Catalog.Details
                 row.AddAttribute(4, "colspan", "2");
                 row.AddAttribute(5, "ChildContent", (RenderFragment)(cell => cell.AddContent(6, (string)_localizer[label])));
                 row.CloseComponent();
-                AddCell(row, 7, () => durationSum(GetDetails2()));
+                AddCell(row, 7, () => durationSum(GetDetails()));
                 AddEmptyCell(row, 8);
                 AddEmptyCell(row, 9);
-                AddCell(row, 10, () => totalSum(GetDetails2()).ToString("C"));
+                AddCell(row, 10, () => totalSum(GetDetails()).ToString("C"));
             }));
             table.CloseComponent();
             table.CloseRegion();
