@@ -139,15 +139,14 @@ namespace Processcostv3.Client.Pages.Catalog.Details
         {
             StateHasChanged();
             await LoadDataAsync();
-            var details = _projects;
             // Suche das Projekt mit der übergebenen prodID
             var selectedProject = new GetAllProjectsN1Response();
 
 
-            List<GetAllProjectsN1Response> detailsproject = details.Where(p => p.Id == prodID).ToList();
+            List<GetAllProjectsN1Response> matchingProjects = _projects.Where(p => p.Id == prodID).ToList();
 
 
-            foreach (var item in detailsproject)
+            foreach (var item in matchingProjects)
             {
                 if (item.Id == prodID)
                 {
@@ -180,11 +179,9 @@ namespace Processcostv3.Client.Pages.Catalog.Details
             if (project != null)
             {
 
-                var item = project;
-                
 
 
-                details  = CreateDetailsForItem(item);
+                details = CreateDetailsForItem(project);
             }
 
             return details;
@@ -504,7 +501,7 @@ namespace Processcostv3.Client.Pages.Catalog.Details
         /// </summary>
         public decimal GetDataTeil(decimal input)
         {
-            decimal value = Convert.ToDecimal(input) / 60;
+            decimal value = input / 60;
             return Math.Round(value, 4);
         }
        
