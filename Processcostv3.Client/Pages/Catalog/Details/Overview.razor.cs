@@ -105,8 +105,6 @@ namespace Processcostv3.Client.Pages.Catalog.Details
             // The progress bar shows while the fetch runs. The caller sets the final state.
             _loaded = false;
 
-            #region test Fluss von Daten
-
             var result = await ProjectsManager.GetAllAsync();
 
             if (result.Succeeded)
@@ -120,8 +118,6 @@ namespace Processcostv3.Client.Pages.Catalog.Details
                     _snackBar.Add(message, Severity.Error);
                 }
             }
-
-            #endregion test Fluss von Daten
 
 
 
