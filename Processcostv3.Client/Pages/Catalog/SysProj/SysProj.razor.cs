@@ -163,8 +163,8 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
             // Both maps are keyed project id, then component id. They get an entry only if prodID
             // appears in _projects. If it does not, DeviceValueAsync sets nothing and the page shows
             // no component cards.
-            LoadDictonary();
-            LoadDictonary2();
+            LoadCheckedDictionary();
+            LoadValueDictionary();
             LoadValueList();
         }
 
@@ -209,7 +209,7 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
         private Dictionary<int, Dictionary<int, bool>> itemPSKomp = new();
 
 
-        private void LoadDictonary2()
+        private void LoadValueDictionary()
         {
             // This seeds every component with its catalog DefaultPrice. DeviceValueAsync later
             // replaces these entries for prodID.
@@ -223,7 +223,7 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
                 }
             }
         }
-        private void LoadDictonary()
+        private void LoadCheckedDictionary()
         {
             foreach (var project in _projects.Where(p => p.Id == prodID))
             {
@@ -239,7 +239,7 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
 
         /// <summary>
         /// This builds value maps for projects whose ids fall in the fixed id list, using the same
-        /// numbers that identify device components. It runs after LoadDictonary2, so when prodID is
+        /// numbers that identify device components. It runs after LoadValueDictionary, so when prodID is
         /// in that list, that project's map is replaced by one that only contains those component
         /// ids.
         /// </summary>
@@ -341,7 +341,7 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
             // These services are resolved but not used further in this method. GetService returns
             // null when a service is not registered.
             var projectSyskompService = ServiceProvider.GetService<IPSKompService>();
-            var projecxsyskompRepo = ServiceProvider.GetService<IPSKompRepository>();
+            var projectSyskompRepo = ServiceProvider.GetService<IPSKompRepository>();
 
             var itemPSKomp2 = new List<PSkomp>();
 
@@ -537,7 +537,7 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
                     kompvalue = syskomp.DefaultPrice;
                 }
                 // This requires itemPSKompValue to already hold a map for projectId, which is
-                // created by LoadDictonary2 or LoadValueList.
+                // created by LoadValueDictionary or LoadValueList.
                 itemPSKompValue[projectId][syskomp.Id] = kompvalue;
             }
         }
