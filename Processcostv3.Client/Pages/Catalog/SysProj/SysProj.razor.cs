@@ -343,14 +343,9 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
             var projectSyskompService = ServiceProvider.GetService<IPSKompService>();
             var projectSyskompRepo = ServiceProvider.GetService<IPSKompRepository>();
 
-            var itemPSKomp2 = new List<PSkomp>();
-
             IList<PSkomp> SysToRemove = new List<PSkomp>();
             IList<PSkomp> SysToAdd = new List<PSkomp>();
             List<PSkomp> uncheckedItems = new List<PSkomp>();
-            foreach (var all in itemPSKompValue)
-            {
-            }
 
             // itemPSKomp3 holds only the current project's key, because RECAIStorageAsync fills it
             // for prodID alone.
@@ -399,8 +394,6 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
 
             var count = 0;
             var deleteCount = 0;
-            var deleteTotal = uncheckedItems.Count;
-            var removeTotal = SysToRemove.Count;
             // Every unchecked component is visited, but a delete is sent only for components that
             // already had a stored row. The info message counts the deletes that succeeded. For
             // example, 30 unchecked components with 2 stored rows send 2 deletes and report
@@ -429,7 +422,7 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
                 // body never runs, so no message is shown.
                 if (count == uncheckedItems.Count)
                 {
-                    _snackBar.Add($"{deleteCount.ToString()} Items updated!", Severity.Info);
+                    _snackBar.Add($"{deleteCount} Items updated!", Severity.Info);
                 }
             }
 
@@ -462,7 +455,7 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
                 // added, or an add failed, it does not appear.
                 if (AddCount == AddTotal)
                 {
-                    _snackBar.Add($"System component updated!", Severity.Success);
+                    _snackBar.Add("System component updated!", Severity.Success);
                 }
             }
 
