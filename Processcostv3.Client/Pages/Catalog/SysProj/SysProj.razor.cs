@@ -163,8 +163,8 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
             // Both maps are keyed project id, then component id. They get an entry only if prodID
             // appears in _projects. If it does not, DeviceValueAsync sets nothing and the page shows
             // no component cards.
-            LoadDictonary();
-            LoadDictonary2();
+            LoadCheckedDictionary();
+            LoadValueDictionary();
             LoadValueList();
         }
 
@@ -209,7 +209,7 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
         private Dictionary<int, Dictionary<int, bool>> itemPSKomp = new();
 
 
-        private void LoadDictonary2()
+        private void LoadValueDictionary()
         {
             // This seeds every component with its catalog DefaultPrice. DeviceValueAsync later
             // replaces these entries for prodID.
@@ -223,7 +223,7 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
                 }
             }
         }
-        private void LoadDictonary()
+        private void LoadCheckedDictionary()
         {
             foreach (var project in _projects.Where(p => p.Id == prodID))
             {
@@ -239,7 +239,7 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
 
         /// <summary>
         /// This builds value maps for projects whose ids fall in the fixed id list, using the same
-        /// numbers that identify device components. It runs after LoadDictonary2, so when prodID is
+        /// numbers that identify device components. It runs after LoadValueDictionary, so when prodID is
         /// in that list, that project's map is replaced by one that only contains those component
         /// ids.
         /// </summary>
@@ -341,16 +341,11 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
             // These services are resolved but not used further in this method. GetService returns
             // null when a service is not registered.
             var projectSyskompService = ServiceProvider.GetService<IPSKompService>();
-            var projecxsyskompRepo = ServiceProvider.GetService<IPSKompRepository>();
-
-            var itemPSKomp2 = new List<PSkomp>();
+            var projectSyskompRepo = ServiceProvider.GetService<IPSKompRepository>();
 
             IList<PSkomp> SysToRemove = new List<PSkomp>();
             IList<PSkomp> SysToAdd = new List<PSkomp>();
             List<PSkomp> uncheckedItems = new List<PSkomp>();
-            foreach (var all in itemPSKompValue)
-            {
-            }
 
             // itemPSKomp3 holds only the current project's key, because RECAIStorageAsync fills it
             // for prodID alone.
@@ -399,8 +394,6 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
 
             var count = 0;
             var deleteCount = 0;
-            var deleteTotal = uncheckedItems.Count;
-            var removeTotal = SysToRemove.Count;
             // Every unchecked component is visited, but a delete is sent only for components that
             // already had a stored row. The info message counts the deletes that succeeded. For
             // example, 30 unchecked components with 2 stored rows send 2 deletes and report
@@ -429,7 +422,7 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
                 // body never runs, so no message is shown.
                 if (count == uncheckedItems.Count)
                 {
-                    _snackBar.Add($"{deleteCount.ToString()} Items updated!", Severity.Info);
+                    _snackBar.Add($"{deleteCount} Items updated!", Severity.Info);
                 }
             }
 
@@ -462,7 +455,7 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
                 // added, or an add failed, it does not appear.
                 if (AddCount == AddTotal)
                 {
-                    _snackBar.Add($"System component updated!", Severity.Success);
+                    _snackBar.Add("System component updated!", Severity.Success);
                 }
             }
 
@@ -537,7 +530,7 @@ namespace Processcostv3.Client.Pages.Catalog.SysProj
                     kompvalue = syskomp.DefaultPrice;
                 }
                 // This requires itemPSKompValue to already hold a map for projectId, which is
-                // created by LoadDictonary2 or LoadValueList.
+                // created by LoadValueDictionary or LoadValueList.
                 itemPSKompValue[projectId][syskomp.Id] = kompvalue;
             }
         }
