@@ -74,7 +74,7 @@ namespace Processcostv3.Client.Shared.Components
         /// it. Both dictionaries must already hold prodId and the row's id, or the indexers throw
         /// KeyNotFoundException.
         /// </summary>
-        void HandleInputCB59(int syskompId, decimal value)
+        void HandleQuantityInput(int syskompId, decimal value)
         {
             if (value > 0)
             {
@@ -233,11 +233,11 @@ namespace Processcostv3.Client.Shared.Components
                         return;
                     }
 
-                    // The editable field sends its input to HandleInputCB59 with the row's id, so
+                    // The editable field sends its input to HandleQuantityInput with the row's id, so
                     // the value is written under syskomp.Id.
                     valuePaper.OpenComponent<MudNumericField<decimal>>(55);
                     valuePaper.AddAttribute(56, "Value", itemPSKompValue[prodId][syskomp.Id]);
-                    valuePaper.AddAttribute(57, "ValueChanged", EventCallback.Factory.Create<decimal>(this, value => HandleInputCB59(syskomp.Id, value)));
+                    valuePaper.AddAttribute(57, "ValueChanged", EventCallback.Factory.Create<decimal>(this, value => HandleQuantityInput(syskomp.Id, value)));
                     valuePaper.AddAttribute(58, "Class", "mudtextfieldnolabel right");
                     valuePaper.AddAttribute(59, "HideSpinButtons", true);
                     valuePaper.AddAttribute(60, "Min", 0m);
