@@ -78,7 +78,6 @@ namespace Processcostv3.Client.Shared.Components
         {
             if (value > 0)
             {
-                itemPSKomp3[prodId][syskompId] = false;
                 itemPSKomp3[prodId][syskompId] = true;
             }
             itemPSKompValue[prodId][syskompId] = value;
