@@ -110,7 +110,7 @@ namespace Processcostv3.Client.Shared
         private bool _canViewProduktkategorie;
         private bool _canViewBranches;
         private bool _canViewHourlyRates;
-        private bool _canViewDetailsNEMEDI;
+        private bool _canViewDetailsNEEMDI;
         private bool _canViewAutomatenArten;
         private bool _canViewSystemkomponentenArten;
         private bool _canViewSystemkomponenten;
@@ -127,7 +127,7 @@ namespace Processcostv3.Client.Shared
         private bool _canAdminProduktkategorie;
         private bool _canAdminBranches;
         private bool _canAdminHourlyRates;
-        private bool _canAdminDetailsNEMEDI;
+        private bool _canAdminDetailsNEEMDI;
         private bool _canAdminAutomatenArten;
         private bool _canAdminSystemkomponentenArten;
         private bool _canAdminSystemkomponenten;
@@ -140,7 +140,7 @@ namespace Processcostv3.Client.Shared
         private bool _canManagerProduktkategorie;
         private bool _canManagerBranches;
         private bool _canManagerHourlyRates;
-        private bool _canManagerDetailsNEMEDI;
+        private bool _canManagerDetailsNEEMDI;
         private bool _canManagerAutomatenArten;
         private bool _canManagerSystemkomponentenArten;
         private bool _canManagerSystemkomponenten;
@@ -222,7 +222,7 @@ namespace Processcostv3.Client.Shared
             // set. The hourly rate flags are not part of this condition, so the hourly rates link
             // renders only when one of these flags holds and the user also has its view
             // permission.
-            if (_canAdminSubBranches || _canManagerSubBranches || _canAdminProduktkategorie || _canManagerProduktkategorie || _canAdminBranches || _canManagerBranches || _canAdminDetailsNEMEDI || _canManagerDetailsNEMEDI || _canAdminVkorg || _canManagerVkorg)
+            if (_canAdminSubBranches || _canManagerSubBranches || _canAdminProduktkategorie || _canManagerProduktkategorie || _canAdminBranches || _canManagerBranches || _canAdminDetailsNEEMDI || _canManagerDetailsNEEMDI || _canAdminVkorg || _canManagerVkorg)
             {
                 // The dividers at 13 and 24 frame the Configuration block and are always skipped
                 // together with it.
@@ -244,7 +244,7 @@ namespace Processcostv3.Client.Shared
                 {
                     AddNavLink(builder, 18, "/catalog/hourlyrates", SettingsIcon, _localizer["HourlyRates"]);
                 }
-                if (_canViewDetailsNEMEDI)
+                if (_canViewDetailsNEEMDI)
                 {
                     // The route and the localizer key use the NEEMDI spelling. Each must match its
                     // page and resource entry as written.
@@ -388,9 +388,7 @@ namespace Processcostv3.Client.Shared
             _canViewBranches = (await _authorizationService.AuthorizeAsync(_authenticationStateProviderUser, "Permissions.Branches.View")).Succeeded;
             // The policy name is singular, "HourlyRate", unlike the field and the route.
             _canViewHourlyRates = (await _authorizationService.AuthorizeAsync(_authenticationStateProviderUser, "Permissions.HourlyRate.View")).Succeeded;
-            // The policy name spells NEEMDI while the field spells NEMEDI. The string has to match
-            // the registered policy, not the field name.
-            _canViewDetailsNEMEDI = (await _authorizationService.AuthorizeAsync(_authenticationStateProviderUser, "Permissions.DetailsNEEMDI.View")).Succeeded;
+            _canViewDetailsNEEMDI = (await _authorizationService.AuthorizeAsync(_authenticationStateProviderUser, "Permissions.DetailsNEEMDI.View")).Succeeded;
             _canViewAutomatenArten = (await _authorizationService.AuthorizeAsync(_authenticationStateProviderUser, "Permissions.AutomatenArten.View")).Succeeded;
             _canViewSystemkomponentenArten = (await _authorizationService.AuthorizeAsync(_authenticationStateProviderUser, "Permissions.SystemkomponentenArt.View")).Succeeded;
             _canViewSystemkomponenten = (await _authorizationService.AuthorizeAsync(_authenticationStateProviderUser, "Permissions.Systemkomponente.View")).Succeeded;
@@ -406,7 +404,7 @@ namespace Processcostv3.Client.Shared
             _canAdminProduktkategorie = (await _authorizationService.AuthorizeAsync(_authenticationStateProviderUser, "Permissions.Produktkategorie.Admin")).Succeeded;
             _canAdminBranches = (await _authorizationService.AuthorizeAsync(_authenticationStateProviderUser, "Permissions.Branches.Admin")).Succeeded;
             _canAdminHourlyRates = (await _authorizationService.AuthorizeAsync(_authenticationStateProviderUser, "Permissions.HourlyRate.Admin")).Succeeded;
-            _canAdminDetailsNEMEDI = (await _authorizationService.AuthorizeAsync(_authenticationStateProviderUser, "Permissions.DetailsNEEMDI.Admin")).Succeeded;
+            _canAdminDetailsNEEMDI = (await _authorizationService.AuthorizeAsync(_authenticationStateProviderUser, "Permissions.DetailsNEEMDI.Admin")).Succeeded;
             _canAdminAutomatenArten = (await _authorizationService.AuthorizeAsync(_authenticationStateProviderUser, "Permissions.AutomatenArten.Admin")).Succeeded;
             _canAdminSystemkomponentenArten = (await _authorizationService.AuthorizeAsync(_authenticationStateProviderUser, "Permissions.SystemkomponentenArt.Admin")).Succeeded;
             _canAdminSystemkomponenten = (await _authorizationService.AuthorizeAsync(_authenticationStateProviderUser, "Permissions.Systemkomponente.Admin")).Succeeded;
@@ -420,7 +418,7 @@ namespace Processcostv3.Client.Shared
             _canManagerProduktkategorie = (await _authorizationService.AuthorizeAsync(_authenticationStateProviderUser, "Permissions.Produktkategorie.Manager")).Succeeded;
             _canManagerBranches = (await _authorizationService.AuthorizeAsync(_authenticationStateProviderUser, "Permissions.Branches.Manager")).Succeeded;
             _canManagerHourlyRates = (await _authorizationService.AuthorizeAsync(_authenticationStateProviderUser, "Permissions.HourlyRate.Manager")).Succeeded;
-            _canManagerDetailsNEMEDI = (await _authorizationService.AuthorizeAsync(_authenticationStateProviderUser, "Permissions.DetailsNEEMDI.Manager")).Succeeded;
+            _canManagerDetailsNEEMDI = (await _authorizationService.AuthorizeAsync(_authenticationStateProviderUser, "Permissions.DetailsNEEMDI.Manager")).Succeeded;
             _canManagerAutomatenArten = (await _authorizationService.AuthorizeAsync(_authenticationStateProviderUser, "Permissions.AutomatenArten.Manager")).Succeeded;
             _canManagerSystemkomponentenArten = (await _authorizationService.AuthorizeAsync(_authenticationStateProviderUser, "Permissions.SystemkomponentenArt.Manager")).Succeeded;
             _canManagerSystemkomponenten = (await _authorizationService.AuthorizeAsync(_authenticationStateProviderUser, "Permissions.Systemkomponente.Manager")).Succeeded;
