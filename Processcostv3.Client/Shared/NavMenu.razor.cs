@@ -91,8 +91,6 @@ namespace Processcostv3.Client.Shared
         /// </summary>
         private ClaimsPrincipal _authenticationStateProviderUser;
 
-        // Permission Settings
-
         private bool _canViewHangfire;
         /// <summary>
         /// All flags start false, so nothing gated by them renders until the checks in
