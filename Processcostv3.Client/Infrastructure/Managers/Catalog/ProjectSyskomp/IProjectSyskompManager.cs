@@ -7,9 +7,9 @@ namespace Processcostv3.Client.Infrastructure.Managers.Catalog.ProjectSyskomp
     public interface IProjectSyskompManager
     {
         /// <summary>
-        /// Saves the link for the project prodID: the callers pass the project of their page or
+        /// Saves the link for the project projectId: the callers pass the project of their page or
         /// dialog, which the command itself may not carry yet.
         /// </summary>
-        Task<IResult<int>> SaveAsync(AddEditProjectSyskompCommand request, int prodID);
+        Task<IResult<int>> SaveAsync(AddEditProjectSyskompCommand request, int projectId);
     }
 }

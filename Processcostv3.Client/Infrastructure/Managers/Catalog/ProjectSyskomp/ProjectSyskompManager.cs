@@ -17,9 +17,9 @@ namespace Processcostv3.Client.Infrastructure.Managers.Catalog.ProjectSyskomp
             _httpClient = httpClient;
         }
 
-        public async Task<IResult<int>> SaveAsync(AddEditProjectSyskompCommand request, int prodID)
+        public async Task<IResult<int>> SaveAsync(AddEditProjectSyskompCommand request, int projectId)
         {
-            request.ProjectId = prodID;
+            request.ProjectId = projectId;
             var response = await _httpClient.PostAsJsonAsync(ApiRoutes.ProjectSyskomp, request);
             return await response.ToResult<int>();
         }
