@@ -29,7 +29,6 @@ namespace Processcostv3.Client.Pages.Catalog.ProjectSyskomp
     public partial class AddEditProjectSyskompModal
     {
         private FluentValidationValidator _fluentValidationValidator;
-        private bool _loaded;
 
         private bool Validated => _fluentValidationValidator.Validate(options => options.IncludeAllRuleSets());
 
