@@ -35,7 +35,7 @@ namespace Processcostv3.Server.Controllers
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {
-            return Ok(await _mediator.Send(new DeleteVkOrgCDommands { Id = id }));
+            return Ok(await _mediator.Send(new DeleteVkOrgCommand { Id = id }));
         }
     }
 }

@@ -169,7 +169,7 @@ namespace Processcostv3.Tests
             Assert.Contains((await _server.Send(new GetAllVkOrgQuery())).Data, o => o.Id == org.Data && o.vkOrgName == "Neue Org");
 
             Assert.True((await _server.Send(new DeleteSystemkomponentenArtCommand { Id = art.Data })).Succeeded);
-            Assert.True((await _server.Send(new DeleteVkOrgCDommands { Id = org.Data })).Succeeded);
+            Assert.True((await _server.Send(new DeleteVkOrgCommand { Id = org.Data })).Succeeded);
             Assert.DoesNotContain((await _server.Send(new GetAllSystemkomponentenArtenQuery())).Data, a => a.Id == art.Data);
             Assert.DoesNotContain((await _server.Send(new GetAllVkOrgQuery())).Data, o => o.Id == org.Data);
         }

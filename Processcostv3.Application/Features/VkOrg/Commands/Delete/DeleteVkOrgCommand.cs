@@ -11,7 +11,7 @@ namespace Processcostv3.Application.Features.VkOrg.Commands.Delete
     /// <summary>
     /// Request to remove one organisation by its id.
     /// </summary>
-    public class DeleteVkOrgCDommands : IRequest<Result<int>>
+    public class DeleteVkOrgCommand : IRequest<Result<int>>
     {
         public int Id { get; set; }
     }
@@ -20,18 +20,18 @@ namespace Processcostv3.Application.Features.VkOrg.Commands.Delete
     /// Removes an organisation and reports the outcome through a localised Result instead of an
     /// exception.
     /// </summary>
-    internal class DeleteVkOrgCDommandsHandler : IRequestHandler<DeleteVkOrgCDommands, Result<int>>
+    internal class DeleteVkOrgCommandHandler : IRequestHandler<DeleteVkOrgCommand, Result<int>>
     {
         private readonly IUnitOfWork<int> _unitOfWork;
-        private readonly IStringLocalizer<DeleteVkOrgCDommandsHandler> _Localizer;
-        public DeleteVkOrgCDommandsHandler(IUnitOfWork<int> unitOfWork, IStringLocalizer<DeleteVkOrgCDommandsHandler> localizer)
+        private readonly IStringLocalizer<DeleteVkOrgCommandHandler> _Localizer;
+        public DeleteVkOrgCommandHandler(IUnitOfWork<int> unitOfWork, IStringLocalizer<DeleteVkOrgCommandHandler> localizer)
         {
             _unitOfWork = unitOfWork;
             _Localizer = localizer;
 
         }
 
-        public async Task<Result<int>> Handle(DeleteVkOrgCDommands command, CancellationToken cancellationToken)
+        public async Task<Result<int>> Handle(DeleteVkOrgCommand command, CancellationToken cancellationToken)
         {
             // A missing id yields null here. That is treated as a normal failure result, not an
             // error.

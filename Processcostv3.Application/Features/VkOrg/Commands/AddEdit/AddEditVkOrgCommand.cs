@@ -25,13 +25,13 @@ namespace Processcostv3.Application.Features.VkOrg.Commands.AddEdit
     /// Creates or updates an organisation. Both paths clear the cached organisation list after
     /// committing.
     /// </summary>
-    internal class AddEditVkOrgCommandsCommandsHandler : IRequestHandler<AddEditVkOrgCommands, Result<int>>
+    internal class AddEditVkOrgCommandHandler : IRequestHandler<AddEditVkOrgCommands, Result<int>>
     {
         private readonly IMapper _mapper;
-        private readonly IStringLocalizer<AddEditVkOrgCommandsCommandsHandler> _localizer;
+        private readonly IStringLocalizer<AddEditVkOrgCommandHandler> _localizer;
         private readonly IUnitOfWork<int> _unitOfWork;
 
-        public AddEditVkOrgCommandsCommandsHandler(IUnitOfWork<int> unitOfWork, IMapper mapper, IStringLocalizer<AddEditVkOrgCommandsCommandsHandler> localizer)
+        public AddEditVkOrgCommandHandler(IUnitOfWork<int> unitOfWork, IMapper mapper, IStringLocalizer<AddEditVkOrgCommandHandler> localizer)
         {
             _unitOfWork = unitOfWork;
             _mapper = mapper;
