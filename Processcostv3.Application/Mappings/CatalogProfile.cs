@@ -52,7 +52,7 @@ namespace Processcostv3.Application.Mappings
             CreateMap<Systemkomponenten, GetSystemkomponenteByIdResponse>()
                 .ForMember(d => d.AutomatenArtId, o => o.MapFrom(s => s.AutomatenArtenId));
 
-            CreateMap<AddEditSystemkomponentenArtCommands, SystemkomponentenArten>();
+            CreateMap<AddEditSystemkomponentenArtCommand, SystemkomponentenArten>();
             CreateMap<SystemkomponentenArten, GetAllSystemkomponentenArtenResponse>();
             CreateMap<SystemkomponentenArten, GetSystemkomponentenArtByIdResponse>();
 

@@ -34,7 +34,7 @@ namespace Processcostv3.Server.Controllers
         }
 
         [HttpPost]
-        public async Task<IActionResult> Post([FromBody] AddEditSystemkomponentenArtCommands command)
+        public async Task<IActionResult> Post([FromBody] AddEditSystemkomponentenArtCommand command)
         {
             return Ok(await _mediator.Send(command));
         }

@@ -162,7 +162,7 @@ namespace Processcostv3.Tests
             Assert.NotEmpty((await _server.Send(new GetAllSystemkomponentenArtenQuery())).Data);
             Assert.NotEmpty((await _server.Send(new GetAllVkOrgQuery())).Data);
 
-            var art = await _server.Send(new AddEditSystemkomponentenArtCommands { Name = "Neue Art" });
+            var art = await _server.Send(new AddEditSystemkomponentenArtCommand { Name = "Neue Art" });
             var org = await _server.Send(new AddEditVkOrgCommands { vkOrgName = "Neue Org" });
 
             Assert.Contains((await _server.Send(new GetAllSystemkomponentenArtenQuery())).Data, a => a.Id == art.Data && a.Name == "Neue Art");

@@ -12,25 +12,25 @@ namespace Processcostv3.Application.Features.SystemkomponentenArt.Commands.AddEd
     /// <summary>
     /// Shared by insert and update; Id selects which path the handler takes.
     /// </summary>
-    public class AddEditSystemkomponentenArtCommands : IRequest<Result<int>>
+    public class AddEditSystemkomponentenArtCommand : IRequest<Result<int>>
     {
         public int Id { get; set; }
         public string Name { get; set; }
     }
 
-    internal class AddEditSystemkomponentenArtCommandsHandler : IRequestHandler<AddEditSystemkomponentenArtCommands, Result<int>>
+    internal class AddEditSystemkomponentenArtCommandHandler : IRequestHandler<AddEditSystemkomponentenArtCommand, Result<int>>
     {
         private readonly IMapper _mapper;
-        private readonly IStringLocalizer<AddEditSystemkomponentenArtCommandsHandler> _localizer;
+        private readonly IStringLocalizer<AddEditSystemkomponentenArtCommandHandler> _localizer;
         private readonly IUnitOfWork<int> _unitOfWork;
-        public AddEditSystemkomponentenArtCommandsHandler(IUnitOfWork<int> unitOfWork, IMapper mapper, IStringLocalizer<AddEditSystemkomponentenArtCommandsHandler> localizer)
+        public AddEditSystemkomponentenArtCommandHandler(IUnitOfWork<int> unitOfWork, IMapper mapper, IStringLocalizer<AddEditSystemkomponentenArtCommandHandler> localizer)
         {
             _unitOfWork = unitOfWork;
             _mapper = mapper;
             _localizer = localizer;
         }
 
-        public async Task<Result<int>> Handle(AddEditSystemkomponentenArtCommands command, CancellationToken cancellationToken)
+        public async Task<Result<int>> Handle(AddEditSystemkomponentenArtCommand command, CancellationToken cancellationToken)
         {
             // Id 0 means a new record; any other id is treated as an edit of an existing one.
             if (command.Id == 0)
