@@ -39,7 +39,7 @@ namespace Processcostv3.Application.Features.SystemkomponentenArt.Commands.AddEd
                 await _unitOfWork.Repository<SystemkomponentenArten>().AddAsync(systemkomponentenArt);
                 // Clears the "all-systemkomponentenart" cache entry in the same step as the
                 // commit, so a cached list is not served after the insert.
-                await _unitOfWork.CommitAndRemoveCache(cancellationToken, "all-systemkomponentenart");
+                await _unitOfWork.CommitAndRemoveCache(cancellationToken, SystemkomponentenArtCacheKey.GetAllCacheKey);
                 // The id is read after the commit, when the store has assigned it to the new
                 // entity.
                 return await Result<int>.SuccessAsync(systemkomponentenArt.Id, _localizer["SystemkomponentenArt Saved"]);
@@ -53,7 +53,7 @@ namespace Processcostv3.Application.Features.SystemkomponentenArt.Commands.AddEd
                     // id without blanking the name.
                     systemkomponentenArt.Name = command.Name ?? systemkomponentenArt.Name;
                     await _unitOfWork.Repository<SystemkomponentenArten>().UpdateAsync(systemkomponentenArt);
-                    await _unitOfWork.CommitAndRemoveCache(cancellationToken, "all-systemkomponentenart");
+                    await _unitOfWork.CommitAndRemoveCache(cancellationToken, SystemkomponentenArtCacheKey.GetAllCacheKey);
                     return await Result<int>.SuccessAsync(systemkomponentenArt.Id, _localizer["SystemkomponentenArt Updated"]);
                 }
                 else
