@@ -124,12 +124,12 @@ namespace Processcostv3.Application.Features.Project.Commands.AddEdit
     internal class AddEditProjectsCommandHandler : IRequestHandler<AddEditProjectsCommand, Result<int>>
     {
         private readonly IMapper _mapper;
-        private readonly IUnitOfWork<int> _unitoOfWork;
+        private readonly IUnitOfWork<int> _unitOfWork;
         private IStringLocalizer<AddEditProjectsCommandHandler> _localizer;
-        public AddEditProjectsCommandHandler(IMapper mapper, IUnitOfWork<int> unitoOfWork, IStringLocalizer<AddEditProjectsCommandHandler> localizer)
+        public AddEditProjectsCommandHandler(IMapper mapper, IUnitOfWork<int> unitOfWork, IStringLocalizer<AddEditProjectsCommandHandler> localizer)
         {
             _mapper = mapper;
-            _unitoOfWork = unitoOfWork;
+            _unitOfWork = unitOfWork;
             _localizer = localizer;
         }
 
@@ -225,14 +225,14 @@ namespace Processcostv3.Application.Features.Project.Commands.AddEdit
 
                 // The Id is read only after Commit, once the store has assigned it to the new
                 // entity.
-                await _unitoOfWork.Repository<Domain.Entities.Catalog.Project>().AddAsync(product);
-                await _unitoOfWork.Commit(cancellationToken);
+                await _unitOfWork.Repository<Domain.Entities.Catalog.Project>().AddAsync(product);
+                await _unitOfWork.Commit(cancellationToken);
                 return await Result<int>.SuccessAsync(product.Id, _localizer["Project Saved"]);
             }
             else
             {
                 // A missing project yields a failed Result rather than an exception.
-                var product = await _unitoOfWork.Repository<Domain.Entities.Catalog.Project>().GetByIdAsync(command.Id);
+                var product = await _unitOfWork.Repository<Domain.Entities.Catalog.Project>().GetByIdAsync(command.Id);
                 if (product != null)
                 {
                     // For these fields, 0 or null means "keep the stored value". A nullable field
@@ -329,8 +329,8 @@ namespace Processcostv3.Application.Features.Project.Commands.AddEdit
 
 
 
-                    await _unitoOfWork.Repository<Domain.Entities.Catalog.Project>().UpdateAsync(product);
-                    await _unitoOfWork.Commit(cancellationToken);
+                    await _unitOfWork.Repository<Domain.Entities.Catalog.Project>().UpdateAsync(product);
+                    await _unitOfWork.Commit(cancellationToken);
 
                     return await Result<int>.SuccessAsync(product.Id, _localizer["Project Updated!"]);
                 }
@@ -344,7 +344,7 @@ namespace Processcostv3.Application.Features.Project.Commands.AddEdit
         //GetPartValue
         public decimal GetPartValues(int id)
         {
-            var hourlyRates = _unitoOfWork.Repository<Domain.Entities.Catalog.HourlyRate>().GetByIdAsync(id);
+            var hourlyRates = _unitOfWork.Repository<Domain.Entities.Catalog.HourlyRate>().GetByIdAsync(id);
 
             decimal detailValue = hourlyRates.Result.TeilDefValue;
             return detailValue;
@@ -357,7 +357,7 @@ namespace Processcostv3.Application.Features.Project.Commands.AddEdit
         /// </summary>
         public decimal GetNEEMDIValues(int id, int Classification)
         {
-            var detailsNEEMDIs = _unitoOfWork.Repository<Domain.Entities.Catalog.DetailsNEEMDI>().GetByIdAsync(id);
+            var detailsNEEMDIs = _unitOfWork.Repository<Domain.Entities.Catalog.DetailsNEEMDI>().GetByIdAsync(id);
             decimal detailValue = 0;
             switch (Classification)
             {

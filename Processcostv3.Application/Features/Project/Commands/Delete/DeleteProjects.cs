@@ -19,11 +19,11 @@ namespace Processcostv3.Application.Features.Project.Commands.Delete
     internal class DeleteProjectsCommandHandler : IRequestHandler<DeleteProjectsCommand, Result<int>>
     {
         private readonly IUnitOfWork<int> _unitOfWork;
-        private readonly IStringLocalizer<DeleteProjectsCommandHandler> _Localizer;
+        private readonly IStringLocalizer<DeleteProjectsCommandHandler> _localizer;
         public DeleteProjectsCommandHandler(IUnitOfWork<int> unitOfWork, IStringLocalizer<DeleteProjectsCommandHandler> localizer)
         {
             _unitOfWork = unitOfWork;
-            _Localizer = localizer;
+            _localizer = localizer;
         }
         /// <summary>
         /// A missing Id returns a failure Result rather than throwing, so callers have to check the
@@ -39,11 +39,11 @@ namespace Processcostv3.Application.Features.Project.Commands.Delete
                 await _unitOfWork.Commit(cancellationToken);
                 // The Id is read from the loaded entity after the commit, and it equals
                 // command.Id.
-                return await Result<int>.SuccessAsync(project.Id, _Localizer["Project deleted"]);
+                return await Result<int>.SuccessAsync(project.Id, _localizer["Project deleted"]);
             }
             else
             {
-                return await Result<int>.FailAsync(_Localizer["Project not found!"]);
+                return await Result<int>.FailAsync(_localizer["Project not found!"]);
             }
         }
     }

@@ -18,11 +18,11 @@ namespace Processcostv3.Application.Features.ProjectSyskomp.Commands.Delete
     internal class DeleteProjectSyskompCommandHandler : IRequestHandler<DeleteProjectSyskompCommand, Result<int>>
     {
         private readonly IUnitOfWork<int> _unitOfWork;
-        private readonly IStringLocalizer<DeleteProjectSyskompCommandHandler> _Localizer;
+        private readonly IStringLocalizer<DeleteProjectSyskompCommandHandler> _localizer;
         public DeleteProjectSyskompCommandHandler(IUnitOfWork<int> unitOfWork, IStringLocalizer<DeleteProjectSyskompCommandHandler> localizer)
         {
             _unitOfWork = unitOfWork;
-            _Localizer = localizer;
+            _localizer = localizer;
         }
         /// <summary>
         /// An unknown key returns a failed Result and writes nothing. On success, the Result
@@ -36,11 +36,11 @@ namespace Processcostv3.Application.Features.ProjectSyskomp.Commands.Delete
             {
                 await _unitOfWork.Repository<Domain.Entities.Catalog.ProjectSyskomps>().DeleteAsync(objitm);
                 await _unitOfWork.CommitAndRemoveCache(cancellationToken, "all-projectsyskomp");
-                return await Result<int>.SuccessAsync(objitm.Id, _Localizer["ProjectSyskomps Deleted"]);
+                return await Result<int>.SuccessAsync(objitm.Id, _localizer["ProjectSyskomps Deleted"]);
             }
             else
             {
-                return await Result<int>.FailAsync(_Localizer["ProjectSyskomps Not Found!"]);
+                return await Result<int>.FailAsync(_localizer["ProjectSyskomps Not Found!"]);
             }
         }
     }

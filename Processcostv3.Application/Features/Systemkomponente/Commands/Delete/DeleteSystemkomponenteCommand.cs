@@ -24,12 +24,12 @@ namespace Processcostv3.Application.Features.Systemkomponente.Commands.Delete
     internal class DeleteSystemkomponenteCommandHandler : IRequestHandler<DeleteSystemkomponenteCommand, Result<int>>
     {
         private readonly IUnitOfWork<int> _unitOfWork;
-        private readonly IStringLocalizer<DeleteSystemkomponenteCommandHandler> _Localizer;
+        private readonly IStringLocalizer<DeleteSystemkomponenteCommandHandler> _localizer;
 
         public DeleteSystemkomponenteCommandHandler(IUnitOfWork<int> unitOfWork, IStringLocalizer<DeleteSystemkomponenteCommandHandler> localizer)
         {
             _unitOfWork = unitOfWork;
-            _Localizer = localizer;
+            _localizer = localizer;
         }
 
 
@@ -42,11 +42,11 @@ namespace Processcostv3.Application.Features.Systemkomponente.Commands.Delete
                 await _unitOfWork.Repository<Domain.Entities.Catalog.Systemkomponenten>().DeleteAsync(objitm);
                 // A plain Commit is used; no cache key is cleared.
                 await _unitOfWork.Commit(cancellationToken);
-                return await Result<int>.SuccessAsync(objitm.Id, _Localizer["Systemkomponente Deleted"]);
+                return await Result<int>.SuccessAsync(objitm.Id, _localizer["Systemkomponente Deleted"]);
             }
             else
             {
-                return await Result<int>.FailAsync(_Localizer["Systemkomponente Not Found!"]);
+                return await Result<int>.FailAsync(_localizer["Systemkomponente Not Found!"]);
             }
         }
     }

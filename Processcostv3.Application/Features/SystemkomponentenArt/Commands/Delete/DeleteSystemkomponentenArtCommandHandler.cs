@@ -15,11 +15,11 @@ namespace  Processcostv3.Application.Features.SystemkomponentenArt.Commands.Dele
     internal class DeleteSystemkomponentenArtCommandHandler : IRequestHandler<DeleteSystemkomponentenArtCommand, Result<int>>
     {
         private readonly IUnitOfWork<int> _unitOfWork;
-        private readonly IStringLocalizer<DeleteSystemkomponentenArtCommandHandler> _Localizer;
+        private readonly IStringLocalizer<DeleteSystemkomponentenArtCommandHandler> _localizer;
         public DeleteSystemkomponentenArtCommandHandler(IUnitOfWork<int> unitOfWork, IStringLocalizer<DeleteSystemkomponentenArtCommandHandler> localizer)
         {
             _unitOfWork = unitOfWork;
-            _Localizer = localizer;
+            _localizer = localizer;
         }
 
         public async Task<Result<int>> Handle(DeleteSystemkomponentenArtCommand command, CancellationToken cancellationToken)
@@ -33,9 +33,9 @@ namespace  Processcostv3.Application.Features.SystemkomponentenArt.Commands.Dele
                 await _unitOfWork.Repository<SystemkomponentenArten>().DeleteAsync(systemkomponentenArt);
                 // Clears the cached list in the same step, so the deleted kind leaves it.
                 await _unitOfWork.CommitAndRemoveCache(cancellationToken, SystemkomponentenArtCacheKey.GetAllCacheKey);
-                return await Result<int>.SuccessAsync(systemkomponentenArt.Id, _Localizer["SystemkomponentenArt Deleted"]);
+                return await Result<int>.SuccessAsync(systemkomponentenArt.Id, _localizer["SystemkomponentenArt Deleted"]);
             } else {
-                return await Result<int>.FailAsync(_Localizer["SystemkomponentenArt Not Found!"]);
+                return await Result<int>.FailAsync(_localizer["SystemkomponentenArt Not Found!"]);
             }
         }
     }

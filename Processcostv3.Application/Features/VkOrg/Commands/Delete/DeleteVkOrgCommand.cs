@@ -23,11 +23,11 @@ namespace Processcostv3.Application.Features.VkOrg.Commands.Delete
     internal class DeleteVkOrgCommandHandler : IRequestHandler<DeleteVkOrgCommand, Result<int>>
     {
         private readonly IUnitOfWork<int> _unitOfWork;
-        private readonly IStringLocalizer<DeleteVkOrgCommandHandler> _Localizer;
+        private readonly IStringLocalizer<DeleteVkOrgCommandHandler> _localizer;
         public DeleteVkOrgCommandHandler(IUnitOfWork<int> unitOfWork, IStringLocalizer<DeleteVkOrgCommandHandler> localizer)
         {
             _unitOfWork = unitOfWork;
-            _Localizer = localizer;
+            _localizer = localizer;
 
         }
 
@@ -43,11 +43,11 @@ namespace Processcostv3.Application.Features.VkOrg.Commands.Delete
                 await _unitOfWork.CommitAndRemoveCache(cancellationToken, VkOrgCacheKey.GetAllCacheKey);
                 // The id is read from the entity that was just deleted, so it always equals
                 // command.Id.
-                return await Result<int>.SuccessAsync(vkOrg.Id, _Localizer["Organisation Deleted"]);
+                return await Result<int>.SuccessAsync(vkOrg.Id, _localizer["Organisation Deleted"]);
             }
             else
             {
-                return await Result<int>.FailAsync(_Localizer["Organisation Not Found!"]);
+                return await Result<int>.FailAsync(_localizer["Organisation Not Found!"]);
             }
         }
     }
