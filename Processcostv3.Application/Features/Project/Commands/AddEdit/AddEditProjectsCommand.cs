@@ -143,196 +143,196 @@ namespace Processcostv3.Application.Features.Project.Commands.AddEdit
             {
                 // The mapper runs first so that every field without an explicit assignment still
                 // comes from the command.
-                var product = _mapper.Map<Domain.Entities.Catalog.Project>(command);
+                var project = _mapper.Map<Domain.Entities.Catalog.Project>(command);
 
                 // When no industry is given, 28 is stored in place of 0. When no sub-industry is
                 // given, the mapped value is kept.
-                product.BrancheId = command.BrancheId == 0 ? 28 : command.BrancheId;
-                product.SubBrancheId = command.SubBrancheId == 0 ? product.SubBrancheId : command.SubBrancheId;
+                project.BrancheId = command.BrancheId == 0 ? 28 : command.BrancheId;
+                project.SubBrancheId = command.SubBrancheId == 0 ? project.SubBrancheId : command.SubBrancheId;
 
                 // Hier wird als Standardwert übernommen wenn Inpunt null ist
-                product.TeilManValue1 = command.TeilManValue1 == 0 ? GetPartValues(1) : command.TeilManValue1;
-                product.TeilManValue2 = command.TeilManValue2 == 0 ? GetPartValues(2) : command.TeilManValue2;
-                product.TeilManValue3 = command.TeilManValue3 == 0 ? GetPartValues(3) : command.TeilManValue3;
-                product.TeilManValue4 = command.TeilManValue4 == 0 ? GetPartValues(4) : command.TeilManValue4;
-                product.TeilManValue5 = command.TeilManValue5 == 0 ? GetPartValues(5) : command.TeilManValue5;
-                product.DpBBedarfsermittlung = command.DpBBedarfsermittlung;
-                product.DpBBestandspruefung = command.DpBBestandspruefung;
-                product.DpBBedarfsanfrage = command.DpBBedarfsanfrage;
-                product.DpBBedarfspruefung = command.DpBBedarfspruefung;
-                product.DpBBedarfsfreigabe = command.DpBBedarfsfreigabe;
-                product.SmBedarfsermittlung = command.SmBedarfsermittlung;
-                product.SmBestandspruefung = command.SmBestandspruefung;
-                product.SmBedarfsanfrage = command.SmBedarfsanfrage;
-                product.SmBedarfspruefung = command.SmBedarfspruefung;
-                product.SmBedarfsfreigabe = command.SmBedarfsfreigabe;
-                product.DpBLieferantenauswahl = command.DpBLieferantenauswahl;
-                product.DpBAnfrage = command.DpBAnfrage;
-                product.DpBAngebotspruefung = command.DpBAngebotspruefung;
-                product.DpBAngebot = command.DpBAngebot;
-                product.DpBLieferantenauswahlZwei = command.DpBLieferantenauswahlZwei;
-                product.DpBStammdatenpflege = command.DpBStammdatenpflege;
-                product.SmLieferantenauswahl = command.SmLieferantenauswahl;
-                product.SmAnfrage = command.SmAnfrage;
-                product.SmAngebotspruefung = command.SmAngebotspruefung;
-                product.SmAngebot = command.SmAngebot;
-                product.SmLieferantenauswahlZwei = command.SmLieferantenauswahlZwei;
-                product.SmStammdatenpflege = command.SmStammdatenpflege;
-                product.DpBBest = command.DpBBest;
-                product.DpBBestversenden = command.DpBBestversenden;
-                product.DpBAuftragsbestaetigung = command.DpBAuftragsbestaetigung;
-                product.DpBBestellueberwachung = command.DpBBestellueberwachung;
-                product.SmBest = command.SmBest;
-                product.SmBestversenden = command.SmBestversenden;
-                product.SmAuftragsbestaetigung = command.SmAuftragsbestaetigung;
-                product.SmBestellueberwachung = command.SmBestellueberwachung;
-                product.DpBWarenannahme = command.DpBWarenannahme;
-                product.DpBWarepruefen = command.DpBWarepruefen;
-                product.DpBWareverbuchen = command.DpBWareverbuchen;
-                product.DpBWareeinver = command.DpBWareeinver;
-                product.SmWarenannahme = command.SmWarenannahme;
-                product.SmWarepruefen = command.SmWarepruefen;
-                product.SmWareverbuchen = command.SmWareverbuchen;
-                product.SmWareeinver = command.SmWareeinver;
-                product.DpBRechnungseingang = command.DpBRechnungseingang;
-                product.DpBRechnungserf = command.DpBRechnungserf;
-                product.DpBRechnungsprf = command.DpBRechnungsprf;
-                product.DpBRechnungbuchen = command.DpBRechnungbuchen;
-                product.DpBZahlungsfreigabe = command.DpBZahlungsfreigabe;
-                product.DpBZahlung = command.DpBZahlung;
-                product.SmRechnungseingang = command.SmRechnungseingang;
-                product.SmRechnungserf = command.SmRechnungserf;
-                product.SmRechnungsprf = command.SmRechnungsprf;
-                product.SmRechnungbuchen = command.SmRechnungbuchen;
-                product.SmZahlungsfreigabe = command.SmZahlungsfreigabe;
-                product.SmZahlung = command.SmZahlung;
-                product.Lag_Lagerraeume = command.Lag_Lagerraeume;
-                product.Lag_Lagervorraete = command.Lag_Lagervorraete;
-                product.Lag_Lagerverwaltung = command.Lag_Lagerverwaltung;
-                product.Ber_DpB_Man_Auslagern = command.Ber_DpB_Man_Auslagern;
-                product.Ber_DpB_Proz_Auslagern = command.Ber_DpB_Proz_Auslagern;
-                product.Ber_Std_Man_Auslagern = command.Ber_Std_Man_Auslagern;
-                product.Ber_DpB_Man_Kommissionierung = command.Ber_DpB_Man_Kommissionierung;
-                product.Ber_DpB_Proz_Kommissionierung = command.Ber_DpB_Proz_Kommissionierung;
-                product.Ber_Std_Man_Kommissionierung = command.Ber_Std_Man_Kommissionierung;
-                product.Ber_DpB_Man_Innerbetrieb = command.Ber_DpB_Man_Innerbetrieb;
-                product.Ber_DpB_Proz_Innerbetrieb = command.Ber_DpB_Proz_Innerbetrieb;
-                product.Ber_Std_Man_Innerbetrieb = command.Ber_Std_Man_Innerbetrieb;
-                product.Ber_DpB_Man_Wareeinlagern = command.Ber_DpB_Man_Wareeinlagern;
-                product.Ber_DpB_Proz_Wareeinlagern = command.Ber_DpB_Proz_Wareeinlagern;
-                product.Ber_Std_Man_Wareeinlagern = command.Ber_Std_Man_Wareeinlagern;
+                project.TeilManValue1 = command.TeilManValue1 == 0 ? GetPartValues(1) : command.TeilManValue1;
+                project.TeilManValue2 = command.TeilManValue2 == 0 ? GetPartValues(2) : command.TeilManValue2;
+                project.TeilManValue3 = command.TeilManValue3 == 0 ? GetPartValues(3) : command.TeilManValue3;
+                project.TeilManValue4 = command.TeilManValue4 == 0 ? GetPartValues(4) : command.TeilManValue4;
+                project.TeilManValue5 = command.TeilManValue5 == 0 ? GetPartValues(5) : command.TeilManValue5;
+                project.DpBBedarfsermittlung = command.DpBBedarfsermittlung;
+                project.DpBBestandspruefung = command.DpBBestandspruefung;
+                project.DpBBedarfsanfrage = command.DpBBedarfsanfrage;
+                project.DpBBedarfspruefung = command.DpBBedarfspruefung;
+                project.DpBBedarfsfreigabe = command.DpBBedarfsfreigabe;
+                project.SmBedarfsermittlung = command.SmBedarfsermittlung;
+                project.SmBestandspruefung = command.SmBestandspruefung;
+                project.SmBedarfsanfrage = command.SmBedarfsanfrage;
+                project.SmBedarfspruefung = command.SmBedarfspruefung;
+                project.SmBedarfsfreigabe = command.SmBedarfsfreigabe;
+                project.DpBLieferantenauswahl = command.DpBLieferantenauswahl;
+                project.DpBAnfrage = command.DpBAnfrage;
+                project.DpBAngebotspruefung = command.DpBAngebotspruefung;
+                project.DpBAngebot = command.DpBAngebot;
+                project.DpBLieferantenauswahlZwei = command.DpBLieferantenauswahlZwei;
+                project.DpBStammdatenpflege = command.DpBStammdatenpflege;
+                project.SmLieferantenauswahl = command.SmLieferantenauswahl;
+                project.SmAnfrage = command.SmAnfrage;
+                project.SmAngebotspruefung = command.SmAngebotspruefung;
+                project.SmAngebot = command.SmAngebot;
+                project.SmLieferantenauswahlZwei = command.SmLieferantenauswahlZwei;
+                project.SmStammdatenpflege = command.SmStammdatenpflege;
+                project.DpBBest = command.DpBBest;
+                project.DpBBestversenden = command.DpBBestversenden;
+                project.DpBAuftragsbestaetigung = command.DpBAuftragsbestaetigung;
+                project.DpBBestellueberwachung = command.DpBBestellueberwachung;
+                project.SmBest = command.SmBest;
+                project.SmBestversenden = command.SmBestversenden;
+                project.SmAuftragsbestaetigung = command.SmAuftragsbestaetigung;
+                project.SmBestellueberwachung = command.SmBestellueberwachung;
+                project.DpBWarenannahme = command.DpBWarenannahme;
+                project.DpBWarepruefen = command.DpBWarepruefen;
+                project.DpBWareverbuchen = command.DpBWareverbuchen;
+                project.DpBWareeinver = command.DpBWareeinver;
+                project.SmWarenannahme = command.SmWarenannahme;
+                project.SmWarepruefen = command.SmWarepruefen;
+                project.SmWareverbuchen = command.SmWareverbuchen;
+                project.SmWareeinver = command.SmWareeinver;
+                project.DpBRechnungseingang = command.DpBRechnungseingang;
+                project.DpBRechnungserf = command.DpBRechnungserf;
+                project.DpBRechnungsprf = command.DpBRechnungsprf;
+                project.DpBRechnungbuchen = command.DpBRechnungbuchen;
+                project.DpBZahlungsfreigabe = command.DpBZahlungsfreigabe;
+                project.DpBZahlung = command.DpBZahlung;
+                project.SmRechnungseingang = command.SmRechnungseingang;
+                project.SmRechnungserf = command.SmRechnungserf;
+                project.SmRechnungsprf = command.SmRechnungsprf;
+                project.SmRechnungbuchen = command.SmRechnungbuchen;
+                project.SmZahlungsfreigabe = command.SmZahlungsfreigabe;
+                project.SmZahlung = command.SmZahlung;
+                project.Lag_Lagerraeume = command.Lag_Lagerraeume;
+                project.Lag_Lagervorraete = command.Lag_Lagervorraete;
+                project.Lag_Lagerverwaltung = command.Lag_Lagerverwaltung;
+                project.Ber_DpB_Man_Auslagern = command.Ber_DpB_Man_Auslagern;
+                project.Ber_DpB_Proz_Auslagern = command.Ber_DpB_Proz_Auslagern;
+                project.Ber_Std_Man_Auslagern = command.Ber_Std_Man_Auslagern;
+                project.Ber_DpB_Man_Kommissionierung = command.Ber_DpB_Man_Kommissionierung;
+                project.Ber_DpB_Proz_Kommissionierung = command.Ber_DpB_Proz_Kommissionierung;
+                project.Ber_Std_Man_Kommissionierung = command.Ber_Std_Man_Kommissionierung;
+                project.Ber_DpB_Man_Innerbetrieb = command.Ber_DpB_Man_Innerbetrieb;
+                project.Ber_DpB_Proz_Innerbetrieb = command.Ber_DpB_Proz_Innerbetrieb;
+                project.Ber_Std_Man_Innerbetrieb = command.Ber_Std_Man_Innerbetrieb;
+                project.Ber_DpB_Man_Wareeinlagern = command.Ber_DpB_Man_Wareeinlagern;
+                project.Ber_DpB_Proz_Wareeinlagern = command.Ber_DpB_Proz_Wareeinlagern;
+                project.Ber_Std_Man_Wareeinlagern = command.Ber_Std_Man_Wareeinlagern;
 
 
                 // The Id is read only after Commit, once the store has assigned it to the new
                 // entity.
-                await _unitOfWork.Repository<Domain.Entities.Catalog.Project>().AddAsync(product);
+                await _unitOfWork.Repository<Domain.Entities.Catalog.Project>().AddAsync(project);
                 await _unitOfWork.Commit(cancellationToken);
-                return await Result<int>.SuccessAsync(product.Id, _localizer["Project Saved"]);
+                return await Result<int>.SuccessAsync(project.Id, _localizer["Project Saved"]);
             }
             else
             {
                 // A missing project yields a failed Result rather than an exception.
-                var product = await _unitOfWork.Repository<Domain.Entities.Catalog.Project>().GetByIdAsync(command.Id);
-                if (product != null)
+                var project = await _unitOfWork.Repository<Domain.Entities.Catalog.Project>().GetByIdAsync(command.Id);
+                if (project != null)
                 {
                     // For these fields, 0 or null means "keep the stored value". A nullable field
                     // sent as null is also assigned as given, because null == 0 is false. For
                     // example, Man_PLZ = null stores null, while Man_PLZ = 0 keeps the old value.
-                    product.SAP_Kundennummer = command.SAP_Kundennummer == 0 ? product.SAP_Kundennummer : command.SAP_Kundennummer;
-                    product.Company = command.Company ?? product.Company;
-                    product.Man_PLZ = command.Man_PLZ == 0 ? product.Man_PLZ : command.Man_PLZ;
-                    product.Man_Unternehmensgroesse = command.Man_Unternehmensgroesse ?? product.Man_Unternehmensgroesse;
-                    product.ProduktkategorieId = command.ProduktkategorieId == 0 ? product.ProduktkategorieId : command.ProduktkategorieId;
-                    product.SubBrancheId = command.SubBrancheId == 0 ? product.SubBrancheId : command.SubBrancheId;
-                    product.BrancheId = command.BrancheId == 0 ? product.BrancheId : command.BrancheId;
+                    project.SAP_Kundennummer = command.SAP_Kundennummer == 0 ? project.SAP_Kundennummer : command.SAP_Kundennummer;
+                    project.Company = command.Company ?? project.Company;
+                    project.Man_PLZ = command.Man_PLZ == 0 ? project.Man_PLZ : command.Man_PLZ;
+                    project.Man_Unternehmensgroesse = command.Man_Unternehmensgroesse ?? project.Man_Unternehmensgroesse;
+                    project.ProduktkategorieId = command.ProduktkategorieId == 0 ? project.ProduktkategorieId : command.ProduktkategorieId;
+                    project.SubBrancheId = command.SubBrancheId == 0 ? project.SubBrancheId : command.SubBrancheId;
+                    project.BrancheId = command.BrancheId == 0 ? project.BrancheId : command.BrancheId;
                     // For Manuell_Bestellung, a value of 0 keeps the stored one and null clears
                     // it. For the two enums, only member value 0 keeps the stored one.
-                    product.Manuell_Bestellung = command.Manuell_Bestellung == 0 ? product.Manuell_Bestellung : command.Manuell_Bestellung;
-                    product.Manuell_Einkaufsvolumen = command.Manuell_Einkaufsvolumen == 0 ? product.Manuell_Einkaufsvolumen : command.Manuell_Einkaufsvolumen;
-                    product.Manuell_Klassifizierung = command.Manuell_Klassifizierung == 0 ? product.Manuell_Klassifizierung : command.Manuell_Klassifizierung;
-                    product.Manuell_PeriodeBestellung = command.Manuell_PeriodeBestellung == 0 ? product.Manuell_PeriodeBestellung : command.Manuell_PeriodeBestellung;
+                    project.Manuell_Bestellung = command.Manuell_Bestellung == 0 ? project.Manuell_Bestellung : command.Manuell_Bestellung;
+                    project.Manuell_Einkaufsvolumen = command.Manuell_Einkaufsvolumen == 0 ? project.Manuell_Einkaufsvolumen : command.Manuell_Einkaufsvolumen;
+                    project.Manuell_Klassifizierung = command.Manuell_Klassifizierung == 0 ? project.Manuell_Klassifizierung : command.Manuell_Klassifizierung;
+                    project.Manuell_PeriodeBestellung = command.Manuell_PeriodeBestellung == 0 ? project.Manuell_PeriodeBestellung : command.Manuell_PeriodeBestellung;
                     // Unlike the fields above, this one is always overwritten, so 0 and null are
                     // both stored as given.
-                    product.Manuell_Sonderbeschaffung = command.Manuell_Sonderbeschaffung;
+                    project.Manuell_Sonderbeschaffung = command.Manuell_Sonderbeschaffung;
 
                     //Hier wird als Standardwert übernommen wenn Inpunt null ist
-                    product.TeilManValue1 = command.TeilManValue1 == 0 ? GetPartValues(1) : command.TeilManValue1;
-                    product.TeilManValue2 = command.TeilManValue2 == 0 ? GetPartValues(2) : command.TeilManValue2;
-                    product.TeilManValue3 = command.TeilManValue3 == 0 ? GetPartValues(3) : command.TeilManValue3;
-                    product.TeilManValue4 = command.TeilManValue4 == 0 ? GetPartValues(4) : command.TeilManValue4;
-                    product.TeilManValue5 = command.TeilManValue5 == 0 ? GetPartValues(5) : command.TeilManValue5;
-                    product.DpBBedarfsermittlung = command.DpBBedarfsermittlung;
-                    product.DpBBestandspruefung = command.DpBBestandspruefung;
-                    product.DpBBedarfsanfrage = command.DpBBedarfsanfrage;
-                    product.DpBBedarfspruefung = command.DpBBedarfspruefung;
-                    product.DpBBedarfsfreigabe = command.DpBBedarfsfreigabe;
-                    product.SmBedarfsermittlung = command.SmBedarfsermittlung;
-                    product.SmBestandspruefung = command.SmBestandspruefung;
-                    product.SmBedarfsanfrage = command.SmBedarfsanfrage;
-                    product.SmBedarfspruefung = command.SmBedarfspruefung;
-                    product.SmBedarfsfreigabe = command.SmBedarfsfreigabe;
-                    product.DpBLieferantenauswahl = command.DpBLieferantenauswahl;
-                    product.DpBAnfrage = command.DpBAnfrage;
-                    product.DpBAngebotspruefung = command.DpBAngebotspruefung;
-                    product.DpBAngebot = command.DpBAngebot;
-                    product.DpBLieferantenauswahlZwei = command.DpBLieferantenauswahlZwei;
-                    product.DpBStammdatenpflege = command.DpBStammdatenpflege;
-                    product.SmLieferantenauswahl = command.SmLieferantenauswahl;
-                    product.SmAnfrage = command.SmAnfrage;
-                    product.SmAngebotspruefung = command.SmAngebotspruefung;
-                    product.SmAngebot = command.SmAngebot;
-                    product.SmLieferantenauswahlZwei = command.SmLieferantenauswahlZwei;
-                    product.SmStammdatenpflege = command.SmStammdatenpflege;
-                    product.DpBBest = command.DpBBest;
-                    product.DpBBestversenden = command.DpBBestversenden;
-                    product.DpBAuftragsbestaetigung = command.DpBAuftragsbestaetigung;
-                    product.DpBBestellueberwachung = command.DpBBestellueberwachung;
-                    product.SmBest = command.SmBest;
-                    product.SmBestversenden = command.SmBestversenden;
-                    product.SmAuftragsbestaetigung = command.SmAuftragsbestaetigung;
-                    product.SmBestellueberwachung = command.SmBestellueberwachung;
-                    product.DpBWarenannahme = command.DpBWarenannahme;
-                    product.DpBWarepruefen = command.DpBWarepruefen;
-                    product.DpBWareverbuchen = command.DpBWareverbuchen;
-                    product.DpBWareeinver = command.DpBWareeinver;
-                    product.SmWarenannahme = command.SmWarenannahme;
-                    product.SmWarepruefen = command.SmWarepruefen;
-                    product.SmWareverbuchen = command.SmWareverbuchen;
-                    product.SmWareeinver = command.SmWareeinver;
-                    product.DpBRechnungseingang = command.DpBRechnungseingang;
-                    product.DpBRechnungserf = command.DpBRechnungserf;
-                    product.DpBRechnungsprf = command.DpBRechnungsprf;
-                    product.DpBRechnungbuchen = command.DpBRechnungbuchen;
-                    product.DpBZahlungsfreigabe = command.DpBZahlungsfreigabe;
-                    product.DpBZahlung = command.DpBZahlung;
-                    product.SmRechnungseingang = command.SmRechnungseingang;
-                    product.SmRechnungserf = command.SmRechnungserf;
-                    product.SmRechnungsprf = command.SmRechnungsprf;
-                    product.SmRechnungbuchen = command.SmRechnungbuchen;
-                    product.SmZahlungsfreigabe = command.SmZahlungsfreigabe;
-                    product.SmZahlung = command.SmZahlung;
-                    product.Lag_Lagerraeume = command.Lag_Lagerraeume;
-                    product.Lag_Lagervorraete = command.Lag_Lagervorraete;
-                    product.Lag_Lagerverwaltung = command.Lag_Lagerverwaltung;
-                    product.Ber_DpB_Man_Auslagern = command.Ber_DpB_Man_Auslagern;
-                    product.Ber_DpB_Proz_Auslagern = command.Ber_DpB_Proz_Auslagern;
-                    product.Ber_Std_Man_Auslagern = command.Ber_Std_Man_Auslagern;
-                    product.Ber_DpB_Man_Kommissionierung = command.Ber_DpB_Man_Kommissionierung;
-                    product.Ber_DpB_Proz_Kommissionierung = command.Ber_DpB_Proz_Kommissionierung;
-                    product.Ber_Std_Man_Kommissionierung = command.Ber_Std_Man_Kommissionierung;
-                    product.Ber_DpB_Man_Innerbetrieb = command.Ber_DpB_Man_Innerbetrieb;
-                    product.Ber_DpB_Proz_Innerbetrieb = command.Ber_DpB_Proz_Innerbetrieb;
-                    product.Ber_Std_Man_Innerbetrieb = command.Ber_Std_Man_Innerbetrieb;
-                    product.Ber_DpB_Man_Wareeinlagern = command.Ber_DpB_Man_Wareeinlagern;
-                    product.Ber_DpB_Proz_Wareeinlagern = command.Ber_DpB_Proz_Wareeinlagern;
-                    product.Ber_Std_Man_Wareeinlagern = command.Ber_Std_Man_Wareeinlagern;
+                    project.TeilManValue1 = command.TeilManValue1 == 0 ? GetPartValues(1) : command.TeilManValue1;
+                    project.TeilManValue2 = command.TeilManValue2 == 0 ? GetPartValues(2) : command.TeilManValue2;
+                    project.TeilManValue3 = command.TeilManValue3 == 0 ? GetPartValues(3) : command.TeilManValue3;
+                    project.TeilManValue4 = command.TeilManValue4 == 0 ? GetPartValues(4) : command.TeilManValue4;
+                    project.TeilManValue5 = command.TeilManValue5 == 0 ? GetPartValues(5) : command.TeilManValue5;
+                    project.DpBBedarfsermittlung = command.DpBBedarfsermittlung;
+                    project.DpBBestandspruefung = command.DpBBestandspruefung;
+                    project.DpBBedarfsanfrage = command.DpBBedarfsanfrage;
+                    project.DpBBedarfspruefung = command.DpBBedarfspruefung;
+                    project.DpBBedarfsfreigabe = command.DpBBedarfsfreigabe;
+                    project.SmBedarfsermittlung = command.SmBedarfsermittlung;
+                    project.SmBestandspruefung = command.SmBestandspruefung;
+                    project.SmBedarfsanfrage = command.SmBedarfsanfrage;
+                    project.SmBedarfspruefung = command.SmBedarfspruefung;
+                    project.SmBedarfsfreigabe = command.SmBedarfsfreigabe;
+                    project.DpBLieferantenauswahl = command.DpBLieferantenauswahl;
+                    project.DpBAnfrage = command.DpBAnfrage;
+                    project.DpBAngebotspruefung = command.DpBAngebotspruefung;
+                    project.DpBAngebot = command.DpBAngebot;
+                    project.DpBLieferantenauswahlZwei = command.DpBLieferantenauswahlZwei;
+                    project.DpBStammdatenpflege = command.DpBStammdatenpflege;
+                    project.SmLieferantenauswahl = command.SmLieferantenauswahl;
+                    project.SmAnfrage = command.SmAnfrage;
+                    project.SmAngebotspruefung = command.SmAngebotspruefung;
+                    project.SmAngebot = command.SmAngebot;
+                    project.SmLieferantenauswahlZwei = command.SmLieferantenauswahlZwei;
+                    project.SmStammdatenpflege = command.SmStammdatenpflege;
+                    project.DpBBest = command.DpBBest;
+                    project.DpBBestversenden = command.DpBBestversenden;
+                    project.DpBAuftragsbestaetigung = command.DpBAuftragsbestaetigung;
+                    project.DpBBestellueberwachung = command.DpBBestellueberwachung;
+                    project.SmBest = command.SmBest;
+                    project.SmBestversenden = command.SmBestversenden;
+                    project.SmAuftragsbestaetigung = command.SmAuftragsbestaetigung;
+                    project.SmBestellueberwachung = command.SmBestellueberwachung;
+                    project.DpBWarenannahme = command.DpBWarenannahme;
+                    project.DpBWarepruefen = command.DpBWarepruefen;
+                    project.DpBWareverbuchen = command.DpBWareverbuchen;
+                    project.DpBWareeinver = command.DpBWareeinver;
+                    project.SmWarenannahme = command.SmWarenannahme;
+                    project.SmWarepruefen = command.SmWarepruefen;
+                    project.SmWareverbuchen = command.SmWareverbuchen;
+                    project.SmWareeinver = command.SmWareeinver;
+                    project.DpBRechnungseingang = command.DpBRechnungseingang;
+                    project.DpBRechnungserf = command.DpBRechnungserf;
+                    project.DpBRechnungsprf = command.DpBRechnungsprf;
+                    project.DpBRechnungbuchen = command.DpBRechnungbuchen;
+                    project.DpBZahlungsfreigabe = command.DpBZahlungsfreigabe;
+                    project.DpBZahlung = command.DpBZahlung;
+                    project.SmRechnungseingang = command.SmRechnungseingang;
+                    project.SmRechnungserf = command.SmRechnungserf;
+                    project.SmRechnungsprf = command.SmRechnungsprf;
+                    project.SmRechnungbuchen = command.SmRechnungbuchen;
+                    project.SmZahlungsfreigabe = command.SmZahlungsfreigabe;
+                    project.SmZahlung = command.SmZahlung;
+                    project.Lag_Lagerraeume = command.Lag_Lagerraeume;
+                    project.Lag_Lagervorraete = command.Lag_Lagervorraete;
+                    project.Lag_Lagerverwaltung = command.Lag_Lagerverwaltung;
+                    project.Ber_DpB_Man_Auslagern = command.Ber_DpB_Man_Auslagern;
+                    project.Ber_DpB_Proz_Auslagern = command.Ber_DpB_Proz_Auslagern;
+                    project.Ber_Std_Man_Auslagern = command.Ber_Std_Man_Auslagern;
+                    project.Ber_DpB_Man_Kommissionierung = command.Ber_DpB_Man_Kommissionierung;
+                    project.Ber_DpB_Proz_Kommissionierung = command.Ber_DpB_Proz_Kommissionierung;
+                    project.Ber_Std_Man_Kommissionierung = command.Ber_Std_Man_Kommissionierung;
+                    project.Ber_DpB_Man_Innerbetrieb = command.Ber_DpB_Man_Innerbetrieb;
+                    project.Ber_DpB_Proz_Innerbetrieb = command.Ber_DpB_Proz_Innerbetrieb;
+                    project.Ber_Std_Man_Innerbetrieb = command.Ber_Std_Man_Innerbetrieb;
+                    project.Ber_DpB_Man_Wareeinlagern = command.Ber_DpB_Man_Wareeinlagern;
+                    project.Ber_DpB_Proz_Wareeinlagern = command.Ber_DpB_Proz_Wareeinlagern;
+                    project.Ber_Std_Man_Wareeinlagern = command.Ber_Std_Man_Wareeinlagern;
 
 
 
-                    await _unitOfWork.Repository<Domain.Entities.Catalog.Project>().UpdateAsync(product);
+                    await _unitOfWork.Repository<Domain.Entities.Catalog.Project>().UpdateAsync(project);
                     await _unitOfWork.Commit(cancellationToken);
 
-                    return await Result<int>.SuccessAsync(product.Id, _localizer["Project Updated!"]);
+                    return await Result<int>.SuccessAsync(project.Id, _localizer["Project Updated!"]);
                 }
                 else
                 {
@@ -341,13 +341,11 @@ namespace Processcostv3.Application.Features.Project.Commands.AddEdit
             }
         }
 
-        //GetPartValue
         public decimal GetPartValues(int id)
         {
             var hourlyRates = _unitOfWork.Repository<Domain.Entities.Catalog.HourlyRate>().GetByIdAsync(id);
 
-            decimal detailValue = hourlyRates.Result.TeilDefValue;
-            return detailValue;
+            return hourlyRates.Result.TeilDefValue;
         }
 
         /// <summary>
@@ -355,11 +353,11 @@ namespace Processcostv3.Application.Features.Project.Commands.AddEdit
         /// selects NEValue, EMValue or DIValue. Any other number returns 0 without reading the
         /// row's values. The lookup is awaited synchronously, like GetPartValues.
         /// </summary>
-        public decimal GetNEEMDIValues(int id, int Classification)
+        public decimal GetNEEMDIValues(int id, int classification)
         {
             var detailsNEEMDIs = _unitOfWork.Repository<Domain.Entities.Catalog.DetailsNEEMDI>().GetByIdAsync(id);
             decimal detailValue = 0;
-            switch (Classification)
+            switch (classification)
             {
                 case 1:
                     detailValue = detailsNEEMDIs.Result.NEValue;
