@@ -22,16 +22,16 @@ namespace Processcostv3.Application.Features.Project.Queries.GetALLN1
         }
     }
     /// <summary>
-    /// Despite the name and the injected IAppCache, this handler reads straight from the repository
-    /// each time, and the cache field is never used.
+    /// Despite the injected IAppCache, this handler reads straight from the repository each time,
+    /// and the cache field is never used.
     /// </summary>
-    internal class GetAllProjectsN1CachedQueryHandler : IRequestHandler<GetAllProjectsN1Query, Result<List<GetAllProjectsN1Response>>>
+    internal class GetAllProjectsN1QueryHandler : IRequestHandler<GetAllProjectsN1Query, Result<List<GetAllProjectsN1Response>>>
     {
         private readonly IUnitOfWork<int> _unitOfWork;
         private readonly IMapper _mapper;
         private readonly IAppCache _cache;
 
-        public GetAllProjectsN1CachedQueryHandler(IUnitOfWork<int> unitOfWork, IMapper mapper, IAppCache cache)
+        public GetAllProjectsN1QueryHandler(IUnitOfWork<int> unitOfWork, IMapper mapper, IAppCache cache)
         {
             _unitOfWork = unitOfWork;
             _mapper = mapper;
@@ -43,15 +43,15 @@ namespace Processcostv3.Application.Features.Project.Queries.GetALLN1
         /// </summary>
         public async Task<Result<List<GetAllProjectsN1Response>>> Handle(GetAllProjectsN1Query request, CancellationToken cancellationToken)
         {
-           var cachedData = await ez();
+           var projects = await GetAllProjectsAsync();
             // Mapping goes through AutoMapper, so the response fields are filled only by whatever
             // profile maps Project to this type. Names such as KategorieName depend on how that
             // profile resolves the navigation, which may not have been loaded.
-            var mappedNote = _mapper.Map<List<GetAllProjectsN1Response>>(cachedData);
+            var mappedProjects = _mapper.Map<List<GetAllProjectsN1Response>>(projects);
 
 
 
-            return await Result<List<GetAllProjectsN1Response>>.SuccessAsync(mappedNote);
+            return await Result<List<GetAllProjectsN1Response>>.SuccessAsync(mappedProjects);
 
 
         }
@@ -59,7 +59,7 @@ namespace Processcostv3.Application.Features.Project.Queries.GetALLN1
         /// <summary>
         /// Returns the repository's full Project list unchanged.
         /// </summary>
-        private Task<List<Domain.Entities.Catalog.Project>> ez()
+        private Task<List<Domain.Entities.Catalog.Project>> GetAllProjectsAsync()
         {
             return _unitOfWork.Repository<Domain.Entities.Catalog.Project>().GetAllAsync();
         }

@@ -40,11 +40,11 @@ namespace Processcostv3.Application.Features.Systemkomponente.Queries.GetAllN1
         public async Task<Result<List<GetAllSystemkomponenteN1Response>>> Handle(GetAllSystemkomponenteN1Query request, CancellationToken cancellationToken)
         {
             // This reads from the repository on every call. No cache entry is used here, despite
-            // the variable name and the injected cache.
-            var cachedList = await _unitOfWork.Repository<Domain.Entities.Catalog.Systemkomponenten>().GetAllAsync();
+            // the injected cache.
+            var systemkomponenten = await _unitOfWork.Repository<Domain.Entities.Catalog.Systemkomponenten>().GetAllAsync();
             // The link names in the response depend on the mapper configuration, since no
             // projection is written here.
-            var mappedSystemKomponente = _mapper.Map<List<GetAllSystemkomponenteN1Response>>(cachedList);
+            var mappedSystemKomponente = _mapper.Map<List<GetAllSystemkomponenteN1Response>>(systemkomponenten);
             return await Result<List<GetAllSystemkomponenteN1Response>>.SuccessAsync(data: mappedSystemKomponente);
             
 
