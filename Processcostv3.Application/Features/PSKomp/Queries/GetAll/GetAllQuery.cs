@@ -27,9 +27,9 @@ namespace Processcostv3.Application.Features.PSKomp.Queries.GetAll
         /// </summary>
         public async Task<Result<List<GetAllPSKompResponse>>> Handle(GetAllPSKompQuery request, CancellationToken cancellationToken)
         {
-            var aafs = await _repository.GetAllAsync();
-            var mappedAaf = _mapper.Map<List<GetAllPSKompResponse>>(aafs);
-            return await Result<List<GetAllPSKompResponse>>.SuccessAsync(mappedAaf);
+            var psKomps = await _repository.GetAllAsync();
+            var mappedPsKomps = _mapper.Map<List<GetAllPSKompResponse>>(psKomps);
+            return await Result<List<GetAllPSKompResponse>>.SuccessAsync(mappedPsKomps);
         }
     }
 

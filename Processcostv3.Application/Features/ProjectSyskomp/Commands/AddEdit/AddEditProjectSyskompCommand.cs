@@ -36,22 +36,22 @@ namespace Processcostv3.Application.Features.ProjectSyskomp.Commands.AddEdit
         {
             if (command.Id == 0)
             {
-                var objitem = _mapper.Map<Domain.Entities.Catalog.ProjectSyskomps>(command);
-                await _unitOfWork.Repository<Domain.Entities.Catalog.ProjectSyskomps>().AddAsync(objitem);
+                var projectSyskomp = _mapper.Map<Domain.Entities.Catalog.ProjectSyskomps>(command);
+                await _unitOfWork.Repository<Domain.Entities.Catalog.ProjectSyskomps>().AddAsync(projectSyskomp);
                 await _unitOfWork.CommitAndRemoveCache(cancellationToken, "all-projectsyskomp");
-                return await Result<int>.SuccessAsync(objitem.Id, _localizer["ProjectSyskomps Saved"]);
+                return await Result<int>.SuccessAsync(projectSyskomp.Id, _localizer["ProjectSyskomps Saved"]);
             }
             else
             {
-                var objitem = await _unitOfWork.Repository<Domain.Entities.Catalog.ProjectSyskomps>().GetByIdAsync(command.Id);
-                if (objitem != null)
+                var projectSyskomp = await _unitOfWork.Repository<Domain.Entities.Catalog.ProjectSyskomps>().GetByIdAsync(command.Id);
+                if (projectSyskomp != null)
                 {
-                    objitem.ProjectId = command.ProjectId == 0 ? objitem.ProjectId : command.ProjectId;
-                    objitem.SystemkomponentenId = command.SystemkomponentenId == 0 ? objitem.SystemkomponentenId : command.SystemkomponentenId;
-                    objitem.Value = command.Value;
-                    await _unitOfWork.Repository<Domain.Entities.Catalog.ProjectSyskomps>().UpdateAsync(objitem);
+                    projectSyskomp.ProjectId = command.ProjectId == 0 ? projectSyskomp.ProjectId : command.ProjectId;
+                    projectSyskomp.SystemkomponentenId = command.SystemkomponentenId == 0 ? projectSyskomp.SystemkomponentenId : command.SystemkomponentenId;
+                    projectSyskomp.Value = command.Value;
+                    await _unitOfWork.Repository<Domain.Entities.Catalog.ProjectSyskomps>().UpdateAsync(projectSyskomp);
                     await _unitOfWork.CommitAndRemoveCache(cancellationToken, "all-projectsyskomp");
-                    return await Result<int>.SuccessAsync(objitem.Id, _localizer["ProjectSyskomps Updated"]);
+                    return await Result<int>.SuccessAsync(projectSyskomp.Id, _localizer["ProjectSyskomps Updated"]);
                 }
                 else
                 {

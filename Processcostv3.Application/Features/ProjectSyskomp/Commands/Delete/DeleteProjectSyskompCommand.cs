@@ -31,12 +31,12 @@ namespace Processcostv3.Application.Features.ProjectSyskomp.Commands.Delete
         /// </summary>
         public async Task<Result<int>> Handle(DeleteProjectSyskompCommand command, CancellationToken cancellationToken)
         {
-            var objitm = await _unitOfWork.Repository<Domain.Entities.Catalog.ProjectSyskomps>().GetByIdAsync(command.Id);
-            if (objitm != null)
+            var projectSyskomp = await _unitOfWork.Repository<Domain.Entities.Catalog.ProjectSyskomps>().GetByIdAsync(command.Id);
+            if (projectSyskomp != null)
             {
-                await _unitOfWork.Repository<Domain.Entities.Catalog.ProjectSyskomps>().DeleteAsync(objitm);
+                await _unitOfWork.Repository<Domain.Entities.Catalog.ProjectSyskomps>().DeleteAsync(projectSyskomp);
                 await _unitOfWork.CommitAndRemoveCache(cancellationToken, "all-projectsyskomp");
-                return await Result<int>.SuccessAsync(objitm.Id, _localizer["ProjectSyskomps Deleted"]);
+                return await Result<int>.SuccessAsync(projectSyskomp.Id, _localizer["ProjectSyskomps Deleted"]);
             }
             else
             {

@@ -33,19 +33,19 @@ namespace  Processcostv3.Application.Features.SubBranche.Commands.Delete
         {
             // Checked before loading, so a sub-sector still referenced through the branche
             // repository is refused with "Deletion Not Allowed!" even if it exists.
-            bool Is_SubBrancheUsed = await _brancheRepository.IsSubBrancheUsed(command.Id);
-            if (!Is_SubBrancheUsed)
+            bool isSubBrancheUsed = await _brancheRepository.IsSubBrancheUsed(command.Id);
+            if (!isSubBrancheUsed)
             {
-                var SubBranche = await _unitOfWork.Repository<Processcostv3.Domain.Entities.Catalog.SubBranche>().GetByIdAsync(command.Id);
-                if (SubBranche != null)
+                var subBranche = await _unitOfWork.Repository<Processcostv3.Domain.Entities.Catalog.SubBranche>().GetByIdAsync(command.Id);
+                if (subBranche != null)
                 {
-                    await _unitOfWork.Repository<Processcostv3.Domain.Entities.Catalog.SubBranche>().DeleteAsync(SubBranche);
+                    await _unitOfWork.Repository<Processcostv3.Domain.Entities.Catalog.SubBranche>().DeleteAsync(subBranche);
                     // Removes "all-subbranches" together with the commit, so the cached list no
                     // longer holds the deleted entry.
                     await _unitOfWork.CommitAndRemoveCache(cancellationToken, "all-subbranches");
                     // The id is returned from the entity already removed, so it still holds the
                     // requested value.
-                    return await Result<int>.SuccessAsync(SubBranche.Id, _localizer["SubBranche Deleted!"]);
+                    return await Result<int>.SuccessAsync(subBranche.Id, _localizer["SubBranche Deleted!"]);
 
                 }
                 else

@@ -30,9 +30,9 @@ namespace Processcostv3.Application.Features.SubBranche.Queries.GetById
         {
             // GetByIdAsync may yield null for an unknown id; the result is still mapped and
             // returned as success, so callers must check the data, not only the success flag.
-            var Brands = await _unitOfWork.Repository<Processcostv3.Domain.Entities.Catalog.SubBranche>().GetByIdAsync(query.Id);
-            var mappedBrand = _mapper.Map<GetSubBrancheByIdResponse>(Brands);
-            return await Result<GetSubBrancheByIdResponse>.SuccessAsync(mappedBrand);
+            var subBranche = await _unitOfWork.Repository<Processcostv3.Domain.Entities.Catalog.SubBranche>().GetByIdAsync(query.Id);
+            var mappedSubBranche = _mapper.Map<GetSubBrancheByIdResponse>(subBranche);
+            return await Result<GetSubBrancheByIdResponse>.SuccessAsync(mappedSubBranche);
         }
     }
 

@@ -54,42 +54,42 @@ namespace Processcostv3.Application.Features.Systemkomponente.Commands.AddEdit
             // only after committing.
             if (command.Id == 0)
             {
-                var objitem = _mapper.Map<Domain.Entities.Catalog.Systemkomponenten>(command);
-                await _unitOfWork.Repository<Domain.Entities.Catalog.Systemkomponenten>().AddAsync(objitem);
+                var systemkomponente = _mapper.Map<Domain.Entities.Catalog.Systemkomponenten>(command);
+                await _unitOfWork.Repository<Domain.Entities.Catalog.Systemkomponenten>().AddAsync(systemkomponente);
                 await _unitOfWork.Commit(cancellationToken);
-                return await Result<int>.SuccessAsync(objitem.Id, _localizer["Systemkomponente Saved"]);
+                return await Result<int>.SuccessAsync(systemkomponente.Id, _localizer["Systemkomponente Saved"]);
             }
             else
             {
-                var objitem = await _unitOfWork.Repository<Domain.Entities.Catalog.Systemkomponenten>().GetByIdAsync(command.Id);
-                if (objitem != null)
+                var systemkomponente = await _unitOfWork.Repository<Domain.Entities.Catalog.Systemkomponenten>().GetByIdAsync(command.Id);
+                if (systemkomponente != null)
                     {
                     
                    
 
                     // For Version and both foreign keys, 0 keeps the stored value. A record
                     // therefore cannot be moved to id 0 or version 0 through this command.
-                    objitem.Version = command.Version == 0 ? objitem.Version : command.Version;
+                    systemkomponente.Version = command.Version == 0 ? systemkomponente.Version : command.Version;
                     // For string fields, null keeps the stored value, while an empty string
                     // overwrites it.
-                    objitem.Name = command.Name ?? objitem.Name;
-                    objitem.AutomatenArtenId = command.AutomatenArtenId == 0 ? objitem.AutomatenArtenId : command.AutomatenArtenId;
-                    objitem.WISArtikel = command.WISArtikel ?? objitem.WISArtikel;
-                    objitem.Bezeichnung = command.Bezeichnung ?? objitem.Bezeichnung;
+                    systemkomponente.Name = command.Name ?? systemkomponente.Name;
+                    systemkomponente.AutomatenArtenId = command.AutomatenArtenId == 0 ? systemkomponente.AutomatenArtenId : command.AutomatenArtenId;
+                    systemkomponente.WISArtikel = command.WISArtikel ?? systemkomponente.WISArtikel;
+                    systemkomponente.Bezeichnung = command.Bezeichnung ?? systemkomponente.Bezeichnung;
                     // The three prices are always taken from the command. A zero price is stored
                     // as zero, so an omitted price clears the stored one instead of keeping it.
-                    objitem.WISPFEP = command.WISPFEP == 0 ? 0 : command.WISPFEP;
-                    objitem.DefaultPrice = command.DefaultPrice == 0 ? 0: command.DefaultPrice;
-                    objitem.RNDefaultPrice = command.RNDefaultPrice == 0 ? 0 : command.RNDefaultPrice;
-                    objitem.SystemkomponentenArtenId = command.SystemkomponentenArtenId == 0 ? objitem.SystemkomponentenArtenId : command.SystemkomponentenArtenId;
+                    systemkomponente.WISPFEP = command.WISPFEP == 0 ? 0 : command.WISPFEP;
+                    systemkomponente.DefaultPrice = command.DefaultPrice == 0 ? 0: command.DefaultPrice;
+                    systemkomponente.RNDefaultPrice = command.RNDefaultPrice == 0 ? 0 : command.RNDefaultPrice;
+                    systemkomponente.SystemkomponentenArtenId = command.SystemkomponentenArtenId == 0 ? systemkomponente.SystemkomponentenArtenId : command.SystemkomponentenArtenId;
                     // A bool has no "not set" value, so the flag is always overwritten. An omitted
                     // flag becomes false.
-                    objitem.ItemReadOnly = command.ItemReadOnly;
+                    systemkomponente.ItemReadOnly = command.ItemReadOnly;
 ;
-                    await _unitOfWork.Repository<Domain.Entities.Catalog.Systemkomponenten>().UpdateAsync(objitem);
+                    await _unitOfWork.Repository<Domain.Entities.Catalog.Systemkomponenten>().UpdateAsync(systemkomponente);
                     // A plain Commit is used, with no cache key passed.
                     await _unitOfWork.Commit(cancellationToken);
-                    return await Result<int>.SuccessAsync(objitem.Id, _localizer["Systemkomponente Updated"]);
+                    return await Result<int>.SuccessAsync(systemkomponente.Id, _localizer["Systemkomponente Updated"]);
                 }
                 else
                 {

@@ -36,13 +36,13 @@ namespace Processcostv3.Application.Features.Systemkomponente.Commands.Delete
         public async Task<Result<int>> Handle(DeleteSystemkomponenteCommand command, CancellationToken cancellationToken)
         {
             // Null from the lookup leads to the "Not Found" failure result, not an exception.
-            var objitm = await _unitOfWork.Repository<Domain.Entities.Catalog.Systemkomponenten>().GetByIdAsync(command.Id);
-            if (objitm != null)
+            var systemkomponente = await _unitOfWork.Repository<Domain.Entities.Catalog.Systemkomponenten>().GetByIdAsync(command.Id);
+            if (systemkomponente != null)
             {
-                await _unitOfWork.Repository<Domain.Entities.Catalog.Systemkomponenten>().DeleteAsync(objitm);
+                await _unitOfWork.Repository<Domain.Entities.Catalog.Systemkomponenten>().DeleteAsync(systemkomponente);
                 // A plain Commit is used; no cache key is cleared.
                 await _unitOfWork.Commit(cancellationToken);
-                return await Result<int>.SuccessAsync(objitm.Id, _localizer["Systemkomponente Deleted"]);
+                return await Result<int>.SuccessAsync(systemkomponente.Id, _localizer["Systemkomponente Deleted"]);
             }
             else
             {

@@ -36,8 +36,8 @@ namespace Processcostv3.Application.Features.SystemkomponentenArt.Queries.GetByI
             // A missing id is not reported as a failure; the result still reports success with the
             // mapped null.
             var systemkomponentenArt = await _unitOfWork.Repository<Domain.Entities.Catalog.SystemkomponentenArten>().GetByIdAsync(query.Id);
-            var mappedVkOrg = _mapper.Map<GetSystemkomponentenArtByIdResponse>(systemkomponentenArt);
-            return await Result<GetSystemkomponentenArtByIdResponse>.SuccessAsync(data: mappedVkOrg);
+            var mappedSystemkomponentenArt = _mapper.Map<GetSystemkomponentenArtByIdResponse>(systemkomponentenArt);
+            return await Result<GetSystemkomponentenArtByIdResponse>.SuccessAsync(data: mappedSystemkomponentenArt);
         }
     }
 }
