@@ -23,8 +23,7 @@ namespace Processcostv3.Infrastructure.Services
         }
         public async Task CreateAssociationAsync(int projectId, int systemkomponentenId, decimal value)
         {
-            var assoc = new CreatePSKompCommands(projectId, systemkomponentenId, value);
-            var result = await _mediator.Send(assoc);
+            await _mediator.Send(new CreatePSKompCommands(projectId, systemkomponentenId, value));
         }
 
         public void Initialize()
@@ -36,13 +35,12 @@ namespace Processcostv3.Infrastructure.Services
         /// </summary>
         public async Task RemoveAssociationAsync(int projectId, int systemkomponentenId)
         {
-            var rPSKompany = new RemovePSKompCommands(projectId, systemkomponentenId);
-            var result = await _mediator.Send(rPSKompany);
+            await _mediator.Send(new RemovePSKompCommands(projectId, systemkomponentenId));
         }
 
         public async Task GetAllAsync()
         {
-            var places = await _mediator.Send(new GetAllPSKompResponse());
+            await _mediator.Send(new GetAllPSKompResponse());
         }
 
         public async Task<IResult<List<PSkomp>>> GetAllPSAsync()
