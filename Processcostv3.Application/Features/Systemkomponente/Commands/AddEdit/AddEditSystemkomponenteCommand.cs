@@ -85,7 +85,6 @@ namespace Processcostv3.Application.Features.Systemkomponente.Commands.AddEdit
                     // A bool has no "not set" value, so the flag is always overwritten. An omitted
                     // flag becomes false.
                     systemkomponente.ItemReadOnly = command.ItemReadOnly;
-;
                     await _unitOfWork.Repository<Domain.Entities.Catalog.Systemkomponenten>().UpdateAsync(systemkomponente);
                     // A plain Commit is used, with no cache key passed.
                     await _unitOfWork.Commit(cancellationToken);

@@ -68,7 +68,7 @@ namespace Processcostv3.Application.Features.Systemkomponente.Queries.GetAll
                 ? await _unitOfWork.Repository<Domain.Entities.Catalog.Systemkomponenten>()
                 .Entities
                 .Specify(filter)
-                .OrderBy($"{string.Join(",", request.OrderBy)}")
+                .OrderBy(string.Join(",", request.OrderBy))
                 .Select(e => new GetAllSystemkomponenteResponse
                 {
                     Id = e.Id,
