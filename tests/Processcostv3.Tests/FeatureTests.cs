@@ -162,14 +162,14 @@ namespace Processcostv3.Tests
             Assert.NotEmpty((await _server.Send(new GetAllSystemkomponentenArtenQuery())).Data);
             Assert.NotEmpty((await _server.Send(new GetAllVkOrgQuery())).Data);
 
-            var art = await _server.Send(new AddEditSystemkomponentenArtCommands { Name = "Neue Art" });
+            var art = await _server.Send(new AddEditSystemkomponentenArtCommand { Name = "Neue Art" });
             var org = await _server.Send(new AddEditVkOrgCommands { vkOrgName = "Neue Org" });
 
             Assert.Contains((await _server.Send(new GetAllSystemkomponentenArtenQuery())).Data, a => a.Id == art.Data && a.Name == "Neue Art");
             Assert.Contains((await _server.Send(new GetAllVkOrgQuery())).Data, o => o.Id == org.Data && o.vkOrgName == "Neue Org");
 
             Assert.True((await _server.Send(new DeleteSystemkomponentenArtCommand { Id = art.Data })).Succeeded);
-            Assert.True((await _server.Send(new DeleteVkOrgCDommands { Id = org.Data })).Succeeded);
+            Assert.True((await _server.Send(new DeleteVkOrgCommand { Id = org.Data })).Succeeded);
             Assert.DoesNotContain((await _server.Send(new GetAllSystemkomponentenArtenQuery())).Data, a => a.Id == art.Data);
             Assert.DoesNotContain((await _server.Send(new GetAllVkOrgQuery())).Data, o => o.Id == org.Data);
         }

@@ -12,25 +12,25 @@ namespace Processcostv3.Application.Features.SystemkomponentenArt.Commands.AddEd
     /// <summary>
     /// Shared by insert and update; Id selects which path the handler takes.
     /// </summary>
-    public class AddEditSystemkomponentenArtCommands : IRequest<Result<int>>
+    public class AddEditSystemkomponentenArtCommand : IRequest<Result<int>>
     {
         public int Id { get; set; }
         public string Name { get; set; }
     }
 
-    internal class AddEditSystemkomponentenArtCommandsHandler : IRequestHandler<AddEditSystemkomponentenArtCommands, Result<int>>
+    internal class AddEditSystemkomponentenArtCommandHandler : IRequestHandler<AddEditSystemkomponentenArtCommand, Result<int>>
     {
         private readonly IMapper _mapper;
-        private readonly IStringLocalizer<AddEditSystemkomponentenArtCommandsHandler> _localizer;
+        private readonly IStringLocalizer<AddEditSystemkomponentenArtCommandHandler> _localizer;
         private readonly IUnitOfWork<int> _unitOfWork;
-        public AddEditSystemkomponentenArtCommandsHandler(IUnitOfWork<int> unitOfWork, IMapper mapper, IStringLocalizer<AddEditSystemkomponentenArtCommandsHandler> localizer)
+        public AddEditSystemkomponentenArtCommandHandler(IUnitOfWork<int> unitOfWork, IMapper mapper, IStringLocalizer<AddEditSystemkomponentenArtCommandHandler> localizer)
         {
             _unitOfWork = unitOfWork;
             _mapper = mapper;
             _localizer = localizer;
         }
 
-        public async Task<Result<int>> Handle(AddEditSystemkomponentenArtCommands command, CancellationToken cancellationToken)
+        public async Task<Result<int>> Handle(AddEditSystemkomponentenArtCommand command, CancellationToken cancellationToken)
         {
             // Id 0 means a new record; any other id is treated as an edit of an existing one.
             if (command.Id == 0)
@@ -39,7 +39,7 @@ namespace Processcostv3.Application.Features.SystemkomponentenArt.Commands.AddEd
                 await _unitOfWork.Repository<SystemkomponentenArten>().AddAsync(systemkomponentenArt);
                 // Clears the "all-systemkomponentenart" cache entry in the same step as the
                 // commit, so a cached list is not served after the insert.
-                await _unitOfWork.CommitAndRemoveCache(cancellationToken, "all-systemkomponentenart");
+                await _unitOfWork.CommitAndRemoveCache(cancellationToken, SystemkomponentenArtCacheKey.GetAllCacheKey);
                 // The id is read after the commit, when the store has assigned it to the new
                 // entity.
                 return await Result<int>.SuccessAsync(systemkomponentenArt.Id, _localizer["SystemkomponentenArt Saved"]);
@@ -53,7 +53,7 @@ namespace Processcostv3.Application.Features.SystemkomponentenArt.Commands.AddEd
                     // id without blanking the name.
                     systemkomponentenArt.Name = command.Name ?? systemkomponentenArt.Name;
                     await _unitOfWork.Repository<SystemkomponentenArten>().UpdateAsync(systemkomponentenArt);
-                    await _unitOfWork.CommitAndRemoveCache(cancellationToken, "all-systemkomponentenart");
+                    await _unitOfWork.CommitAndRemoveCache(cancellationToken, SystemkomponentenArtCacheKey.GetAllCacheKey);
                     return await Result<int>.SuccessAsync(systemkomponentenArt.Id, _localizer["SystemkomponentenArt Updated"]);
                 }
                 else
