@@ -45,7 +45,6 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
     public partial class Charts
 
     {
-        // LOADED
         private bool _loaded;
 
         /// <summary>
@@ -86,7 +85,6 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
             
             await LoadDataAsync();
 
-            //Displays
             labels = LabelOne();
             labelsRFID = LabelRFID();
             labelsiStorageRFID = LabeliStorageRFID();
@@ -99,12 +97,10 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
             SECOPie = Chartsdata.SECOPie;
             iStorageRFIDPie = Chartsdata.iStorageRFIDPie;
 
-            // URLS
             SyskompUrl = $"/catalog/sysproj/sysproj/{prodID}";
             OverviewUrl = $"/catalog/details/overview/{prodID}";
             _loaded = true;
 
-            //SIGNALR
             HubConnection = HubConnection.TryInitialize(_navigationManager);
             if (HubConnection.State == HubConnectionState.Disconnected)
             {
