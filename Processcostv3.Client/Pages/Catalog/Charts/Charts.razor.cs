@@ -280,13 +280,13 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
         private string OverviewUrl = "";
         private ChartOptions options = new ChartOptions { ChartPalette = new string[] { "rgb(115 178 49 / 76%)", "rgb(169 169 169 / 32%)" }, LineStrokeWidth = 50 };
 
-        internal static decimal cag(decimal[] values)
+        internal static decimal SumValues(decimal[] values)
         {
             // An empty array sums to 0; overflow throws OverflowException.
             return values.Sum();
         }
 
-        internal static decimal cah(decimal[] values)
+        internal static decimal MultiplyValues(decimal[] values)
         {
             // The product starts at 1, so an empty array returns 1, not 0. A result too large for
             // decimal throws OverflowException.
@@ -298,7 +298,7 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
         /// lowest tier to the highest; a shorter array throws IndexOutOfRangeException once a count
         /// reaches that tier.
         /// </summary>
-        internal static decimal cai(int syskompId, System.Collections.Generic.List<PSKompsValues> values, System.Collections.Generic.List<GetAllSystemkomponenteN1Response> systemkomponents, int[] systemkomponentsIds)
+        internal static decimal GetTierDefaultPrice(int syskompId, List<PSKompsValues> values, List<GetAllSystemkomponenteN1Response> systemkomponents, int[] systemkomponentsIds)
         {
             // Only the first entry for syskompId is used; later duplicates are ignored.
             PSKompsValues pskompValue = values.FirstOrDefault((PSKompsValues p) => p.syskompId == syskompId);
