@@ -103,10 +103,10 @@ namespace Processcostv3.Tests
             // Two step minutes for 20 orders are 40 minutes, below one hour.
             await UpdateProjectAsync(client, id, p => p.Manuell_Bestellung = 20);
 
-            Assert.Equal(0m, ctx.RenderLoaded<ChartsPage>(p => p.Add(c => c.prodID, id)).Instance.GetDetails2().timeDifPercent);
+            Assert.Equal(0m, ctx.RenderLoaded<ChartsPage>(p => p.Add(c => c.prodID, id)).Instance.GetDetails().timeDifPercent);
             await using var unknown = await SignedInAsync();
             var empty = unknown.RenderLoaded<ChartsPage>(p => p.Add(c => c.prodID, int.MaxValue));
-            Assert.Equal(0m, empty.Instance.GetDetails2().ProCost);
+            Assert.Equal(0m, empty.Instance.GetDetails().ProCost);
             empty.WaitForAssertion(() => Assert.NotEmpty(empty.FindAll("text.donut-inner-text")));
         }
 
@@ -121,7 +121,7 @@ namespace Processcostv3.Tests
             var client = await _server.CreateSignedInClientAsync();
             var id = await ClientContext.CreateProjectAsync(client, PerBes.Monat, (57, (decimal)count));
 
-            var details = ctx.RenderLoaded<ChartsPage>(p => p.Add(c => c.prodID, id)).Instance.GetDetails2();
+            var details = ctx.RenderLoaded<ChartsPage>(p => p.Add(c => c.prodID, id)).Instance.GetDetails();
 
             // The handheld (47-50) plus monthly maintenance 20; the scanner (51-54) plus set-up 250, a third.
             Assert.Equal(handheld + 20m, details.Seco_Bereitstellungsgebuhr);
@@ -141,8 +141,8 @@ namespace Processcostv3.Tests
 
             // The fixed 2450 of the storage sum over the label price 500 of component 62.
             Assert.Contains((2450m / 500 / months).ToString("C"), Row(charts, "Provision fee"));
-            Assert.Equal(2450m / 15 / months, charts.Instance.GetDetails2().RFID_Bereitstellungsgebuhr);
-            Assert.Equal(maintenance, charts.Instance.GetDetails2().Seco_Bereitstellungsgebuhr);
+            Assert.Equal(2450m / 15 / months, charts.Instance.GetDetails().RFID_Bereitstellungsgebuhr);
+            Assert.Equal(maintenance, charts.Instance.GetDetails().Seco_Bereitstellungsgebuhr);
         }
 
         [Fact]

@@ -54,7 +54,7 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
         public int vkOrg;
 
         private Details Chartsdata;
-        public string[] labels;
+        public string[] labelsiStorage;
         public string[] labelsRFID;
         public string[] labelsiStorageRFID;
         public string[] labelsSECO;
@@ -85,13 +85,13 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
             
             await LoadDataAsync();
 
-            labels = LabelOne();
+            labelsiStorage = LabeliStorage();
             labelsRFID = LabelRFID();
             labelsiStorageRFID = LabeliStorageRFID();
             labelsSECO = LabelSeco();
             // Pie arrays are copied out of one Details instance. If the project is not found, they
             // come from an empty Details.
-            Chartsdata = GetDetails2();
+            Chartsdata = GetDetails();
             iStoragePie = Chartsdata.iStoragePie;
             RFIDPie = Chartsdata.RFIDPie;
             SECOPie = Chartsdata.SECOPie;
@@ -212,7 +212,7 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
         }
 
 
-        public Details GetDetails2()
+        public Details GetDetails()
         {
             // get the item from the list you want. An unknown project gets zero pies, so the
             // charts draw empty.
@@ -510,7 +510,7 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
         /// Each label pair puts a solution name first and the shared comparison label second, in
         /// the order the chart series are given.
         /// </summary>
-        private string[] LabelOne()
+        private string[] LabeliStorage()
         {
             return new string[] { _localizer["FENLAVIA iStorage"], _localizer["ohneFremdbewirtschaftung"] };
         }
