@@ -582,9 +582,9 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
             }
 
             // Used only as the divisor in the time figures.
-            var secoArbeiterPRozEinlagern = 60;
+            var minutesPerHour = 60;
             // Acts as the percent factor 100 in the surcharge and the difference percentages.
-            var allgemeinerZuschlag = 100;
+            var percentFactor = 100;
 
             var syskomps = GetPSKompValues(prodID);
 
@@ -949,10 +949,10 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
             // The summed step entries of all five blocks are scaled by the order count and divided
             // by 60. For example, entries totalling 30 with 20 orders give 600 / 60 = 10.
             var foreignTime = ((btotalsum1 + btotalsum2 + btotalsum3 + btotalsum4 + btotalsum5) *
-                               item.Manuell_Bestellung / secoArbeiterPRozEinlagern).Value;
+                               item.Manuell_Bestellung / minutesPerHour).Value;
             // Only the invoicing block is counted here. That block remains in every automated
             // variant.
-            var fenlaviaTime = (btotalsum5 * item.Manuell_Bestellung / secoArbeiterPRozEinlagern).Value;
+            var fenlaviaTime = (btotalsum5 * item.Manuell_Bestellung / minutesPerHour).Value;
 
             // Lagerung
             decimal[] zwpu37 = { (item.Lag_Lagerraeume + item.Lag_Lagerverwaltung + item.Lag_Lagervorraete).Value };
@@ -964,7 +964,7 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
 
             // The surcharge is a percentage that is truncated to int first. For example, a volume
             // of 10000 with 5.5 becomes 5, giving 500.
-            var logistiK = (item.Manuell_Einkaufsvolumen * (int)logistiKaufschlag / allgemeinerZuschlag).Value;
+            var logistiK = (item.Manuell_Einkaufsvolumen * (int)logistiKaufschlag / percentFactor).Value;
 
             decimal[] zwpu38 = { bedarfsanforderungTOTALSUM, lieferantenTOTALSUM, bestellungTOTALSUM,
                 wareneingangTOTALSUM, rechnungTOTALSUM, berTOTALSUM };
@@ -986,13 +986,13 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
             // Only this percentage is rounded to two decimals. The other percentages keep full
             // decimal precision. A proCost of 0 throws DivideByZeroException in every percentage
             // below.
-            var difProcessCostPercent = Math.Round(difProcessCost * allgemeinerZuschlag / proCost, 2);
+            var difProcessCostPercent = Math.Round(difProcessCost * percentFactor / proCost, 2);
             var gesamtkostenKK = processcostKK + einkaufsvolumen;
             var difGesCost = gesamtkostenProMonat - gesamtkostenKK;
             // The total-cost percentages divide by gesamtkostenProMonat, which includes the
             // purchase volume. They are therefore smaller than the process-cost percentages for
             // the same difference.
-            var difGesCostPercent = difGesCost * allgemeinerZuschlag / gesamtkostenProMonat;
+            var difGesCostPercent = difGesCost * percentFactor / gesamtkostenProMonat;
 
             var manBesPer = item.Manuell_PeriodeBestellung;
 
@@ -1006,18 +1006,18 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
             var rfidProcessCost = rechnungTOTALSUM + processcost2SUM + logistiK;
             var rfidGesamtkosten = rfidProcessCost + einkaufsvolumen;
             var rfidDifProcessCost = proCost - rfidProcessCostSubDif;
-            var rfidDifProcessCostPercent = rfidDifProcessCost * allgemeinerZuschlag / proCost;
+            var rfidDifProcessCostPercent = rfidDifProcessCost * percentFactor / proCost;
             var rfidDifGesCost = gesamtkostenProMonat - rfidGesamtkosten;
-            var rfidDifGesCostPercent = rfidDifGesCost * allgemeinerZuschlag / gesamtkostenProMonat;
+            var rfidDifGesCostPercent = rfidDifGesCost * percentFactor / gesamtkostenProMonat;
 
             // iStorage RFID
             var iStorRfidBereitstellungsgebuhr = processcost1SUM + processcost2SUM;
             var iStorRfidProcessCost = rechnungTOTALSUM + processcost1SUM + processcost2SUM + logistiK;
             var iStorRfidDifProcessCost = proCost - iStorRfidProcessCost;
-            var iStorRfidDifProcessCostPercent = iStorRfidDifProcessCost * 100 / proCost;
+            var iStorRfidDifProcessCostPercent = iStorRfidDifProcessCost * percentFactor / proCost;
             var iStorRfidGesamtkosten = iStorRfidProcessCost + einkaufsvolumen;
             var iStorRfidDifGesCost = gesamtkostenProMonat - iStorRfidGesamtkosten;
-            var iStorRfidDifGesCostPercent = iStorRfidDifGesCost * allgemeinerZuschlag / gesamtkostenProMonat;
+            var iStorRfidDifGesCostPercent = iStorRfidDifGesCost * percentFactor / gesamtkostenProMonat;
 
             // SECO
             var secoImplementierung = (seideScanner300B60m + seideFormel19) / 3;
@@ -1026,14 +1026,14 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
             var secoProcessCost = rechnungTOTALSUM + seideProcess + secoImplementierung;
             var secoGesamtkosten = secoProcessCost + einkaufsvolumen;
             var secoDifProcessCost = proCost - secoProcessCost;
-            var secoDifProcessCostPercent = secoDifProcessCost * 100 / proCost;
+            var secoDifProcessCostPercent = secoDifProcessCost * percentFactor / proCost;
             var secoDifGesCost = gesamtkostenProMonat - secoGesamtkosten;
-            var secoDifGesCostPercent = secoDifGesCost * allgemeinerZuschlag / gesamtkostenProMonat;
+            var secoDifGesCostPercent = secoDifGesCost * percentFactor / gesamtkostenProMonat;
 
             var timeDif = foreignTime - fenlaviaTime;
             // Integer arithmetic truncates at every step. For example, 10.9 and 3.2 become 10 and
             // 3, so 700 / 10 = 70. A foreignTime below 1 truncates to 0 and gives 0 percent.
-            var timeDifPercent = (int)foreignTime == 0 ? 0 : ((int)foreignTime - (int)fenlaviaTime) * 100 / (int)foreignTime;
+            var timeDifPercent = (int)foreignTime == 0 ? 0 : ((int)foreignTime - (int)fenlaviaTime) * percentFactor / (int)foreignTime;
 
             // Each pie holds the variant's cost first and the current proCost second. The chart
             // page relies on that order.
