@@ -714,217 +714,147 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
             }
 
             // Bedarfsermittlung
-            decimal[] zwpu = {item.DpBBedarfsermittlung.Value, item.Manuell_Bestellung.Value,
-            GetDataTeil2(item.SmBedarfsermittlung.Value)};
-            
             // Each step cost multiplies the step's entry, the manual order count and the rate that
             // GetDataTeil2 returns. Calling .Value on a null nullable throws
             // InvalidOperationException.
-            var sMBedarfsermittlung = CalculateMultiplicationSum(zwpu);
+            var sMBedarfsermittlung = CalculateMultiplicationSum(new[] { item.DpBBedarfsermittlung.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmBedarfsermittlung.Value) });
             
             // Bestandsprüfung
-            decimal[] zwpu2 = { item.DpBBestandspruefung.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmBestandspruefung.Value) };
-            
-            var sMBestandspruefung = CalculateMultiplicationSum(zwpu2);
+            var sMBestandspruefung = CalculateMultiplicationSum(new[] { item.DpBBestandspruefung.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmBestandspruefung.Value) });
             
             // Bedarfsanfrage
-            decimal[] zwpu3 = { item.DpBBedarfsanfrage.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmBedarfsanfrage.Value) };
-            
-            var sMBedarfsanfrage = CalculateMultiplicationSum(zwpu3);
+            var sMBedarfsanfrage = CalculateMultiplicationSum(new[] { item.DpBBedarfsanfrage.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmBedarfsanfrage.Value) });
             
             // Bedarfsprüfung
-            decimal[] zwpu4 = { item.DpBBedarfspruefung.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmBedarfspruefung) };
-
-            var sMBedarfspruefung = CalculateMultiplicationSum(zwpu4);
+            var sMBedarfspruefung = CalculateMultiplicationSum(new[] { item.DpBBedarfspruefung.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmBedarfspruefung) });
 
             // Bedarfsfreigabe
-            decimal[] zwpu5 = { item.DpBBedarfsfreigabe.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmBedarfsfreigabe) };
-            
-            var sMBedarfsfreigabe = CalculateMultiplicationSum(zwpu5);
+            var sMBedarfsfreigabe = CalculateMultiplicationSum(new[] { item.DpBBedarfsfreigabe.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmBedarfsfreigabe) });
 
             // BTOTALSUM1
-            decimal[] zwpu6 = { item.DpBBedarfsermittlung.Value, item.DpBBestandspruefung.Value,
+            var btotalsum1 = CalculateSum(new[] { item.DpBBedarfsermittlung.Value, item.DpBBestandspruefung.Value,
                 item.DpBBedarfsanfrage.Value, item.DpBBedarfspruefung.Value,
-                item.DpBBedarfsfreigabe.Value };
-            
-            var btotalsum1 = CalculateSum(zwpu6);
+                item.DpBBedarfsfreigabe.Value });
 
             // BEDARFSANFORDERUNGTOTALSUM
-            decimal[] zwpu7 = { sMBedarfsermittlung, sMBestandspruefung, sMBedarfsanfrage, sMBedarfspruefung,
-                sMBedarfsfreigabe };
-            
-            var bedarfsanforderungTOTALSUM = CalculateSum(zwpu7);
+            var bedarfsanforderungTOTALSUM = CalculateSum(new[] { sMBedarfsermittlung, sMBestandspruefung, sMBedarfsanfrage, sMBedarfspruefung,
+                sMBedarfsfreigabe });
 
             // LieferantenauswahlSumme
-            decimal[] zwpu8 = {item.DpBLieferantenauswahl.Value, item.Manuell_Bestellung.Value,
-            GetDataTeil2(item.SmLieferantenauswahl)};
-            
-            var lieferantenauswahlSumme = CalculateMultiplicationSum(zwpu8);
+            var lieferantenauswahlSumme = CalculateMultiplicationSum(new[] { item.DpBLieferantenauswahl.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmLieferantenauswahl) });
 
             // AnfrageSumme
-            decimal[] zwpu9 = { item.DpBAnfrage.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmAnfrage) };
-            
-            var anfrageSumme = CalculateMultiplicationSum(zwpu9);
+            var anfrageSumme = CalculateMultiplicationSum(new[] { item.DpBAnfrage.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmAnfrage) });
 
             // AngebotSumme
-            decimal[] zwpu10 = { item.DpBAngebot.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmAngebot) };
-            
-            var angebotSumme = CalculateMultiplicationSum(zwpu10);
+            var angebotSumme = CalculateMultiplicationSum(new[] { item.DpBAngebot.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmAngebot) });
 
             // AngebotspruefungSumme
-            decimal[] zwpu11 = { item.DpBAngebotspruefung.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmAngebotspruefung) };
-            
-            var angebotspruefungSumme = CalculateMultiplicationSum(zwpu11);
+            var angebotspruefungSumme = CalculateMultiplicationSum(new[] { item.DpBAngebotspruefung.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmAngebotspruefung) });
 
             // LieferantenauswahlZweiSumme
-            decimal[] zwpu12 = { item.DpBLieferantenauswahlZwei.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmLieferantenauswahlZwei) };
-            
-            var lieferantenauswahlZweiSumme = CalculateMultiplicationSum(zwpu12);
+            var lieferantenauswahlZweiSumme = CalculateMultiplicationSum(new[] { item.DpBLieferantenauswahlZwei.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmLieferantenauswahlZwei) });
 
             // StammdatenpflegeSumme
-            decimal[] zwpu13 = { item.DpBStammdatenpflege.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmStammdatenpflege) };
-            
-            var stammdatenpflegeSumme = CalculateMultiplicationSum(zwpu13);
+            var stammdatenpflegeSumme = CalculateMultiplicationSum(new[] { item.DpBStammdatenpflege.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmStammdatenpflege) });
 
             // BTOTALSUM2
-            decimal[] zwpu14 = { item.DpBLieferantenauswahl.Value, item.DpBAnfrage.Value, item.DpBAngebot.Value,
-                item.DpBAngebotspruefung.Value, item.DpBLieferantenauswahlZwei.Value, item.DpBStammdatenpflege.Value };
-            
-            var btotalsum2 = CalculateSum(zwpu14);
+            var btotalsum2 = CalculateSum(new[] { item.DpBLieferantenauswahl.Value, item.DpBAnfrage.Value, item.DpBAngebot.Value,
+                item.DpBAngebotspruefung.Value, item.DpBLieferantenauswahlZwei.Value, item.DpBStammdatenpflege.Value });
 
             // LIEFERANTENTOTALSUM
-            decimal[] zwpu15 = {lieferantenauswahlSumme, anfrageSumme, angebotSumme, angebotspruefungSumme,
-                    lieferantenauswahlZweiSumme, stammdatenpflegeSumme};
-            
-            var lieferantenTOTALSUM = CalculateSum(zwpu15);
+            var lieferantenTOTALSUM = CalculateSum(new[] { lieferantenauswahlSumme, anfrageSumme, angebotSumme, angebotspruefungSumme,
+                lieferantenauswahlZweiSumme, stammdatenpflegeSumme });
 
             // BestellungSumme
-            decimal[] zwpu16 = { item.DpBBest.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmBest) };
-            
-            var bestellungSumme = CalculateMultiplicationSum(zwpu16);
+            var bestellungSumme = CalculateMultiplicationSum(new[] { item.DpBBest.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmBest) });
 
             // BestellungversendenSumme
-            decimal[] zwpu17 = { item.DpBBestversenden.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmBestversenden) };
-            
-            var bestellungversendenSumme = CalculateMultiplicationSum(zwpu17);
+            var bestellungversendenSumme = CalculateMultiplicationSum(new[] { item.DpBBestversenden.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmBestversenden) });
 
             // AuftragsbestaetigungSumme
-            decimal[] zwpu18 = { item.DpBAuftragsbestaetigung.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmAuftragsbestaetigung) };
-            
-            var auftragsbestaetigungSumme = CalculateMultiplicationSum(zwpu18);
+            var auftragsbestaetigungSumme = CalculateMultiplicationSum(new[] { item.DpBAuftragsbestaetigung.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmAuftragsbestaetigung) });
 
             // BestellueberwachungSumme
-            decimal[] zwpu19 = { item.DpBBestellueberwachung.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmBestellueberwachung) };
-            
-            var bestellueberwachungSumme = CalculateMultiplicationSum(zwpu19);
+            var bestellueberwachungSumme = CalculateMultiplicationSum(new[] { item.DpBBestellueberwachung.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmBestellueberwachung) });
 
             // BTOTALSUM3
-            decimal[] zwpu20 = { item.DpBBest.Value, item.DpBBestversenden.Value,
-                item.DpBAuftragsbestaetigung.Value, item.DpBBestellueberwachung.Value };
-            
-            var btotalsum3 = CalculateSum(zwpu20);
+            var btotalsum3 = CalculateSum(new[] { item.DpBBest.Value, item.DpBBestversenden.Value,
+                item.DpBAuftragsbestaetigung.Value, item.DpBBestellueberwachung.Value });
 
             // BESTELLUNGTOTALSUM
-            decimal[] zwpu21 = { bestellungSumme, bestellungversendenSumme, auftragsbestaetigungSumme,
-                bestellueberwachungSumme};
-            
-            var bestellungTOTALSUM = CalculateSum(zwpu21);
+            var bestellungTOTALSUM = CalculateSum(new[] { bestellungSumme, bestellungversendenSumme, auftragsbestaetigungSumme,
+                bestellueberwachungSumme });
 
             // WarenannahmeSumme
-            decimal[] zwpu22 = { item.DpBWarenannahme.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmWarenannahme) };
-            
-            var warenannahmeSumme = CalculateMultiplicationSum(zwpu22);
+            var warenannahmeSumme = CalculateMultiplicationSum(new[] { item.DpBWarenannahme.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmWarenannahme) });
 
             // WarepruefenSumme
-            decimal[] zwpu23 = { item.DpBWarepruefen.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmWarepruefen) };
-            
-            var warepruefenSumme = CalculateMultiplicationSum(zwpu23);
+            var warepruefenSumme = CalculateMultiplicationSum(new[] { item.DpBWarepruefen.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmWarepruefen) });
 
             // WareverbuchenSumme
-            decimal[] zwpu24 = { item.DpBWareverbuchen.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmWareverbuchen) };
-            
-            var wareverbuchenSumme = CalculateMultiplicationSum(zwpu24);
+            var wareverbuchenSumme = CalculateMultiplicationSum(new[] { item.DpBWareverbuchen.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmWareverbuchen) });
 
             // WareeinverSumme
-            decimal[] zwpu25 = { item.DpBWareeinver.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmWareeinver) };
-            
-            var wareeinverSumme = CalculateMultiplicationSum(zwpu25);
+            var wareeinverSumme = CalculateMultiplicationSum(new[] { item.DpBWareeinver.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmWareeinver) });
 
             // BTOTALSUM4
-            decimal[] zwpu26 = { item.DpBWarenannahme.Value, item.DpBWarepruefen.Value, item.DpBWareverbuchen.Value,
-                item.DpBWareeinver.Value };
-            
-            var btotalsum4 = CalculateSum(zwpu26);
+            var btotalsum4 = CalculateSum(new[] { item.DpBWarenannahme.Value, item.DpBWarepruefen.Value, item.DpBWareverbuchen.Value,
+                item.DpBWareeinver.Value });
 
             // WareneingangTOTALSUM
-            decimal[] zwpu27 = { warenannahmeSumme, warepruefenSumme, wareverbuchenSumme, wareeinverSumme };
-            
-            var wareneingangTOTALSUM = CalculateSum(zwpu27);
+            var wareneingangTOTALSUM = CalculateSum(new[] { warenannahmeSumme, warepruefenSumme, wareverbuchenSumme, wareeinverSumme });
 
             // RechnungseingangSumme
-            decimal[] zwpu28 = { item.DpBRechnungseingang.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmRechnungseingang) };
-            
-            var rechnungseingangSumme = CalculateMultiplicationSum(zwpu28);
+            var rechnungseingangSumme = CalculateMultiplicationSum(new[] { item.DpBRechnungseingang.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmRechnungseingang) });
 
             // RechnungserfSumme
-            decimal[] zwpu29 = { item.DpBRechnungserf.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmRechnungserf) };
-            
-            var rechnungserfSumme = CalculateMultiplicationSum(zwpu29);
+            var rechnungserfSumme = CalculateMultiplicationSum(new[] { item.DpBRechnungserf.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmRechnungserf) });
 
             // RechnungsprfSumme
-            decimal[] zwpu30 = { item.DpBRechnungsprf.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmRechnungsprf) };
-            
-            var rechnungsprfSumme = CalculateMultiplicationSum(zwpu30);
+            var rechnungsprfSumme = CalculateMultiplicationSum(new[] { item.DpBRechnungsprf.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmRechnungsprf) });
 
             // RechnungbuchenSumme
-            decimal[] zwpu31 = { item.DpBRechnungbuchen.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmRechnungbuchen) };
-            
-            var rechnungbuchenSumme = CalculateMultiplicationSum(zwpu31);
+            var rechnungbuchenSumme = CalculateMultiplicationSum(new[] { item.DpBRechnungbuchen.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmRechnungbuchen) });
 
             // ZahlungsfreigabeSumme
-            decimal[] zwpu32 = { item.DpBZahlungsfreigabe.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmZahlungsfreigabe) };
-            
-            var zahlungsfreigabeSumme = CalculateMultiplicationSum(zwpu32);
+            var zahlungsfreigabeSumme = CalculateMultiplicationSum(new[] { item.DpBZahlungsfreigabe.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmZahlungsfreigabe) });
 
             // ZahlungSumme
-            decimal[] zwpu33 = { item.DpBZahlung.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmZahlung) };
-            
-            var zahlungSumme = CalculateMultiplicationSum(zwpu33);
+            var zahlungSumme = CalculateMultiplicationSum(new[] { item.DpBZahlung.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmZahlung) });
 
             // BTOTALSUM5
-            decimal[] zwpu34 = { item.DpBRechnungseingang.Value, item.DpBRechnungserf.Value, item.DpBRechnungsprf.Value,
-                item.DpBRechnungbuchen.Value, item.DpBZahlungsfreigabe.Value, item.DpBZahlung.Value };
-            
-            var btotalsum5 = CalculateSum(zwpu34);
+            var btotalsum5 = CalculateSum(new[] { item.DpBRechnungseingang.Value, item.DpBRechnungserf.Value, item.DpBRechnungsprf.Value,
+                item.DpBRechnungbuchen.Value, item.DpBZahlungsfreigabe.Value, item.DpBZahlung.Value });
 
             // RECHNUNGSTELLUNGTOTALSUM
-            decimal[] zwpu35 = { rechnungseingangSumme, rechnungserfSumme, rechnungsprfSumme, rechnungbuchenSumme,
-                zahlungsfreigabeSumme, zahlungSumme };
-            
-            var rechnungTOTALSUM = CalculateSum(zwpu35);
+            var rechnungTOTALSUM = CalculateSum(new[] { rechnungseingangSumme, rechnungserfSumme, rechnungsprfSumme, rechnungbuchenSumme,
+                zahlungsfreigabeSumme, zahlungSumme });
 
             // BerGebuehr
             var berGebuehr = (item.Ber_DpB_Man_Auslagern * item.Ber_DpB_Proz_Auslagern *
@@ -942,9 +872,7 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
             var berPrLose = (item.Ber_DpB_Man_Wareeinlagern * item.Ber_DpB_Proz_Wareeinlagern *
                             item.Manuell_Bestellung * GetDataTeil2(item.Ber_Std_Man_Wareeinlagern)).Value;
 
-            decimal[] zwpu36 = { berGebuehr, berPrLager, berPrAuftrag, berPrLose };
-            
-            var berTOTALSUM = CalculateSum(zwpu36);
+            var berTOTALSUM = CalculateSum(new[] { berGebuehr, berPrLager, berPrAuftrag, berPrLose });
 
             // The summed step entries of all five blocks are scaled by the order count and divided
             // by 60. For example, entries totalling 30 with 20 orders give 600 / 60 = 10.
@@ -955,9 +883,7 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
             var fenlaviaTime = (btotalsum5 * item.Manuell_Bestellung / minutesPerHour).Value;
 
             // Lagerung
-            decimal[] zwpu37 = { (item.Lag_Lagerraeume + item.Lag_Lagerverwaltung + item.Lag_Lagervorraete).Value };
-
-            var lagerungSumme = CalculateSum(zwpu37);
+            var lagerungSumme = CalculateSum(new[] { (item.Lag_Lagerraeume + item.Lag_Lagerverwaltung + item.Lag_Lagervorraete).Value });
 
             // A missing component 23 means no logistics surcharge.
             var logistiKaufschlag = syskomps.FirstOrDefault(p => p.syskompId == 23)?.Value ?? 0;
@@ -966,10 +892,8 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
             // of 10000 with 5.5 becomes 5, giving 500.
             var logistiK = (item.Manuell_Einkaufsvolumen * (int)logistiKaufschlag / percentFactor).Value;
 
-            decimal[] zwpu38 = { bedarfsanforderungTOTALSUM, lieferantenTOTALSUM, bestellungTOTALSUM,
-                wareneingangTOTALSUM, rechnungTOTALSUM, berTOTALSUM };
-
-            var processcostTotalSum = CalculateSum(zwpu38);
+            var processcostTotalSum = CalculateSum(new[] { bedarfsanforderungTOTALSUM, lieferantenTOTALSUM, bestellungTOTALSUM,
+                wareneingangTOTALSUM, rechnungTOTALSUM, berTOTALSUM });
 
             var proCost = (processcostTotalSum + item.Manuell_Sonderbeschaffung).Value;
 
