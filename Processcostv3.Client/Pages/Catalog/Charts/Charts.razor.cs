@@ -173,8 +173,6 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
 
         private async Task LoadProjectsIDAsync(int id)
         {
-            string[] orderby = null;
-
             // The project id is sent as a search string, so the result is whatever the paged
             // search returns for that text.
             var request = new GetAllPagedProductsRequest()
@@ -182,7 +180,7 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
                 PageSize = 1,
                 PageNumber = 2,
                 SearchString = id.ToString(),
-                Orderby = orderby
+                Orderby = null
             };
 
             var response = await ProjectsManager.GetProductsAsync(request);
@@ -543,10 +541,7 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
 
         private decimal GetVkOrgValue(PSKompsValues item, int vkOrg)
         {
-            // This initial value is always overwritten by the switch below.
-            decimal getValue = new();
-
-            getValue = vkOrg switch
+            decimal getValue = vkOrg switch
             {
                 1 => item.Systemkomponenten.DefaultPrice,
                 2 => item.Systemkomponenten.RNDefaultPrice,
