@@ -65,7 +65,7 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
         public double[] SECOPie;
 
         [Inject] private IProjectsManager ProjectsManager { get; set; }
-        [Inject] private Processcostv3.Client.Infrastructure.Managers.Catalog.Systemkomponente.ISystemkomponenteManager SystemkomponenteManager { get; set; }
+        [Inject] private ISystemkomponenteManager SystemkomponenteManager { get; set; }
         [Inject] private Processcostv3.Client.Infrastructure.Managers.Catalog.PSKomp.IPSKompManager PSKompManager { get; set; }
 
         [Parameter]
@@ -270,9 +270,9 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
         private IAuthenticationManager _authenticationManager { get; set; }
 
         private List<GetAllProjectsN1Response> _projects = new List<GetAllProjectsN1Response>();
-        private List<Processcostv3.Application.Features.Project.Queries.GetAll.GetAllProjectsResponse> _projectsID = new List<Application.Features.Project.Queries.GetAll.GetAllProjectsResponse>();
-        private List<GetAllSystemkomponenteN1Response> _systemkomponents = new List<Application.Features.Systemkomponente.Queries.GetAllN1.GetAllSystemkomponenteN1Response>();
-        private List<GetAllPSKompResponse> _pskomponents = new List<Application.Features.PSKomp.Queries.GetAll.GetAllPSKompResponse>();
+        private List<GetAllProjectsResponse> _projectsID = new List<GetAllProjectsResponse>();
+        private List<GetAllSystemkomponenteN1Response> _systemkomponents = new List<GetAllSystemkomponenteN1Response>();
+        private List<GetAllPSKompResponse> _pskomponents = new List<GetAllPSKompResponse>();
 
         private string SyskompUrl = "";
         private string OverviewUrl = "";
