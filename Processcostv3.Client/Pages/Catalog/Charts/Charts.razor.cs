@@ -983,7 +983,7 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
                 GesamtkostenKK = gesamtkostenKK,
                 DifGesCost = difGesCost,
                 DifGesCostPercent = difGesCostPercent,
-                LogistikaufschlagPercent2 = (int)logistiKaufschlag,
+                LogistikaufschlagPercent = (int)logistiKaufschlag,
                 ManBesPer = manBesPer,
                 Implementierung = implementierung,
                 foreignTime = foreignTime,

@@ -42,7 +42,7 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
         public decimal GesamtkostenKK { get; set; }
         public decimal DifGesCost { get; set; }
         public decimal DifGesCostPercent { get; set; }
-        public decimal LogistikaufschlagPercent2 { get; set; }
+        public decimal LogistikaufschlagPercent { get; set; }
         /// <summary>
         /// Period for the manual order count; the enum decides how the cost figures should be read,
         /// not a cost itself.
