@@ -45,7 +45,6 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
     public partial class Charts
 
     {
-        // LOADED
         private bool _loaded;
 
         /// <summary>
@@ -55,7 +54,7 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
         public int vkOrg;
 
         private Details Chartsdata;
-        public string[] labels;
+        public string[] labelsiStorage;
         public string[] labelsRFID;
         public string[] labelsiStorageRFID;
         public string[] labelsSECO;
@@ -66,7 +65,7 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
         public double[] SECOPie;
 
         [Inject] private IProjectsManager ProjectsManager { get; set; }
-        [Inject] private Processcostv3.Client.Infrastructure.Managers.Catalog.Systemkomponente.ISystemkomponenteManager SystemkomponenteManager { get; set; }
+        [Inject] private ISystemkomponenteManager SystemkomponenteManager { get; set; }
         [Inject] private Processcostv3.Client.Infrastructure.Managers.Catalog.PSKomp.IPSKompManager PSKompManager { get; set; }
 
         [Parameter]
@@ -86,25 +85,22 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
             
             await LoadDataAsync();
 
-            //Displays
-            labels = LabelOne();
+            labelsiStorage = LabeliStorage();
             labelsRFID = LabelRFID();
             labelsiStorageRFID = LabeliStorageRFID();
             labelsSECO = LabelSeco();
             // Pie arrays are copied out of one Details instance. If the project is not found, they
             // come from an empty Details.
-            Chartsdata = GetDetails2();
+            Chartsdata = GetDetails();
             iStoragePie = Chartsdata.iStoragePie;
             RFIDPie = Chartsdata.RFIDPie;
             SECOPie = Chartsdata.SECOPie;
             iStorageRFIDPie = Chartsdata.iStorageRFIDPie;
 
-            // URLS
             SyskompUrl = $"/catalog/sysproj/sysproj/{prodID}";
             OverviewUrl = $"/catalog/details/overview/{prodID}";
             _loaded = true;
 
-            //SIGNALR
             HubConnection = HubConnection.TryInitialize(_navigationManager);
             if (HubConnection.State == HubConnectionState.Disconnected)
             {
@@ -177,8 +173,6 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
 
         private async Task LoadProjectsIDAsync(int id)
         {
-            string[] orderby = null;
-
             // The project id is sent as a search string, so the result is whatever the paged
             // search returns for that text.
             var request = new GetAllPagedProductsRequest()
@@ -186,7 +180,7 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
                 PageSize = 1,
                 PageNumber = 2,
                 SearchString = id.ToString(),
-                Orderby = orderby
+                Orderby = null
             };
 
             var response = await ProjectsManager.GetProductsAsync(request);
@@ -216,7 +210,7 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
         }
 
 
-        public Details GetDetails2()
+        public Details GetDetails()
         {
             // get the item from the list you want. An unknown project gets zero pies, so the
             // charts draw empty.
@@ -276,21 +270,21 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
         private IAuthenticationManager _authenticationManager { get; set; }
 
         private List<GetAllProjectsN1Response> _projects = new List<GetAllProjectsN1Response>();
-        private List<Processcostv3.Application.Features.Project.Queries.GetAll.GetAllProjectsResponse> _projectsID = new List<Application.Features.Project.Queries.GetAll.GetAllProjectsResponse>();
-        private List<GetAllSystemkomponenteN1Response> _systemkomponents = new List<Application.Features.Systemkomponente.Queries.GetAllN1.GetAllSystemkomponenteN1Response>();
-        private List<GetAllPSKompResponse> _pskomponents = new List<Application.Features.PSKomp.Queries.GetAll.GetAllPSKompResponse>();
+        private List<GetAllProjectsResponse> _projectsID = new List<GetAllProjectsResponse>();
+        private List<GetAllSystemkomponenteN1Response> _systemkomponents = new List<GetAllSystemkomponenteN1Response>();
+        private List<GetAllPSKompResponse> _pskomponents = new List<GetAllPSKompResponse>();
 
         private string SyskompUrl = "";
         private string OverviewUrl = "";
         private ChartOptions options = new ChartOptions { ChartPalette = new string[] { "rgb(115 178 49 / 76%)", "rgb(169 169 169 / 32%)" }, LineStrokeWidth = 50 };
 
-        internal static decimal cag(decimal[] values)
+        internal static decimal SumValues(decimal[] values)
         {
             // An empty array sums to 0; overflow throws OverflowException.
             return values.Sum();
         }
 
-        internal static decimal cah(decimal[] values)
+        internal static decimal MultiplyValues(decimal[] values)
         {
             // The product starts at 1, so an empty array returns 1, not 0. A result too large for
             // decimal throws OverflowException.
@@ -302,7 +296,7 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
         /// lowest tier to the highest; a shorter array throws IndexOutOfRangeException once a count
         /// reaches that tier.
         /// </summary>
-        internal static decimal cai(int syskompId, System.Collections.Generic.List<PSKompsValues> values, System.Collections.Generic.List<GetAllSystemkomponenteN1Response> systemkomponents, int[] systemkomponentsIds)
+        internal static decimal GetTierDefaultPrice(int syskompId, List<PSKompsValues> values, List<GetAllSystemkomponenteN1Response> systemkomponents, int[] systemkomponentsIds)
         {
             // Only the first entry for syskompId is used; later duplicates are ignored.
             PSKompsValues pskompValue = values.FirstOrDefault((PSKompsValues p) => p.syskompId == syskompId);
@@ -514,7 +508,7 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
         /// Each label pair puts a solution name first and the shared comparison label second, in
         /// the order the chart series are given.
         /// </summary>
-        private string[] LabelOne()
+        private string[] LabeliStorage()
         {
             return new string[] { _localizer["FENLAVIA iStorage"], _localizer["ohneFremdbewirtschaftung"] };
         }
@@ -547,10 +541,7 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
 
         private decimal GetVkOrgValue(PSKompsValues item, int vkOrg)
         {
-            // This initial value is always overwritten by the switch below.
-            decimal getValue = new();
-
-            getValue = vkOrg switch
+            decimal getValue = vkOrg switch
             {
                 1 => item.Systemkomponenten.DefaultPrice,
                 2 => item.Systemkomponenten.RNDefaultPrice,
@@ -586,9 +577,9 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
             }
 
             // Used only as the divisor in the time figures.
-            var secoArbeiterPRozEinlagern = 60;
+            var minutesPerHour = 60;
             // Acts as the percent factor 100 in the surcharge and the difference percentages.
-            var allgemeinerZuschlag = 100;
+            var percentFactor = 100;
 
             var syskomps = GetPSKompValues(prodID);
 
@@ -718,217 +709,147 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
             }
 
             // Bedarfsermittlung
-            decimal[] zwpu = {item.DpBBedarfsermittlung.Value, item.Manuell_Bestellung.Value,
-            GetDataTeil2(item.SmBedarfsermittlung.Value)};
-            
             // Each step cost multiplies the step's entry, the manual order count and the rate that
             // GetDataTeil2 returns. Calling .Value on a null nullable throws
             // InvalidOperationException.
-            var sMBedarfsermittlung = CalculateMultiplicationSum(zwpu);
+            var sMBedarfsermittlung = CalculateMultiplicationSum(new[] { item.DpBBedarfsermittlung.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmBedarfsermittlung.Value) });
             
             // Bestandsprüfung
-            decimal[] zwpu2 = { item.DpBBestandspruefung.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmBestandspruefung.Value) };
-            
-            var sMBestandspruefung = CalculateMultiplicationSum(zwpu2);
+            var sMBestandspruefung = CalculateMultiplicationSum(new[] { item.DpBBestandspruefung.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmBestandspruefung.Value) });
             
             // Bedarfsanfrage
-            decimal[] zwpu3 = { item.DpBBedarfsanfrage.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmBedarfsanfrage.Value) };
-            
-            var sMBedarfsanfrage = CalculateMultiplicationSum(zwpu3);
+            var sMBedarfsanfrage = CalculateMultiplicationSum(new[] { item.DpBBedarfsanfrage.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmBedarfsanfrage.Value) });
             
             // Bedarfsprüfung
-            decimal[] zwpu4 = { item.DpBBedarfspruefung.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmBedarfspruefung) };
-
-            var sMBedarfspruefung = CalculateMultiplicationSum(zwpu4);
+            var sMBedarfspruefung = CalculateMultiplicationSum(new[] { item.DpBBedarfspruefung.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmBedarfspruefung) });
 
             // Bedarfsfreigabe
-            decimal[] zwpu5 = { item.DpBBedarfsfreigabe.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmBedarfsfreigabe) };
-            
-            var sMBedarfsfreigabe = CalculateMultiplicationSum(zwpu5);
+            var sMBedarfsfreigabe = CalculateMultiplicationSum(new[] { item.DpBBedarfsfreigabe.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmBedarfsfreigabe) });
 
             // BTOTALSUM1
-            decimal[] zwpu6 = { item.DpBBedarfsermittlung.Value, item.DpBBestandspruefung.Value,
+            var btotalsum1 = CalculateSum(new[] { item.DpBBedarfsermittlung.Value, item.DpBBestandspruefung.Value,
                 item.DpBBedarfsanfrage.Value, item.DpBBedarfspruefung.Value,
-                item.DpBBedarfsfreigabe.Value };
-            
-            var btotalsum1 = CalculateSum(zwpu6);
+                item.DpBBedarfsfreigabe.Value });
 
             // BEDARFSANFORDERUNGTOTALSUM
-            decimal[] zwpu7 = { sMBedarfsermittlung, sMBestandspruefung, sMBedarfsanfrage, sMBedarfspruefung,
-                sMBedarfsfreigabe };
-            
-            var bedarfsanforderungTOTALSUM = CalculateSum(zwpu7);
+            var bedarfsanforderungTOTALSUM = CalculateSum(new[] { sMBedarfsermittlung, sMBestandspruefung, sMBedarfsanfrage, sMBedarfspruefung,
+                sMBedarfsfreigabe });
 
             // LieferantenauswahlSumme
-            decimal[] zwpu8 = {item.DpBLieferantenauswahl.Value, item.Manuell_Bestellung.Value,
-            GetDataTeil2(item.SmLieferantenauswahl)};
-            
-            var lieferantenauswahlSumme = CalculateMultiplicationSum(zwpu8);
+            var lieferantenauswahlSumme = CalculateMultiplicationSum(new[] { item.DpBLieferantenauswahl.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmLieferantenauswahl) });
 
             // AnfrageSumme
-            decimal[] zwpu9 = { item.DpBAnfrage.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmAnfrage) };
-            
-            var anfrageSumme = CalculateMultiplicationSum(zwpu9);
+            var anfrageSumme = CalculateMultiplicationSum(new[] { item.DpBAnfrage.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmAnfrage) });
 
             // AngebotSumme
-            decimal[] zwpu10 = { item.DpBAngebot.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmAngebot) };
-            
-            var angebotSumme = CalculateMultiplicationSum(zwpu10);
+            var angebotSumme = CalculateMultiplicationSum(new[] { item.DpBAngebot.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmAngebot) });
 
             // AngebotspruefungSumme
-            decimal[] zwpu11 = { item.DpBAngebotspruefung.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmAngebotspruefung) };
-            
-            var angebotspruefungSumme = CalculateMultiplicationSum(zwpu11);
+            var angebotspruefungSumme = CalculateMultiplicationSum(new[] { item.DpBAngebotspruefung.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmAngebotspruefung) });
 
             // LieferantenauswahlZweiSumme
-            decimal[] zwpu12 = { item.DpBLieferantenauswahlZwei.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmLieferantenauswahlZwei) };
-            
-            var lieferantenauswahlZweiSumme = CalculateMultiplicationSum(zwpu12);
+            var lieferantenauswahlZweiSumme = CalculateMultiplicationSum(new[] { item.DpBLieferantenauswahlZwei.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmLieferantenauswahlZwei) });
 
             // StammdatenpflegeSumme
-            decimal[] zwpu13 = { item.DpBStammdatenpflege.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmStammdatenpflege) };
-            
-            var stammdatenpflegeSumme = CalculateMultiplicationSum(zwpu13);
+            var stammdatenpflegeSumme = CalculateMultiplicationSum(new[] { item.DpBStammdatenpflege.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmStammdatenpflege) });
 
             // BTOTALSUM2
-            decimal[] zwpu14 = { item.DpBLieferantenauswahl.Value, item.DpBAnfrage.Value, item.DpBAngebot.Value,
-                item.DpBAngebotspruefung.Value, item.DpBLieferantenauswahlZwei.Value, item.DpBStammdatenpflege.Value };
-            
-            var btotalsum2 = CalculateSum(zwpu14);
+            var btotalsum2 = CalculateSum(new[] { item.DpBLieferantenauswahl.Value, item.DpBAnfrage.Value, item.DpBAngebot.Value,
+                item.DpBAngebotspruefung.Value, item.DpBLieferantenauswahlZwei.Value, item.DpBStammdatenpflege.Value });
 
             // LIEFERANTENTOTALSUM
-            decimal[] zwpu15 = {lieferantenauswahlSumme, anfrageSumme, angebotSumme, angebotspruefungSumme,
-                    lieferantenauswahlZweiSumme, stammdatenpflegeSumme};
-            
-            var lieferantenTOTALSUM = CalculateSum(zwpu15);
+            var lieferantenTOTALSUM = CalculateSum(new[] { lieferantenauswahlSumme, anfrageSumme, angebotSumme, angebotspruefungSumme,
+                lieferantenauswahlZweiSumme, stammdatenpflegeSumme });
 
             // BestellungSumme
-            decimal[] zwpu16 = { item.DpBBest.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmBest) };
-            
-            var bestellungSumme = CalculateMultiplicationSum(zwpu16);
+            var bestellungSumme = CalculateMultiplicationSum(new[] { item.DpBBest.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmBest) });
 
             // BestellungversendenSumme
-            decimal[] zwpu17 = { item.DpBBestversenden.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmBestversenden) };
-            
-            var bestellungversendenSumme = CalculateMultiplicationSum(zwpu17);
+            var bestellungversendenSumme = CalculateMultiplicationSum(new[] { item.DpBBestversenden.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmBestversenden) });
 
             // AuftragsbestaetigungSumme
-            decimal[] zwpu18 = { item.DpBAuftragsbestaetigung.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmAuftragsbestaetigung) };
-            
-            var auftragsbestaetigungSumme = CalculateMultiplicationSum(zwpu18);
+            var auftragsbestaetigungSumme = CalculateMultiplicationSum(new[] { item.DpBAuftragsbestaetigung.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmAuftragsbestaetigung) });
 
             // BestellueberwachungSumme
-            decimal[] zwpu19 = { item.DpBBestellueberwachung.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmBestellueberwachung) };
-            
-            var bestellueberwachungSumme = CalculateMultiplicationSum(zwpu19);
+            var bestellueberwachungSumme = CalculateMultiplicationSum(new[] { item.DpBBestellueberwachung.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmBestellueberwachung) });
 
             // BTOTALSUM3
-            decimal[] zwpu20 = { item.DpBBest.Value, item.DpBBestversenden.Value,
-                item.DpBAuftragsbestaetigung.Value, item.DpBBestellueberwachung.Value };
-            
-            var btotalsum3 = CalculateSum(zwpu20);
+            var btotalsum3 = CalculateSum(new[] { item.DpBBest.Value, item.DpBBestversenden.Value,
+                item.DpBAuftragsbestaetigung.Value, item.DpBBestellueberwachung.Value });
 
             // BESTELLUNGTOTALSUM
-            decimal[] zwpu21 = { bestellungSumme, bestellungversendenSumme, auftragsbestaetigungSumme,
-                bestellueberwachungSumme};
-            
-            var bestellungTOTALSUM = CalculateSum(zwpu21);
+            var bestellungTOTALSUM = CalculateSum(new[] { bestellungSumme, bestellungversendenSumme, auftragsbestaetigungSumme,
+                bestellueberwachungSumme });
 
             // WarenannahmeSumme
-            decimal[] zwpu22 = { item.DpBWarenannahme.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmWarenannahme) };
-            
-            var warenannahmeSumme = CalculateMultiplicationSum(zwpu22);
+            var warenannahmeSumme = CalculateMultiplicationSum(new[] { item.DpBWarenannahme.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmWarenannahme) });
 
             // WarepruefenSumme
-            decimal[] zwpu23 = { item.DpBWarepruefen.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmWarepruefen) };
-            
-            var warepruefenSumme = CalculateMultiplicationSum(zwpu23);
+            var warepruefenSumme = CalculateMultiplicationSum(new[] { item.DpBWarepruefen.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmWarepruefen) });
 
             // WareverbuchenSumme
-            decimal[] zwpu24 = { item.DpBWareverbuchen.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmWareverbuchen) };
-            
-            var wareverbuchenSumme = CalculateMultiplicationSum(zwpu24);
+            var wareverbuchenSumme = CalculateMultiplicationSum(new[] { item.DpBWareverbuchen.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmWareverbuchen) });
 
             // WareeinverSumme
-            decimal[] zwpu25 = { item.DpBWareeinver.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmWareeinver) };
-            
-            var wareeinverSumme = CalculateMultiplicationSum(zwpu25);
+            var wareeinverSumme = CalculateMultiplicationSum(new[] { item.DpBWareeinver.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmWareeinver) });
 
             // BTOTALSUM4
-            decimal[] zwpu26 = { item.DpBWarenannahme.Value, item.DpBWarepruefen.Value, item.DpBWareverbuchen.Value,
-                item.DpBWareeinver.Value };
-            
-            var btotalsum4 = CalculateSum(zwpu26);
+            var btotalsum4 = CalculateSum(new[] { item.DpBWarenannahme.Value, item.DpBWarepruefen.Value, item.DpBWareverbuchen.Value,
+                item.DpBWareeinver.Value });
 
             // WareneingangTOTALSUM
-            decimal[] zwpu27 = { warenannahmeSumme, warepruefenSumme, wareverbuchenSumme, wareeinverSumme };
-            
-            var wareneingangTOTALSUM = CalculateSum(zwpu27);
+            var wareneingangTOTALSUM = CalculateSum(new[] { warenannahmeSumme, warepruefenSumme, wareverbuchenSumme, wareeinverSumme });
 
             // RechnungseingangSumme
-            decimal[] zwpu28 = { item.DpBRechnungseingang.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmRechnungseingang) };
-            
-            var rechnungseingangSumme = CalculateMultiplicationSum(zwpu28);
+            var rechnungseingangSumme = CalculateMultiplicationSum(new[] { item.DpBRechnungseingang.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmRechnungseingang) });
 
             // RechnungserfSumme
-            decimal[] zwpu29 = { item.DpBRechnungserf.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmRechnungserf) };
-            
-            var rechnungserfSumme = CalculateMultiplicationSum(zwpu29);
+            var rechnungserfSumme = CalculateMultiplicationSum(new[] { item.DpBRechnungserf.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmRechnungserf) });
 
             // RechnungsprfSumme
-            decimal[] zwpu30 = { item.DpBRechnungsprf.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmRechnungsprf) };
-            
-            var rechnungsprfSumme = CalculateMultiplicationSum(zwpu30);
+            var rechnungsprfSumme = CalculateMultiplicationSum(new[] { item.DpBRechnungsprf.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmRechnungsprf) });
 
             // RechnungbuchenSumme
-            decimal[] zwpu31 = { item.DpBRechnungbuchen.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmRechnungbuchen) };
-            
-            var rechnungbuchenSumme = CalculateMultiplicationSum(zwpu31);
+            var rechnungbuchenSumme = CalculateMultiplicationSum(new[] { item.DpBRechnungbuchen.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmRechnungbuchen) });
 
             // ZahlungsfreigabeSumme
-            decimal[] zwpu32 = { item.DpBZahlungsfreigabe.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmZahlungsfreigabe) };
-            
-            var zahlungsfreigabeSumme = CalculateMultiplicationSum(zwpu32);
+            var zahlungsfreigabeSumme = CalculateMultiplicationSum(new[] { item.DpBZahlungsfreigabe.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmZahlungsfreigabe) });
 
             // ZahlungSumme
-            decimal[] zwpu33 = { item.DpBZahlung.Value, item.Manuell_Bestellung.Value,
-                GetDataTeil2(item.SmZahlung) };
-            
-            var zahlungSumme = CalculateMultiplicationSum(zwpu33);
+            var zahlungSumme = CalculateMultiplicationSum(new[] { item.DpBZahlung.Value, item.Manuell_Bestellung.Value,
+                GetDataTeil2(item.SmZahlung) });
 
             // BTOTALSUM5
-            decimal[] zwpu34 = { item.DpBRechnungseingang.Value, item.DpBRechnungserf.Value, item.DpBRechnungsprf.Value,
-                item.DpBRechnungbuchen.Value, item.DpBZahlungsfreigabe.Value, item.DpBZahlung.Value };
-            
-            var btotalsum5 = CalculateSum(zwpu34);
+            var btotalsum5 = CalculateSum(new[] { item.DpBRechnungseingang.Value, item.DpBRechnungserf.Value, item.DpBRechnungsprf.Value,
+                item.DpBRechnungbuchen.Value, item.DpBZahlungsfreigabe.Value, item.DpBZahlung.Value });
 
             // RECHNUNGSTELLUNGTOTALSUM
-            decimal[] zwpu35 = { rechnungseingangSumme, rechnungserfSumme, rechnungsprfSumme, rechnungbuchenSumme,
-                zahlungsfreigabeSumme, zahlungSumme };
-            
-            var rechnungTOTALSUM = CalculateSum(zwpu35);
+            var rechnungTOTALSUM = CalculateSum(new[] { rechnungseingangSumme, rechnungserfSumme, rechnungsprfSumme, rechnungbuchenSumme,
+                zahlungsfreigabeSumme, zahlungSumme });
 
             // BerGebuehr
             var berGebuehr = (item.Ber_DpB_Man_Auslagern * item.Ber_DpB_Proz_Auslagern *
@@ -946,34 +867,28 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
             var berPrLose = (item.Ber_DpB_Man_Wareeinlagern * item.Ber_DpB_Proz_Wareeinlagern *
                             item.Manuell_Bestellung * GetDataTeil2(item.Ber_Std_Man_Wareeinlagern)).Value;
 
-            decimal[] zwpu36 = { berGebuehr, berPrLager, berPrAuftrag, berPrLose };
-            
-            var berTOTALSUM = CalculateSum(zwpu36);
+            var berTOTALSUM = CalculateSum(new[] { berGebuehr, berPrLager, berPrAuftrag, berPrLose });
 
             // The summed step entries of all five blocks are scaled by the order count and divided
             // by 60. For example, entries totalling 30 with 20 orders give 600 / 60 = 10.
             var foreignTime = ((btotalsum1 + btotalsum2 + btotalsum3 + btotalsum4 + btotalsum5) *
-                               item.Manuell_Bestellung / secoArbeiterPRozEinlagern).Value;
+                               item.Manuell_Bestellung / minutesPerHour).Value;
             // Only the invoicing block is counted here. That block remains in every automated
             // variant.
-            var fenlaviaTime = (btotalsum5 * item.Manuell_Bestellung / secoArbeiterPRozEinlagern).Value;
+            var fenlaviaTime = (btotalsum5 * item.Manuell_Bestellung / minutesPerHour).Value;
 
             // Lagerung
-            decimal[] zwpu37 = { (item.Lag_Lagerraeume + item.Lag_Lagerverwaltung + item.Lag_Lagervorraete).Value };
-
-            var lagerungSumme = CalculateSum(zwpu37);
+            var lagerungSumme = CalculateSum(new[] { (item.Lag_Lagerraeume + item.Lag_Lagerverwaltung + item.Lag_Lagervorraete).Value });
 
             // A missing component 23 means no logistics surcharge.
             var logistiKaufschlag = syskomps.FirstOrDefault(p => p.syskompId == 23)?.Value ?? 0;
 
             // The surcharge is a percentage that is truncated to int first. For example, a volume
             // of 10000 with 5.5 becomes 5, giving 500.
-            var logistiK = (item.Manuell_Einkaufsvolumen * (int)logistiKaufschlag / allgemeinerZuschlag).Value;
+            var logistiK = (item.Manuell_Einkaufsvolumen * (int)logistiKaufschlag / percentFactor).Value;
 
-            decimal[] zwpu38 = { bedarfsanforderungTOTALSUM, lieferantenTOTALSUM, bestellungTOTALSUM,
-                wareneingangTOTALSUM, rechnungTOTALSUM, berTOTALSUM };
-
-            var processcostTotalSum = CalculateSum(zwpu38);
+            var processcostTotalSum = CalculateSum(new[] { bedarfsanforderungTOTALSUM, lieferantenTOTALSUM, bestellungTOTALSUM,
+                wareneingangTOTALSUM, rechnungTOTALSUM, berTOTALSUM });
 
             var proCost = (processcostTotalSum + item.Manuell_Sonderbeschaffung).Value;
 
@@ -990,13 +905,13 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
             // Only this percentage is rounded to two decimals. The other percentages keep full
             // decimal precision. A proCost of 0 throws DivideByZeroException in every percentage
             // below.
-            var difProcessCostPercent = Math.Round(difProcessCost * allgemeinerZuschlag / proCost, 2);
+            var difProcessCostPercent = Math.Round(difProcessCost * percentFactor / proCost, 2);
             var gesamtkostenKK = processcostKK + einkaufsvolumen;
             var difGesCost = gesamtkostenProMonat - gesamtkostenKK;
             // The total-cost percentages divide by gesamtkostenProMonat, which includes the
             // purchase volume. They are therefore smaller than the process-cost percentages for
             // the same difference.
-            var difGesCostPercent = difGesCost * allgemeinerZuschlag / gesamtkostenProMonat;
+            var difGesCostPercent = difGesCost * percentFactor / gesamtkostenProMonat;
 
             var manBesPer = item.Manuell_PeriodeBestellung;
 
@@ -1010,18 +925,18 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
             var rfidProcessCost = rechnungTOTALSUM + processcost2SUM + logistiK;
             var rfidGesamtkosten = rfidProcessCost + einkaufsvolumen;
             var rfidDifProcessCost = proCost - rfidProcessCostSubDif;
-            var rfidDifProcessCostPercent = rfidDifProcessCost * allgemeinerZuschlag / proCost;
+            var rfidDifProcessCostPercent = rfidDifProcessCost * percentFactor / proCost;
             var rfidDifGesCost = gesamtkostenProMonat - rfidGesamtkosten;
-            var rfidDifGesCostPercent = rfidDifGesCost * allgemeinerZuschlag / gesamtkostenProMonat;
+            var rfidDifGesCostPercent = rfidDifGesCost * percentFactor / gesamtkostenProMonat;
 
             // iStorage RFID
             var iStorRfidBereitstellungsgebuhr = processcost1SUM + processcost2SUM;
             var iStorRfidProcessCost = rechnungTOTALSUM + processcost1SUM + processcost2SUM + logistiK;
             var iStorRfidDifProcessCost = proCost - iStorRfidProcessCost;
-            var iStorRfidDifProcessCostPercent = iStorRfidDifProcessCost * 100 / proCost;
+            var iStorRfidDifProcessCostPercent = iStorRfidDifProcessCost * percentFactor / proCost;
             var iStorRfidGesamtkosten = iStorRfidProcessCost + einkaufsvolumen;
             var iStorRfidDifGesCost = gesamtkostenProMonat - iStorRfidGesamtkosten;
-            var iStorRfidDifGesCostPercent = iStorRfidDifGesCost * allgemeinerZuschlag / gesamtkostenProMonat;
+            var iStorRfidDifGesCostPercent = iStorRfidDifGesCost * percentFactor / gesamtkostenProMonat;
 
             // SECO
             var secoImplementierung = (seideScanner300B60m + seideFormel19) / 3;
@@ -1030,14 +945,14 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
             var secoProcessCost = rechnungTOTALSUM + seideProcess + secoImplementierung;
             var secoGesamtkosten = secoProcessCost + einkaufsvolumen;
             var secoDifProcessCost = proCost - secoProcessCost;
-            var secoDifProcessCostPercent = secoDifProcessCost * 100 / proCost;
+            var secoDifProcessCostPercent = secoDifProcessCost * percentFactor / proCost;
             var secoDifGesCost = gesamtkostenProMonat - secoGesamtkosten;
-            var secoDifGesCostPercent = secoDifGesCost * allgemeinerZuschlag / gesamtkostenProMonat;
+            var secoDifGesCostPercent = secoDifGesCost * percentFactor / gesamtkostenProMonat;
 
             var timeDif = foreignTime - fenlaviaTime;
             // Integer arithmetic truncates at every step. For example, 10.9 and 3.2 become 10 and
             // 3, so 700 / 10 = 70. A foreignTime below 1 truncates to 0 and gives 0 percent.
-            var timeDifPercent = (int)foreignTime == 0 ? 0 : ((int)foreignTime - (int)fenlaviaTime) * 100 / (int)foreignTime;
+            var timeDifPercent = (int)foreignTime == 0 ? 0 : ((int)foreignTime - (int)fenlaviaTime) * percentFactor / (int)foreignTime;
 
             // Each pie holds the variant's cost first and the current proCost second. The chart
             // page relies on that order.
@@ -1068,7 +983,7 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
                 GesamtkostenKK = gesamtkostenKK,
                 DifGesCost = difGesCost,
                 DifGesCostPercent = difGesCostPercent,
-                LogistikaufschlagPercent2 = (int)logistiKaufschlag,
+                LogistikaufschlagPercent = (int)logistiKaufschlag,
                 ManBesPer = manBesPer,
                 Implementierung = implementierung,
                 foreignTime = foreignTime,
