@@ -175,7 +175,7 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
         {
             // The project id is sent as a search string, so the result is whatever the paged
             // search returns for that text.
-            var request = new GetAllPagedProductsRequest()
+            var request = new GetAllPagedProjectsRequest()
             {
                 PageSize = 1,
                 PageNumber = 2,
@@ -183,7 +183,7 @@ namespace Processcostv3.Client.Pages.Catalog.Charts
                 Orderby = null
             };
 
-            var response = await ProjectsManager.GetProductsAsync(request);
+            var response = await ProjectsManager.GetProjectsAsync(request);
             if (response.Succeeded)
             {
                 _projectsID = response.Data;

@@ -12,7 +12,7 @@ namespace Processcostv3.Client.Infrastructure.Managers.Catalog.Projects
     {
         Task<IResult<List<GetAllProjectsN1Response>>> GetAllAsync();
 
-        Task<PaginatedResult<GetAllProjectsResponse>> GetProductsAsync(GetAllPagedProductsRequest request);
+        Task<PaginatedResult<GetAllProjectsResponse>> GetProjectsAsync(GetAllPagedProjectsRequest request);
 
         Task<IResult<int>> SaveAsync(AddEditProjectsCommand request);
     }

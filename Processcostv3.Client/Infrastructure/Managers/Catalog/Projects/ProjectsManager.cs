@@ -28,7 +28,7 @@ namespace Processcostv3.Client.Infrastructure.Managers.Catalog.Projects
             return await response.ToResult<List<GetAllProjectsN1Response>>();
         }
 
-        public async Task<PaginatedResult<GetAllProjectsResponse>> GetProductsAsync(GetAllPagedProductsRequest request)
+        public async Task<PaginatedResult<GetAllProjectsResponse>> GetProjectsAsync(GetAllPagedProjectsRequest request)
         {
             var orderBy = request.Orderby == null ? "" : string.Join(",", request.Orderby);
             var response = await _httpClient.GetAsync($"{ApiRoutes.Projects}?pageNumber={request.PageNumber}&pageSize={request.PageSize}&searchString={Uri.EscapeDataString(request.SearchString ?? "")}&orderBy={Uri.EscapeDataString(orderBy)}");

@@ -1,6 +1,6 @@
 namespace Processcostv3.Application.Requests.Catalog
 {
-    public class GetAllPagedProductsRequest
+    public class GetAllPagedProjectsRequest
     {
         public int PageNumber { get; set; }
         public int PageSize { get; set; }
